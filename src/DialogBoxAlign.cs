@@ -1,0 +1,4 @@
+// align del dialogo nella dialogDisplay, standard è a sinistra
+public enum DialogBoxAlign{
+	left,right
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using Spaghetti;
+
+public class SMBClearTarget:SpaghettiStateBehaviour 
+{	
+	
+	
+	public override void onActivate(Panel panel)
+	{
+
+		
+		
+		SimpleMover sm = myGameUnit.gameObject.GetComponent<SimpleMover>();
+		sm.targetUnit = null;
+
+		panel.Deactivate();
+	}
+	
+	
+
+	
+	
+	public override void onDeactivate(Panel panel)
+	{
+
+		
+	}
+	
+	public void onPanelUpdate(Panel panel)
+	{
+		
+	}
+	
+}

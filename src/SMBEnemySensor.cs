@@ -1,0 +1,55 @@
+using UnityEngine;
+using Spaghetti;
+
+public class SMBEnemySensor:SpaghettiStateBehaviour 
+{	
+
+	
+	public SMBEnemySensor()
+	{
+		receiveMessages = true;
+		
+	}
+	
+	public override void onActivate(Panel panel)
+	{
+		
+	}
+	
+	
+
+	
+	
+	public override void onDeactivate(Panel panel)
+	{
+
+		
+	}
+	
+	public void onPanelUpdate(Panel panel)
+	{
+		
+	}
+	
+	
+	public override void onMessageReceived(Panel panel, MDMessage message)
+	{
+		
+		
+		bool disableAfterTrigger = panel.FindSlot("DisableAfterTrigger").GetDataBool();
+		
+		if(("ENEMYINRANGE" == message.messageType) && message.messageDataString == "ENTER")
+			{
+				this.propagate(panel, "EnterRange",disableAfterTrigger);
+				
+			}
+			else if(("ENEMYINRANGE" == message.messageType) && message.messageDataString == "EXIT")
+			{
+				this.propagate(panel, "ExitRange",disableAfterTrigger);
+				
+			}
+		
+		
+	}
+	
+}

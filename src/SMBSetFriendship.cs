@@ -1,0 +1,44 @@
+using UnityEngine;
+using Spaghetti;
+
+public class SMBSetFriendship:SpaghettiStateBehaviour 
+{	
+	
+	
+	public override void onActivate(Panel panel)
+	{
+		
+		Sensors sens = myGameUnit.gameObject.GetComponent<Sensors>();
+
+		
+		if ( inputHaveData(panel, "Friend" ) )
+			sens.setFriendID((getInputGameUnit(panel,"Friend") as BaseGameObject).getID());
+		
+		if(inputHaveData(panel, "Enemy" ))
+			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as BaseGameObject).getID());
+
+		if(inputHaveData(panel, "Neutral" ))
+			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as BaseGameObject).getID());
+		
+		
+		panel.Deactivate();
+		
+	}
+	
+	
+
+	
+	
+	public override void onDeactivate(Panel panel)
+	{
+
+		
+	}
+	
+	public void onPanelUpdate(Panel panel)
+	{
+		
+	}
+	
+	
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using Spaghetti;
+
+public class SMBSetTarget:SpaghettiStateBehaviour 
+{	
+	
+	
+	public override void onActivate(Panel panel)
+	{
+
+		
+		SimpleMover sm = myGameUnit.gameObject.GetComponent<SimpleMover>();
+		
+		
+		
+		if(inputHaveData(panel, "Target") )
+			sm.targetUnit = (getInputGameUnit(panel,"Target")as BaseGameObject).connector ;
+			
+	
+		
+		panel.Deactivate();		
+		
+		
+		
+	}
+	
+	
+
+	
+	
+	public override void onDeactivate(Panel panel)
+	{
+
+		
+	}
+	
+	public void onPanelUpdate(Panel panel)
+	{
+		
+	}
+	
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class SequenceState_MoveObjectTo : SequenceState
+ {
+
+    Vector3 moveToPos;
+    float moveTime = 0f;
+    Transform targetObj;
+    bool skip = false;
+
+
+    public SequenceState_MoveObjectTo (Transform obj, Vector3 pos, float time)
+    {
+
+        moveTime = time;
+        moveToPos = pos;
+        targetObj = obj;
+        
+    }
+
+    public override void update()
+    {
+        if (skip)
+        {
+            next();
+        }
+    }
+
+    public override void resetState()
+    {
+        skip = false;
+    }
+
+    public override void onStateEnter()
+    {
+        float speed = (targetObj.position - moveToPos).magnitude / 60;
+
+        Easing.easeToPosition(targetObj,targetObj.position, moveToPos, speed, EasingType.Linear).alignPathWithSpeed(true).setOnEasingComplete(delegate() 
+        {
+            skip = true;
+        });
+    }
+}
