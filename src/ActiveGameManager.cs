@@ -39,6 +39,7 @@ public class ActiveGameManager : EvilGameManager {
 		gameStates.addState(new State_Guide(), "Guide");
 		gameStates.addState(new State_LevelSelection(), "LevelSelection");
 		gameStates.addState(new State_GameOver(), "GameOver");
+		gameStates.addState(new State_Store(), "Store");
 		gameStates.addState(new State_Game_SCENA1(), "SCENA1");
 		gameStates.addState(new State_Game_SCENA2(), "SCENA2");
 		gameStates.addState(new State_Game_SCENA3(), "SCENA3");

@@ -644,7 +644,7 @@ public class EvilAudioManager : MonoBehaviour
     /// <param name='_loop'>
     /// play sfx in a loop.
     /// </param>
-    public void PlaySFX(String _filename, String _groupName, float _volumePercent, float _randomPitchVar, float _pan, bool _loop)
+    public void PlaySFX(String _filename, String _groupName, float _volumePercent, float _randomPitchVar, float _pan, bool _loop = false)
     {
         // Flat playback: position zero, 2D blend and no doppler, with the stereo pan and volume
         // percent passed through.

@@ -2,18 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-/**
- * La variabile globale consoleLogLevel setta il livello di verbosity degli eventi
- * loggati dalla console.
- */
- public enum ConsoleLogLevel {
-	
-	Error,
-	Warning,
-	Info,
-	DebugMessage,
-};
-
 public class Console : MonoBehaviour {
 	
 	public delegate void commandDelegate(String command, String param);

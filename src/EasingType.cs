@@ -25,5 +25,6 @@ public enum EasingType {
 	OutElasticSmall,
 	OutElasticBig,
 	InElasticSmall,
-	InElasticBig
+	InElasticBig,
+	None
 }

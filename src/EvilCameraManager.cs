@@ -158,7 +158,7 @@ public class EvilCameraManager :MonoBehaviour
    /// <summary>
     ///   function for the alpha fade
     /// </summary>       
-    public Easing FadeIn(float _time, EasingType _easingType)
+    public Easing FadeIn(float _time, EasingType _easingType = EasingType.Linear)
     {
 	   
        Initialize();

@@ -77,7 +77,7 @@ public class EvilGameManager : MonoBehaviour {
 		EvilLogger.log("Initializing MessageDispatcher");
 		MessageDispatcher.init();
 		EvilLogger.log("Executing startup scripts");
-
+		GameUnitFactory.init();
 		LuaManager.executeGameStartupScripts();
 		EvilLogger.log("Loading RPGEngine rules");
 		RuleManager.loadRules();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Minetra.Gui;
 
 public class EvilGuiImage : EvilGuiComponent {
 	

@@ -77,7 +77,7 @@ public class GuiHelper
     }
 
     public static void modalWindow(string title, string _text,
-        string[] buttons, EvilGuiComponent.EvilGuiEvent[] delegates)
+        string[] buttons, params EvilGuiComponent.EvilGuiEvent[] delegates)
     {
         EvilGuiContainer container = EvilGuiContainer.create("Modal.bg", 0, 0, 1f, 1f);
         container.setCoordsType(EvilGuiComponent.CoordsType.Relative);

@@ -31,20 +31,20 @@ public class InputLearningFacility : MonoBehaviour {
 		void initVars() {
 			eventsQueue=new List<UnityEngine.Event>();
 			learningProcess = new LearningPassDescriptor[3,2][];
-			learningProcess[(int)InputType.Axis,(int)LearnDevice.key]= new LearningPassDescriptor[] {
+			learningProcess[(int)InputType.Axis,(int)LearnDevice.keyboard]= new LearningPassDescriptor[] {
 						new LearningPassDescriptor(LearningPass.learnKey,1,"KEY_POSITIVE_AXIS"),
 						new LearningPassDescriptor(LearningPass.learnKey,2,"KEY_NEGATIVE_AXIS")
 						};
 			learningProcess[(int)InputType.Axis,(int)LearnDevice.controller]= new LearningPassDescriptor[] {
 						new LearningPassDescriptor(LearningPass.learnAxis,0,"CONTROLLER_AXIS")
 						};
-			learningProcess[(int)InputType.Button,(int)LearnDevice.key]= new LearningPassDescriptor[] {
+			learningProcess[(int)InputType.Button,(int)LearnDevice.keyboard]= new LearningPassDescriptor[] {
 						new LearningPassDescriptor(LearningPass.learnKey,1,"KEY_BUTTON")
 						};
 			learningProcess[(int)InputType.Button,(int)LearnDevice.controller]= new LearningPassDescriptor[] {
 						new LearningPassDescriptor(LearningPass.learnControllerButton,0,"CONTROLLER_BUTTON")
 						};
-			learningProcess[(int)InputType.Progressive,(int)LearnDevice.key]= new LearningPassDescriptor[] {
+			learningProcess[(int)InputType.Progressive,(int)LearnDevice.keyboard]= new LearningPassDescriptor[] {
 						new LearningPassDescriptor(LearningPass.learnKey,1,"KEY_PROGRESSIVE")
 						};
 			learningProcess[(int)InputType.Progressive,(int)LearnDevice.controller]= new LearningPassDescriptor[] {

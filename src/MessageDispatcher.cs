@@ -104,7 +104,7 @@ public class MessageDispatcher
 		
 	}
 
-	public static void untagReceiver(GameUnit unit, String tag) {
+	public static void untagReceiver(IMessageReceiver unit, String tag) {
 
 		if (!tags.ContainsKey(unit.getID())) {
 			return;

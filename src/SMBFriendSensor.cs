@@ -43,7 +43,7 @@ public class SMBFriendSensor:SpaghettiStateBehaviour
 				this.propagate(panel, "EnterRange",disableAfterTrigger);
 				
 			}
-			else if(("FRIENDINRANGE" == message.messageType) && message.messageDataString == "Exit")
+			else if(("FRIENDINRANGE" == message.messageType) && message.messageDataString == "EXIT")
 			{
 				this.propagate(panel, "ExitRange",disableAfterTrigger);
 				

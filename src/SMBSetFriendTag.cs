@@ -27,19 +27,19 @@ public class SMBSetFriendTag:SpaghettiStateBehaviour
 		
 		
 		if(friendTag1.Trim() != string.Empty)
-			sens.setEnemyTag(friendTag1.Trim(), setUnset);
+			sens.setFriendTag(friendTag1.Trim(), setUnset);
 	
 		if(friendTag2.Trim() != string.Empty)
-			sens.setEnemyTag(friendTag2.Trim(), setUnset);
+			sens.setFriendTag(friendTag2.Trim(), setUnset);
 		
 		if(friendTag3.Trim() != string.Empty)
-			sens.setEnemyTag(friendTag3.Trim(), setUnset);
+			sens.setFriendTag(friendTag3.Trim(), setUnset);
 		
 		if(friendTag4.Trim() != string.Empty)
-			sens.setEnemyTag(friendTag4.Trim(), setUnset);
+			sens.setFriendTag(friendTag4.Trim(), setUnset);
 		
 		if(friendTag5.Trim() != string.Empty)
-			sens.setEnemyTag(friendTag5.Trim(), setUnset);
+			sens.setFriendTag(friendTag5.Trim(), setUnset);
 		
 		
 		

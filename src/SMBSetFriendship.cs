@@ -12,13 +12,13 @@ public class SMBSetFriendship:SpaghettiStateBehaviour
 
 		
 		if ( inputHaveData(panel, "Friend" ) )
-			sens.setFriendID((getInputGameUnit(panel,"Friend") as BaseGameObject).getID());
+			sens.setFriendID((getInputGameUnit(panel,"Friend") as GameUnit).getID());
 		
 		if(inputHaveData(panel, "Enemy" ))
-			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as BaseGameObject).getID());
+			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as GameUnit).getID());
 
 		if(inputHaveData(panel, "Neutral" ))
-			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as BaseGameObject).getID());
+			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as GameUnit).getID());
 		
 		
 		panel.Deactivate();

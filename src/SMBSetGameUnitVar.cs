@@ -12,16 +12,16 @@ public class SMBSetGameUnitVar:SpaghettiStateBehaviour
 		SimpleMover sm = myGameUnit.gameObject.GetComponent<SimpleMover>();
 		
 		if(inputHaveData(panel, "Target") )
-			sm.targetUnit = (getInputGameUnit(panel,"Target")as BaseGameObject).connector ;
+			sm.targetUnit = (getInputGameUnit(panel,"Target")as GameUnit).connector ;
 		
 		if(inputHaveData(panel, "Friend") )
-			sens.setFriendID((getInputGameUnit(panel,"Friend") as BaseGameObject).getID());
+			sens.setFriendID((getInputGameUnit(panel,"Friend") as GameUnit).getID());
 		
 		if(inputHaveData(panel, "Enemy"))
-			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as BaseGameObject).getID());
+			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as GameUnit).getID());
 		
 		if(inputHaveData(panel, "Neutral"))
-			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as BaseGameObject).getID());
+			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as GameUnit).getID());
 	
 		panel.Deactivate();
 		

@@ -14,7 +14,7 @@ public class SMBSetTarget:SpaghettiStateBehaviour
 		
 		
 		if(inputHaveData(panel, "Target") )
-			sm.targetUnit = (getInputGameUnit(panel,"Target")as BaseGameObject).connector ;
+			sm.targetUnit = (getInputGameUnit(panel,"Target")as GameUnit).connector ;
 			
 	
 		

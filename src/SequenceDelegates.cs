@@ -1,6 +1,4 @@
 /// <summary>
-/// Parameterless callback types for a sequence step and for reaching a sequence's end.
+/// Parameterless callback type for a sequence step.
 /// </summary>
 public delegate void sequenceDelegate();
-
-public delegate void sequenceEndReached();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Evil;
 
 /**
  * Questa semplice classe permette di creare un menù semplice che mostra dei pulsanti

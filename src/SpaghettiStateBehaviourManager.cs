@@ -62,6 +62,7 @@ public class SpaghettiStateBehaviourManager
 		behaviours["ChangeStat"] = new SMBChangeStat();
 		behaviours["SetTag"] = new SMBSetTag();
 		behaviours["FollowPlayer"] = new SMBFollowPlayer();
+		behaviours["SetGameUnitVar"] = new SMBSetGameUnitVar();
 		
 		// Attach init in all behaviours
 		foreach(KeyValuePair<string, SpaghettiStateBehaviour> behave in behaviours)

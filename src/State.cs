@@ -52,4 +52,7 @@ public class State
 
     }
 
+    protected static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Object.Instantiate(original, position, rotation); }
+    protected static void Destroy(Object obj) { Object.Destroy(obj); }
+
 }

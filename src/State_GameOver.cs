@@ -25,7 +25,7 @@ public class State_GameOver : State
 	
 	public override void onStateEnter()
 	{
-		
+		createGUI();
 	}
 	
 	
@@ -46,9 +46,18 @@ public class State_GameOver : State
 	
 	public void createGUI()
 	{
-		
-		
-		
+		title = EvilGuiLabel.create("GAMEOVER.title", CatalogManager.Self["GAMEOVER_TITLE"], 0f, 0.2f);
+		next = EvilGuiLabel.create("GAMEOVER.next", CatalogManager.Self["GAMEOVER_NEXT"], 0f, 0.5f);
+		reply = EvilGuiLabel.create("GAMEOVER.reply", CatalogManager.Self["GAMEOVER_REPLY"], 0f, 0.65f);
+		foreach (EvilGuiLabel lb in new EvilGuiLabel[] { title, next, reply })
+		{
+			lb.setCoordsType(EvilGuiComponent.CoordsType.Relative);
+			lb.setSkin("GAME_MenuButton");
+			lb.setAlignment(EvilGuiComponent.Align.Top, EvilGuiComponent.Align.Middle);
+			lb.setFontSize(0.1f);
+		}
+		next.registerDelegate("onMouseUp", next_CB);
+		reply.registerDelegate("onMouseUp", reply_CB);
 	}
 	
 	public void next_CB(Vector3 pos, EvilGuiComponent sender)

@@ -281,7 +281,7 @@ public class State_Game_SCENA1 : State
 				
 				
 				LM.objectsObjs[denteID].transform.position = end.position;
-				LM.characterBehaviours[denteID].PlayAnim("DENTE");
+				LM.objectBehaviours[denteID].PlayAnim("DENTE");
 				
 				CameraMan.S.SetTargetToFollow(dente);
 				CameraMan.S.smoothFollowTime = 0.3f;

@@ -1,9 +1,7 @@
-using com.dalroVan.utils;
 using UnityEngine;
 using System.Collections.Generic;
 using pumpkin.swf;
 using pumpkin;
-using com.dalroVan.CaveMan;
 using System;
 
 public class State_Game_SCENA2 : State 

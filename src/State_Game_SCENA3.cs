@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.XPath;
 
-using SpaghettiMachine;
 
 public class State_Game_SCENA3 : State {
 	
