@@ -256,7 +256,7 @@ public class EvilAudioManager : MonoBehaviour
         camPos = Camera.main.transform.position;
 
         // release sfx when not used anymore
-        for (int i = 0; i < usedSFX.Count; i++)
+        for (int i = usedSFX.Count - 1; i >= 0; i--)
         {
             // A channel counts as finished once its source stops playing, whether its clip ended
             // or StopSfx or StopAllSfxs stopped it; a looping effect stays in use until it is
@@ -644,7 +644,7 @@ public class EvilAudioManager : MonoBehaviour
     /// <param name='_loop'>
     /// play sfx in a loop.
     /// </param>
-    public void PlaySFX(String _filename, String _groupName, float _volumePercent, float _randomPitchVar, float _pan, bool _loop = false)
+    public void PlaySFX(String _filename, String _groupName, float _volumePercent, float _randomPitchVar, float _pan = 0, bool _loop = false)
     {
         // Flat playback: position zero, 2D blend and no doppler, with the stereo pan and volume
         // percent passed through.

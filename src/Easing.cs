@@ -150,13 +150,13 @@ public class Easing {
 		if (onProgressFloat != null) onProgressFloat(this, val.x);
 		if (onProgressVector3 != null) onProgressVector3(this, val);
 		if (!end) return;
-		if (onComplete != null) onComplete();
 		if (loop == EasingLoopType.None) {
 			EasingManager.remove(this);
 			if (next != null) next.waiting = false;
-			return;
+		} else {
+			elapsed -= time;
+			if (loop == EasingLoopType.PingPong) backwards = !backwards;
 		}
-		elapsed -= time;
-		if (loop == EasingLoopType.PingPong) backwards = !backwards;
+		if (onComplete != null) onComplete();
 	}
 }

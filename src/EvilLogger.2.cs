@@ -209,7 +209,7 @@ public class SocketLogger : GenericLogger
 		switch(_mode)
 		{
 			case LogMode.info:
-				mySend(myWhiteB+end+_toLog.ToString());
+				mySend(myWhiteB+_toLog.ToString());
 			break;
 
 			case LogMode.debug:

@@ -177,9 +177,6 @@ public class GesturesTracker : MonoBehaviour
 
 			}
 
-			if (holdCounter <= 0) {
-				holdRecording	= false;
-			}
 			
 			
 			touch = new Touch();

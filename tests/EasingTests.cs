@@ -53,6 +53,12 @@ public class EasingTests {
 		e.setOnEasingProgressFloat((es, v) => got = v);
 		Run(1, 0.5f);
 		Assert.Equal(curve.Evaluate(0.5f) * 10, got, 3);
+		Easing s = Easing.easeVector3(Vector3.zero, Vector3.zero, 1, EasingType.SplinePath);
+		s.spline = new CRSpline(Vector3.zero, Vector3.zero, new Vector3(2, 2, 0), new Vector3(4, 0, 0), new Vector3(4, 0, 0));
+		Vector3 at = Vector3.zero;
+		s.setOnEasingProgressVector3((es, v) => at = v);
+		Run(1, 0.5f);
+		Assert.Equal(s.spline.Interp(0.5f), at);
 	}
 
 	static float Sample(EasingType t, float at) {

@@ -1,16 +1,15 @@
 // Stand-in for the Spaghetti node-graph machine plug-in: a panel (node) of a graph.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Spaghetti {
 	public class Panel {
 		public int miUniqueID;
-		public List<Slot> mSlots = new List<Slot>();
+		internal List<Slot> mSlots = new List<Slot>();
 		protected SpaghettiMachine mMachine;
 		protected string mType;
 		protected Dictionary<string, object> mVariables = new Dictionary<string, object>();
 
-		public Panel(SpaghettiMachine machine, int id, string type) {
+		internal Panel(SpaghettiMachine machine, int id, string type) {
 			mMachine = machine;
 			miUniqueID = id;
 			mType = type;

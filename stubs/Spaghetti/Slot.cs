@@ -6,12 +6,12 @@ using UnityEngine;
 namespace Spaghetti {
 	public class Slot {
 		public Panel mParent;
-		public bool mIsOutput;
-		public List<Slot> mLinks = new List<Slot>();
+		internal bool mIsOutput;
+		internal List<Slot> mLinks = new List<Slot>();
 		protected string mLabel;
 		protected string mData;
 
-		public Slot(Panel parent, string label, bool isOutput, string data) {
+		internal Slot(Panel parent, string label, bool isOutput, string data) {
 			mParent = parent;
 			mLabel = label;
 			mIsOutput = isOutput;

@@ -67,6 +67,7 @@ namespace UnityEngine {
 			Application.Reset();
 			PlayerPrefs.Reset();
 			Resources.Reset();
+			GUI.focusedControl = -1;
 		}
 
 		static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.enabled && mb.go.activeInHierarchy; }

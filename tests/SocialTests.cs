@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// JOBS 36: sharing and analytics through the sign-in and analytics stand-ins (no session here).
+public class SocialTests {
+	readonly List<string> log = new List<string>();
+
+	public SocialTests() {
+		Frames.Reset();
+		Application.RegisterLogCallback((text, trace, type) => log.Add(text));
+	}
+
+	[Fact]
+	public void LoginAndPostWithoutSessionAsksForReadPermissionsAndPostsNothing() {
+		FacebookMB.init();
+		FacebookMB.loginAndPost("caption", "message");
+		Assert.Contains("Lumos.Event Facebook_Share True", log);
+		Assert.Contains("Lumos.Event Player_Facebook_Share False", log);
+		Assert.Contains("Session not valid, calling loginwithreadpermsissions", log);
+		Assert.Contains(log, l => l.StartsWith("FacebookAndroid.loginWithReadPermissions user_games_activity"));
+		Assert.DoesNotContain(log, l => l.StartsWith("FacebookAndroid.showDialog"));
+	}
+
+	[Fact]
+	public void FaceBookTestLoginButtonShowsLoginFail() {
+		new GameObject("facebook").AddComponent<FaceBookTest>();
+		Frames.Step(0.02f);
+		Assert.Contains(GUI.drawn, d => d.text == "last response: none");
+		Input.SetMousePosition(new Vector3(70, Screen.height - 25, 0));
+		Input.SetMouseButton(0, true);
+		Frames.Step(0.02f);
+		Input.SetMouseButton(0, false);
+		Frames.Step(0.02f);
+		Frames.Step(0.02f);
+		Assert.Contains(GUI.drawn, d => d.kind == "Label" && d.text == "Login Fail");
+	}
+}

@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// JOBS 22 to 25: units in the world, their AI graphs, sensors and movers, unit programs.
+public class SpaghettiTests {
+	const string Script = @"
+		seq = ''
+		calls = ''
+		pings = 0
+		shortcuts = 0
+		function SetupGameWorld() setup = true end
+		function shortcut() shortcuts = shortcuts + 1 end
+		function onSpawn_drone(unit) spawned = unit.gameUnitID end
+		function initSender(unit, panel) initBy = panel:GetPanelType() end
+		function seqA() seq = seq .. 'A' end
+		function seqB() seq = seq .. 'B' end
+		function ping() pings = pings + 1 end
+		function enemyIn() calls = calls .. 'enemyIn ' end
+		function friendIn() calls = calls .. 'friendIn ' end
+		function friendOut() calls = calls .. 'friendOut ' end";
+
+	public SpaghettiTests() {
+		GuiScene.Build();
+		GuiScene.ToResources("AI");
+		GameOptions o = GameOptions.Self;
+		o.aiFilesPath = "TestAI";
+		o.aiStartingPanelName = "Init";
+		o.gameUnitsPath = "Units/";
+		o.defaultPoolerSize = 1;
+		o.defaultPoolerIncrement = 1;
+		GameObject game = new GameObject("Game");
+		game.AddComponent<EvilLogger>().loggingProfile = new GameObject("Profile").AddComponent<GenericLogger>().transform;
+		// Console's Awake makes the command table and the Lua interpreter reads EvilGameManager; neither starts
+		game.AddComponent<Console>().enabled = false;
+		game.AddComponent<EvilGameManager>().enabled = false;
+		typeof(LuaManager).GetField("_gameLua", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		LuaManager.getGameLua().DoString(Script);
+		MessageDispatcher.init();
+		GameUnitFactory.init();
+		GameUnitFactory.Self.addGameUnit("drone", "drone", "Drone");
+		ResourceManager.gameObjectsBlueprints = null;
+		ResourceManager.freeGameObjectPool = null;
+		ResourceManager.usedGameObjectPool = null;
+		ResourceManager.poolIncrements = null;
+		ResourceManager.init();
+		// the unit's prefab, out of the way of the rays; Hit is the shot's hit effect
+		GameObject prefab = new GameObject("drone");
+		prefab.transform.position = new Vector3(0, -1000, 0);
+		prefab.AddComponent<BoxCollider>();
+		prefab.AddComponent<Rigidbody>();
+		ResourceManager.gameObjectsBlueprints["Units/drone"] = prefab;
+		ResourceManager.gameObjectsBlueprints["Hit"] = new GameObject("Hit");
+	}
+
+	static GameUnit Spawn(Vector3 pos, string ai = null) {
+		GameUnit u = GameUnitFactory.instantiateGameUnit("drone", pos, Quaternion.identity);
+		if (ai != null) u.setSpaghettiAI(ai);
+		return u;
+	}
+
+	static void Run(float seconds) {
+		for (int i = Mathf.RoundToInt(seconds / 0.05f); i > 0; i--) Frames.Step(0.05f);
+	}
+
+	static object Lua(string name) { return LuaManager.getGameLua()[name]; }
+
+	static void Near(Vector3 expected, Vector3 got) {
+		Assert.True((expected - got).magnitude < 1e-3f, expected + " != " + got);
+	}
+
+	static List<string> Sent(GameUnit to) {
+		List<string> got = new List<string>();
+		foreach (mds m in MessageDispatcher.messages)
+			if (m.rec == to) got.Add(m.mes.messageType + " " + m.mes.messageDataString);
+		return got;
+	}
+
+	[Fact]
+	public void UnitFromBlueprintThroughThePoolThenFreed() {
+		GameUnit u = Spawn(new Vector3(1, 2, 3));
+		GameObject body = u.gameObject;
+		int id = u.getID();
+		Near(new Vector3(1, 2, 3), body.transform.position);
+		Assert.Same(u, body.GetComponent<GameUnitConnector>().gameUnit);
+		Assert.Same(u, MessageDispatcher.units[id]);
+		Assert.True(MessageDispatcher.isTagged(u, "drone"));
+		Assert.Equal("drone", Lua("spawned"));
+
+		GameUnitFactory.freeGameUnit(u);
+		Frames.Step(0.05f);
+		Assert.False(MessageDispatcher.units.ContainsKey(id));
+		Assert.Null(body.GetComponent<GameUnitConnector>());
+		Assert.Same(body, Spawn(Vector3.zero).gameObject);
+		Assert.Null(GameUnitFactory.instantiateGameUnit("nobody", Vector3.zero, Quaternion.identity));
+
+		// a unit placed in the scene keeps its own object and place
+		GameObject placed = new GameObject("placed");
+		placed.SetActive(false);
+		placed.transform.position = new Vector3(5, 0, 0);
+		placed.AddComponent<GameUnitAutoInit>().GameUnitID = "drone";
+		placed.SetActive(true);
+		Assert.Equal("drone", placed.GetComponent<GameUnitConnector>().gameUnit.gameUnitID);
+		Near(new Vector3(5, 0, 0), placed.transform.position);
+	}
+
+	[Fact]
+	public void GamePlayManagerSpawnsOnTheTerrainAndNearThePlayer() {
+		new GameObject("Terrain").AddComponent<TheTerrain2>();
+		GameObject ground = new GameObject("Ground");
+		ground.layer = 12;
+		ground.transform.position = new Vector3(0, 4.5f, 0);
+		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		GamePlayManager game = new GameObject("GamePlay").AddComponent<GamePlayManager>();
+
+		GamePlayManager.player = game.spawnGameUnit("drone", 2, 3, 1, 0, 90, 0);
+		Near(new Vector3(2, 6, 3), GamePlayManager.player.gameObject.transform.position);
+		GameUnit near = game.spawnGameUnitPlayerRelative("drone", 0, 1, 2);
+		Near(new Vector3(4, 6, 3), near.gameObject.transform.position);
+	}
+
+	[Fact]
+	public void ShortcutButtonCallsItsLuaFunction() {
+		GamePlayManager game = new GameObject("GamePlay").AddComponent<GamePlayManager>();
+		GamePlayManager.initializeGamePlay();
+		Assert.Equal(true, Lua("setup"));
+		ResourceManager.pooledTextures["Icon"] = new Texture2D(32, 32);
+		game.addShortcutButton("shortcut", "Icon");
+		GuiScene.Step(2);
+		GuiScene.Click((EvilGuiImage)UnityEngine.Object.FindObjectOfType(typeof(EvilGuiImage)));
+		Assert.Equal(1, Convert.ToInt32(Lua("shortcuts")));
+	}
+
+	[Fact]
+	public void GraphFromTheOptionsPathRunsInitDelaySendReceiveAndChangeStat() {
+		GameUnit listener = Spawn(Vector3.zero, "Listener");
+		listener.tag("Listener");
+		Spawn(new Vector3(5, 0, 0), "Sender");
+		Run(0.5f);
+		Assert.Equal("Init", Lua("initBy"));
+		Assert.Equal(0f, listener["Attributes"]["Mood"].valueF);
+		Run(1f);
+		Assert.Equal(7.5f, listener["Attributes"]["Mood"].valueF);
+	}
+
+	[Fact]
+	public void SequencerCyclesItsOutputsAndWrapsAtAnUnlinkedOne() {
+		GameUnit u = Spawn(Vector3.zero, "Sequencer");
+		Run(0.2f);
+		for (int i = 0; i < 2; i++) {
+			u.connector.FindPanelByType("Sequencer").Activate();
+			Run(0.1f);
+		}
+		Assert.Equal("ABA", Lua("seq"));
+	}
+
+	[Fact]
+	public void DisablerDeactivatesTheLinkedPanels() {
+		GameUnit u = Spawn(Vector3.zero, "Disabler");
+		Run(0.2f);
+		foreach (string m in new[] { "PING", "PING", "STOP", "PING" }) {
+			MessageDispatcher.Self.sendMessage(-1, u.getID(), m, "");
+			Run(0.1f);
+		}
+		Assert.Equal(2, Convert.ToInt32(Lua("pings")));
+	}
+
+	[Fact]
+	public void TriggerHandsTheEnteringUnitToSetTargetAndTheLeavingOneToSetGameUnitVar() {
+		GameUnit guard = Spawn(Vector3.zero, "Trigger");
+		SimpleMover mover = guard.gameObject.AddComponent<SimpleMover>();
+		GameUnit visitor = Spawn(new Vector3(1, 0, 0));
+		Collider body = visitor.gameObject.GetComponent<Collider>();
+		Run(0.2f);
+		guard.gameObject.SendMessage("OnTriggerEnter", body);
+		Run(0.1f);
+		Assert.Same(visitor.connector, mover.targetUnit);
+		mover.targetUnit = null;
+		guard.gameObject.SendMessage("OnTriggerExit", body);
+		Run(0.1f);
+		Assert.Same(visitor.connector, mover.targetUnit);
+	}
+
+	[Fact]
+	public void SensorTriggerReportsEnemiesAndFriendsToTheGraph() {
+		GameUnit watcher = Spawn(Vector3.zero, "Sensors");
+		watcher["Sensors"]["EnemySensorRange"].valueF = 4;
+		Sensors sensors = watcher.gameObject.AddComponent<Sensors>();
+		sensors.enemyTags.Add("Enemy");
+		GameUnit foe = Spawn(new Vector3(2, 0, 0)), pal = Spawn(new Vector3(-2, 0, 0));
+		foe.tag("Enemy");
+		pal.tag("Ally");
+		Run(0.2f);
+		Assert.Equal(4f, sensors.sensorTrigger.radius);
+		Assert.Equal(new[] { "Ally" }, sensors.friendTags);
+		Assert.Equal(new[] { "Enemy" }, sensors.enemyTags);
+
+		// the test plays the physics engine: contacts reach the sensor's trigger object
+		GameObject trigger = sensors.sensorTrigger.gameObject;
+		trigger.SendMessage("OnTriggerEnter", foe.gameObject.GetComponent<Collider>());
+		trigger.SendMessage("OnTriggerEnter", pal.gameObject.GetComponent<Collider>());
+		trigger.SendMessage("OnTriggerExit", pal.gameObject.GetComponent<Collider>());
+		Run(0.1f);
+		Assert.Equal(new[] { foe.connector }, sensors.enemyInRange);
+		Assert.Empty(sensors.friendInRange);
+		Assert.Equal(new[] { "ENEMYINRANGE ENTER", "FRIENDINRANGE ENTER", "FRIENDINRANGE EXIT" }, Sent(watcher));
+		Assert.Equal("enemyIn friendIn friendOut ", Lua("calls"));
+	}
+
+	[Fact]
+	public void ShotWithinRangeDamagesTheTargetUntilItDies() {
+		GameUnit shooter = Spawn(Vector3.zero), target = Spawn(new Vector3(0, 0, -5));
+		StatGroup shoot = shooter["Shoot"];
+		shoot["Range"].valueF = 10;
+		shoot["RateOfFire"].valueF = 1;
+		shoot["Damage"].valueF = 6;
+		shoot["Charge"].valueF = -1;
+		shoot["ImpactForce"].valueF = 2;
+		shoot.setStat("HitEffect", "Hit");
+		target["Attributes"]["Life"].valueF = 10;
+		SimpleMover gun = shooter.gameObject.AddComponent<SimpleMover>();
+		target.gameObject.AddComponent<SimpleMover>();
+		Frames.Step(0.05f);
+
+		gun.objectShoot();
+		Assert.Equal(4f, target["Attributes"]["Life"].valueF);
+		Near(new Vector3(0, 0, -2), target.gameObject.GetComponent<Rigidbody>().velocity);
+		gun.objectShoot();
+		Assert.Equal(new[] { "HIT ", "DIE " }, Sent(target));
+
+		target.gameObject.transform.position = new Vector3(0, 0, -15);
+		gun.objectShoot();
+		Assert.Equal(-2f, target["Attributes"]["Life"].valueF);
+	}
+
+	[Fact]
+	public void MoverPanelsDriveTheSimpleMover() {
+		new GameObject("Terrain").AddComponent<TheTerrain2>();
+		GameUnit u = Spawn(Vector3.zero, "Mover");
+		u.gameObject.AddComponent<SimpleMover>();
+		Run(1f);
+		Rigidbody body = u.gameObject.GetComponent<Rigidbody>();
+		Assert.False(body.useGravity);
+		Near(new Vector3(0, 3, 0), body.velocity);
+		float z = u.gameObject.transform.position.z;
+		Run(1f);
+		Assert.Equal(z + 2f, u.gameObject.transform.position.z, 3);
+	}
+
+	[Fact]
+	public void CompilerShowsTheProgramWritesTheChoicesBackAndSendsProgram() {
+		GameUnit u = Spawn(Vector3.zero);
+		Texture2D[] pictures = { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		GameObject glyph = new GameObject("Glyph");
+		glyph.AddComponent<GliphController>().gliphs = pictures;
+		glyph.AddComponent<MeshRenderer>().materials = new Material[] { new Material((Shader)null), new Material((Shader)null) };
+		CompilerController compiler = new GameObject("Compiler").AddComponent<CompilerController>();
+		compiler.gliphGameObject = glyph;
+		Frames.Step(0.05f);
+
+		compiler.activate(u.connector);
+		compiler.activate(u.connector);
+		Run(3.1f);
+		GliphController[] shown = compiler.GetComponentsInChildren<GliphController>();
+		Assert.Equal(4, shown.Length);
+		Assert.Same(pictures[4], shown[0].renderer.materials[1].GetTexture("_MainTex"));
+		Assert.True(shown[3].hv);
+		shown[0].changeGliph();
+		shown[2].changeGliph();
+		shown[2].changeGliph();
+
+		compiler.deactivate();
+		Assert.Equal(new[] { 0, 4, 1, 4 }, u.connector.myScript.nodes.ConvertAll(n => n.module.type));
+		Assert.Equal(new[] { "PROGRAM " }, Sent(u));
+		Run(3.1f);
+		Assert.Empty(compiler.GetComponentsInChildren<GliphController>());
+	}
+}
