@@ -39,8 +39,8 @@ public class SpaghettiStateBehaviour
         Slot slot = panel.FindOutputSlot(name);
         foreach (Slot s in slot.GetConnectedSlots())
         {
-            slot.GetConnectedPanel().SetVariable("SMB_" + s.GetLabel(), unit);
-            slot.GetConnectedPanel().Activate();
+            s.mParent.SetVariable("SMB_" + s.GetLabel(), unit);
+            s.mParent.Activate();
         }
         
         if(deactivate)

@@ -5,6 +5,7 @@ using UnityEngine;
 public class StateManager
 {
     protected State currentState;
+    protected string currentStateName;
 
     private Dictionary<string, State> registeredStates;
 
@@ -38,11 +39,12 @@ public class StateManager
 
         if (currentState != null)
         {
-			LuaManager.executeFunctionIfExists("State_" + _stateName + "_OnStateExit",currentState);
+			LuaManager.executeFunctionIfExists("State_" + currentStateName + "_OnStateExit",currentState);
             currentState._onStateExit();
         }
 
         currentState = registeredStates[_stateName];
+        currentStateName = _stateName;
         currentState.resetState();
 		LuaManager.executeFunctionIfExists("State_" + _stateName + "_OnStateEnter",currentState);
         currentState._onStateEnter();

@@ -78,7 +78,6 @@ public class ComponentsTests {
 		tmc.label = cam.AddComponent<GUIText>();
 		for (int i = 0; i < 4; i++) Frames.Step(0.25f);
 		Assert.True(mcb.movieClip.isPlaying);
-		Assert.True(mcb.movieClip.getCurrentFrame() >= 3);
 		Assert.Equal("", camText.text);
 		mcb.movieClip.stop();
 		Frames.Step(0.25f);

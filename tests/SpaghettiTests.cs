@@ -184,6 +184,16 @@ public class SpaghettiTests {
 	}
 
 	[Fact]
+	public void PropagatedUnitReachesEveryLinkedPanel() {
+		Spaghetti.SpaghettiMachine machine = new GameObject("Graph").AddComponent<Spaghetti.SpaghettiMachine>();
+		machine.LoadFromTextAsset(Resources.Load("TestAI/FanOut") as TextAsset);
+		GameUnit unit = Spawn(Vector3.zero);
+		new SpaghettiStateBehaviour().propagateGameUnit(machine.FindPanelByType("Trigger"), unit, "EnteredGameUnit", false);
+		Assert.Same(unit, machine.FindPanelByType("SetTarget").GetVariable("SMB_Target"));
+		Assert.Same(unit, machine.FindPanelByType("SetGameUnitVar").GetVariable("SMB_Friend"));
+	}
+
+	[Fact]
 	public void SensorTriggerReportsEnemiesAndFriendsToTheGraph() {
 		GameUnit watcher = Spawn(Vector3.zero, "Sensors");
 		watcher["Sensors"]["EnemySensorRange"].valueF = 4;

@@ -8,16 +8,18 @@ using Xunit;
 
 /** @brief Boots the main scene through the start's builder and drives it with the start's commands. */
 public static class MainSceneRun {
+	static readonly string dataRoot = Path.Combine(Path.GetTempPath(), "host-tests");
+
 	public static string NewDataPath() {
-		return Path.Combine(Path.GetTempPath(), "host-tests", Guid.NewGuid().ToString("N"));
+		return Path.Combine(dataRoot, Guid.NewGuid().ToString("N"));
 	}
 
 	static void SetStatic(Type t, string field, object value) {
 		t.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
 	}
 
-	/** @brief A clean engine and game statics, prefs read from dataPath, the scene built, 1 s played. */
-	public static void Boot(string dataPath) {
+	/** @brief A clean engine and the game's statics that outlive a scene cleared. */
+	static void Clear() {
 		Frames.Reset();
 		SetStatic(typeof(LuaManager), "_gameLua", null);
 		SetStatic(typeof(Console), "opened", false);
@@ -26,6 +28,18 @@ public static class MainSceneRun {
 		EvilPlayerPrefs.data = new Dictionary<string, string>();
 		GesturesTracker.flushGestures();
 		InputDirector.focus = null;
+	}
+
+	/** @brief Cleared as at a test's start, the data folders deleted. */
+	public static void Reset() {
+		Clear();
+		Application.persistentDataPath = null;
+		if (Directory.Exists(dataRoot)) Directory.Delete(dataRoot, true);
+	}
+
+	/** @brief Prefs read from dataPath, the main scene built by the start, 1 s played. */
+	public static void Boot(string dataPath) {
+		Clear();
 		Application.persistentDataPath = dataPath;
 		MainScene.Build();
 		Wait(1f);
@@ -64,8 +78,10 @@ public static class MainSceneRun {
 	public static string ConsoleText() { return ((EvilGuiLabel)Gui("Console.Label")).text; }
 }
 
-public class StartTests {
+public class StartTests : IDisposable {
 	static readonly CatalogManager c = CatalogManager.Self;
+
+	public void Dispose() { MainSceneRun.Reset(); }
 
 	static string Text(string id) { return ((EvilGuiLabel)MainSceneRun.Gui(id)).text; }
 
@@ -136,17 +152,21 @@ public class StartTests {
 	}
 
 	[Fact]
-	public void LevelSelectionShowsTheLoadingLabelAfterALevelClick() {
+	public void LevelSelectionGoesBackAndShowsTheLoadingLabelAfterALevelClick() {
 		MainSceneRun.Boot(MainSceneRun.NewDataPath());
 		MainSceneRun.Click(MainSceneRun.Label(c["MENU_START"]));
 		Assert.Equal(c["SELLIV"], Text("LevelSelection.titolo"));
+		MainSceneRun.Click(MainSceneRun.Label(c["MAINMENU"]));
+		Assert.Null(MainSceneRun.Gui("LevelSelection.titolo"));
+		MainSceneRun.Wait(1f);
+		MainSceneRun.Click(MainSceneRun.Label(c["MENU_START"]));
 		Assert.Null(MainSceneRun.Label("LOADING..."));
 		MainSceneRun.Click("LevelSelection.btn2");
 		Assert.NotNull(MainSceneRun.Label("LOADING..."));
 	}
 
 	[Fact]
-	public void StoreReachedByLuaBuysOnceRefusesTooDearAndTurnsPortraits() {
+	public void StoreReachedByLuaBuysOnceRefusesTooDearTurnsPortraitsAndGoesBack() {
 		MainSceneRun.Boot(MainSceneRun.NewDataPath());
 		Program.Do("key F1");
 		MainSceneRun.ConsoleLine("lua StateManager:changeToState(\"Store\")");
@@ -172,6 +192,10 @@ public class StartTests {
 		Assert.Equal("Infermiera", Text("StoreGui.characterName"));
 		MainSceneRun.Click("StoreGui.prev");
 		Assert.Equal("Soccorritore", Text("StoreGui.characterName"));
+		MainSceneRun.Click("StoreGui.backLabel");
+		MainSceneRun.Wait(2f);
+		Assert.Null(MainSceneRun.Gui("StoreGui.kit"));
+		Assert.NotNull(MainSceneRun.Gui("MainMenuIcons.Facebook"));
 	}
 
 	[Fact]

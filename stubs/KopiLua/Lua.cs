@@ -20,7 +20,7 @@ namespace KopiLua.Lua {
 		public lua_TValue[] stack = new lua_TValue[0];
 
 		/** leaves the message on the stack, as the failed call left it, and makes the exception to throw */
-		public LuaException raise(string message) {
+		internal LuaException raise(string message) {
 			lua_TValue tVal = new lua_TValue();
 			tVal.value.p = message;
 			stack = new lua_TValue[] { tVal };

@@ -1,6 +1,5 @@
 // Stand-in for the LuaInterface library, handing on to NLua: an interpreter with global get/set,
 // DoString and GetFunction; script errors raise KopiLua.Lua.LuaException with the message on luaState.
-using System;
 
 namespace LuaInterface {
 	public class Lua {
