@@ -386,7 +386,7 @@ public class EvilGuiPanel : EvilGuiComponent {
 	
 	public override void setColor(Color _color){
 		newColor = _color;
-		if (renderer.material != null) renderer.material.SetColor("_Color",newColor);
+		renderer.material.SetColor("_Color",newColor);
 	}
 	
 	public override Color getColor(){

@@ -10,7 +10,7 @@ static class GuiScene {
 		"EvilConsole", "EvilConsoleInputArea", "GAME_MenuButton", "GAME_Message_Text", "Dialog_Box", "Dialog_Label" };
 
 	public static EvilGui Build() {
-		Frames.Reset();
+		MainSceneRun.Clear();
 		ToResources("Gui");
 		Camera cam = new GameObject("GuiCamera").AddComponent<Camera>();
 		cam.orthographic = true;

@@ -19,7 +19,7 @@ public static class MainSceneRun {
 	}
 
 	/** @brief A clean engine and the game's statics that outlive a scene cleared. */
-	static void Clear() {
+	public static void Clear() {
 		Frames.Reset();
 		SetStatic(typeof(LuaManager), "_gameLua", null);
 		SetStatic(typeof(Console), "opened", false);

@@ -106,6 +106,8 @@ namespace UnityEngine {
 		}
 
 		Material Own(int i) {
+			// A renderer with no material draws with the engine's default one, which reads back here.
+			if (i == 0 && (shared.Length == 0 || !shared[0])) SetSlot(0, new Material((Shader)null) { name = "Default-Material" }, true);
 			if (i >= shared.Length) return null;
 			if (!owned[i] && shared[i]) shared[i] = new Material(shared[i]) { name = shared[i].name + " (Instance)" };
 			owned[i] = true;
