@@ -7,7 +7,6 @@ public class AudioTests {
 
 	public AudioTests() {
 		Frames.Reset();
-		GuiScene.ToResources("Audio");
 		GameObject log = new GameObject("Logger");
 		log.AddComponent<EvilLogger>().loggingProfile = log.transform;
 		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";

@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 // Builds what the GUI needs: a GUI camera, EvilGui with one skin per name and the test BMFont
-// (tests/Data/Gui, put where Resources finds it), easings, gestures and game options.
+// (tests/Data/Resources/TestGui), easings, gestures and game options.
 static class GuiScene {
 	static readonly string[] skinNames = { "Generic", "EvilGuiText", "EvilGuiButton", "ImageButton", "Window", "Window-Modal-BG",
 		"EvilConsole", "EvilConsoleInputArea", "GAME_MenuButton", "GAME_Message_Text", "Dialog_Box", "Dialog_Label" };
 
 	public static EvilGui Build() {
 		MainSceneRun.Clear();
-		ToResources("Gui");
 		Camera cam = new GameObject("GuiCamera").AddComponent<Camera>();
 		cam.orthographic = true;
 		GameObject go = new GameObject("EvilGui");
@@ -39,16 +37,6 @@ static class GuiScene {
 		options.menuInterMenuDelay = 0.1f;
 		GesturesTracker.flushGestures();
 		return gui;
-	}
-
-	/** @brief Copies tests/Data/AREA into the Resources folder beside the binaries as TestAREA, where Resources.Load looks. */
-	public static void ToResources(string area) {
-		string from = Path.Combine(AppContext.BaseDirectory, "Data", area);
-		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) {
-			string to = Path.Combine(AppContext.BaseDirectory, "Resources", "Test" + area, Path.GetRelativePath(from, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to, true);
-		}
 	}
 
 	static EvilGuiSkinState State() {

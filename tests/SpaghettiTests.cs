@@ -24,7 +24,6 @@ public class SpaghettiTests {
 
 	public SpaghettiTests() {
 		GuiScene.Build();
-		GuiScene.ToResources("AI");
 		GameOptions o = GameOptions.Self;
 		o.aiFilesPath = "TestAI";
 		o.aiStartingPanelName = "Init";
