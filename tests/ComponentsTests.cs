@@ -84,4 +84,34 @@ public class ComponentsTests {
 		Assert.Equal(1.25f.ToString(), camText.text);
 		Assert.Equal(1.25f.ToString(), tmc.label.text);
 	}
+
+	[Fact]
+	public void VersionInfoShowsTheLinesItIsSetToShow() {
+		GuiScene.Build();
+		VersionInfo v = new GameObject("version").AddComponent<VersionInfo>();
+		v.version = "v1.2";
+		v.showFPS = v.showVERSION = v.showRESOLUTION = v.showQUALITY = true;
+		GuiScene.Step(5, 0.25f);
+		Assert.Equal("FPS:5 (5)\nv1.2\nRES:1024x768\nQL: " + QualitySettings.GetQualityLevel() + " LOD: 600", v.label.text);
+		v.showQUALITY = v.showRESOLUTION = false;
+		GuiScene.Step(3, 0.5f);
+		Assert.Equal("FPS:3 (4)\nv1.2", v.label.text);
+		v.showFPS = false;
+		GuiScene.Step(1);
+		Assert.Equal("v1.2", v.label.text);
+	}
+
+	[Fact]
+	public void SceneManagerInTestModeInstantiatesItsScenePrefab() {
+		SceneManager idle = new GameObject("idle").AddComponent<SceneManager>();
+		GameObject go = new GameObject("scenes");
+		go.SetActive(false);
+		SceneManager test = go.AddComponent<SceneManager>();
+		test.testMode = true;
+		go.SetActive(true);
+		Frames.Step(0.02f);
+		Assert.Null(idle.currentScene);
+		Assert.Equal("CAMPETTO(Clone)", test.currentScene.name);
+		Assert.Same(test.currentScene, GameObject.Find("CAMPETTO(Clone)"));
+	}
 }

@@ -206,4 +206,28 @@ public class LoggingTests : IDisposable {
 
 		Assert.Equal("[ERROR]\t\tlog me now\n[DEBUG]\t\tlog me now\n", LogScene.Read(f.fileName));
 	}
+
+	[Fact]
+	public void EvilConsoleLoggerWritesAcceptedModesToTheConsole() {
+		EvilGui gui = GuiScene.Build();
+		GameObject go = new GameObject("Console");
+		go.SetActive(false);
+		Console console = go.AddComponent<Console>();
+		console.showConsole = true;
+		console.toggleKey = KeyCode.F1;
+		go.SetActive(true);
+		GameObject profile = new GameObject("profile");
+		LogScene.Logger<EvilConsoleLogger>(profile, true, false, true, true);
+		LogScene.Make(false, profile);
+		Console.setLogLevel(ConsoleLogLevel.DebugMessage);
+		EvilLogger.log("i");
+		EvilLogger.log("d", LogMode.debug);
+		EvilLogger.log("w", LogMode.warning);
+		EvilLogger.log("e", LogMode.error);
+		Console.setLogLevel(ConsoleLogLevel.Info);
+		Input.SetKey(KeyCode.F1, true);
+		Input.SetKey(KeyCode.F1, false);
+		GuiScene.Step(3);
+		Assert.Equal("[INFO] i\n[WARNING] w\n[ERROR] e\n", gui.getComponent<EvilGuiLabel>("Label").text);
+	}
 }

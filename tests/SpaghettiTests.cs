@@ -258,6 +258,79 @@ public class SpaghettiTests {
 		Assert.Equal(z + 2f, u.gameObject.transform.position.z, 3);
 	}
 
+	static SimpleMover Mover(GameUnit u, float maxSpeed) {
+		u["Movement"]["MaxAcceleration"].valueF = 10;
+		u["Movement"].setStat("MaxSpeed", maxSpeed);
+		SimpleMover m = u.gameObject.AddComponent<SimpleMover>();
+		Frames.Step(0.05f);
+		return m;
+	}
+
+	[Fact]
+	public void ChaserHoversOverTheTerrainSeeksAndFacesItsTarget() {
+		new GameObject("Terrain").AddComponent<TheTerrain2>();
+		GameObject ground = new GameObject("Ground");
+		ground.layer = 12;
+		ground.transform.position = new Vector3(0, 4.5f, 0);
+		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		GameUnit chaser = Spawn(Vector3.zero), prey = Spawn(new Vector3(10, 8, 0));
+		chaser["Movement"]["HoveringHeight"].valueF = 3;
+		chaser["Movement"]["HoveringChangeTime"].valueF = 1;
+		chaser["Movement"]["HoveringChangeSpeed"].valueF = 2;
+		Mover(chaser, 1).targetUnit = prey.connector;
+		chaser.setSpaghettiAI("Chase");
+		Run(3f);
+		Transform t = chaser.gameObject.transform;
+		Assert.Equal(8f, t.position.y, 1);
+		Near(new Vector3(1, 0, 0), chaser.gameObject.GetComponent<Rigidbody>().velocity);
+		// it turns its back (the shooting side, -forward) to the target
+		Assert.True(Vector3.Angle(-t.forward, prey.gameObject.transform.position - t.position) < 1f);
+	}
+
+	[Fact]
+	public void SeekStopsInItsRadiusAndOutranksFollowPlayerFleeAndWanderPush() {
+		new GameObject("Terrain").AddComponent<TheTerrain2>();
+		GameUnit u = Spawn(Vector3.zero), other = Spawn(new Vector3(3, 0, 0));
+		new GameObject("Player_FP2").transform.position = new Vector3(0, 5, -10);
+		SimpleMover m = Mover(u, 1);
+		Rigidbody body = u.gameObject.GetComponent<Rigidbody>();
+		m.targetUnit = other.connector;
+		m.seek = m.followPlayer = true;
+		Run(1f);
+		Near(Vector3.zero, body.velocity);
+		m.seek = false;
+		Run(1f);
+		Near(new Vector3(0, 0, -1), body.velocity);
+		m.followPlayer = false;
+		m.flee = true;
+		body.velocity = Vector3.zero;
+		Run(1f);
+		Near(new Vector3(-1, 0, 0), body.velocity);
+		m.flee = false;
+		m.wandering = true;
+		m.wanderChangeTime = 1;
+		m.wanderSpeedMultiplier = 0.5f;
+		body.velocity = Vector3.zero;
+		Run(1f);
+		Near(new Vector3(0, 0, 0.5f), body.velocity);
+	}
+
+	[Fact]
+	public void RotateAndScalePanelsEaseTheSpinOfAChildAndTheUnitsScale() {
+		new GameObject("Terrain").AddComponent<TheTerrain2>();
+		GameUnit u = Spawn(Vector3.zero);
+		Transform blade = new GameObject("Blade").transform;
+		blade.parent = u.gameObject.transform;
+		Mover(u, 1);
+		u.setSpaghettiAI("Spin");
+		Run(1f);
+		Near(new Vector3(2, 2, 2), u.gameObject.transform.localScale);
+		float y = blade.localEulerAngles.y;
+		Run(1f);
+		Assert.Equal(y + 90f, blade.localEulerAngles.y, 1);
+		Assert.Equal(Quaternion.identity, u.gameObject.transform.rotation);
+	}
+
 	[Fact]
 	public void CompilerShowsTheProgramWritesTheChoicesBackAndSendsProgram() {
 		GameUnit u = Spawn(Vector3.zero);

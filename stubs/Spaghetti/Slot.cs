@@ -50,10 +50,6 @@ namespace Spaghetti {
 			return mLinks;
 		}
 
-		public Panel GetConnectedPanel() {
-			return mLinks.Count == 0 ? null : mLinks[0].mParent;
-		}
-
 		public Slot GetConnectedSlot() {
 			return mLinks.Count == 0 ? null : mLinks[0];
 		}

@@ -27,8 +27,6 @@ namespace UnityEngine {
 			get { return m_Keys.ToArray(); }
 			set { m_Keys = new List<Keyframe>(value ?? new Keyframe[0]); m_Keys.Sort((p, q) => p.time.CompareTo(q.time)); }
 		}
-		public int length { get { return m_Keys.Count; } }
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
 
 		public float Evaluate(float time) {
 			int n = m_Keys.Count;
@@ -44,44 +42,6 @@ namespace UnityEngine {
 			float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
 			return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * k0.outTangent * dt
 				+ (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * k1.inTangent * dt;
-		}
-
-		/** @brief Adds a key with smooth tangents; -1 when a key already sits at that time. */
-		public int AddKey(float time, float value) {
-			int i = AddKey(new Keyframe(time, value));
-			if (i >= 0) SmoothTangent(i);
-			return i;
-		}
-		public int AddKey(Keyframe key) {
-			int i = 0;
-			while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
-			if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
-			m_Keys.Insert(i, key);
-			return i;
-		}
-		public int MoveKey(int index, Keyframe key) {
-			m_Keys.RemoveAt(index);
-			int i = AddKey(key);
-			return i >= 0 ? i : index;
-		}
-		public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-
-		// Both tangents take the slope between the neighbouring keys.
-		void SmoothTangent(int index) {
-			Keyframe k = m_Keys[index];
-			Keyframe prev = m_Keys[index > 0 ? index - 1 : index], next = m_Keys[index < m_Keys.Count - 1 ? index + 1 : index];
-			float dt = next.time - prev.time;
-			float slope = dt > 0f ? (next.value - prev.value) / dt : 0f;
-			k.inTangent = slope; k.outTangent = slope;
-			m_Keys[index] = k;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			float t = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
-		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): AudioClip, AudioSource and AudioRolloffMode (no sound is made; play state follows time)
 namespace UnityEngine {
-	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1 }
 
 	public class AudioClip : Object {
 		/** @brief Seconds; set by whoever makes the clip from a sound file. */

@@ -38,7 +38,6 @@ namespace UnityEngine {
 			Vector3 o = Mul(inv * (origin - transform.position), inverseScale) - center;
 			Vector3 d = Mul(inv * direction, inverseScale);
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			Vector3 normal = Vector3.zero;
 			for (int i = 0; i < 3; i++) {
 				float half = Math.Abs(size[i]) * 0.5f;
 				if (Math.Abs(d[i]) < 1e-12f) {
@@ -46,15 +45,13 @@ namespace UnityEngine {
 					continue;
 				}
 				float t1 = (-half - o[i]) / d[i], t2 = (half - o[i]) / d[i];
-				float side = -1f;
-				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; side = 1f; }
-				if (t1 > tmin) { tmin = t1; normal = Vector3.zero; normal[i] = side; }
+				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+				if (t1 > tmin) { tmin = t1; }
 				tmax = Math.Min(tmax, t2);
 			}
 			if (tmin > tmax || tmin < 0f) return false;
 			hit.distance = tmin;
 			hit.point = origin + direction * tmin;
-			hit.normal = (transform.rotation * Mul(normal, inverseScale)).normalized;
 			hit.collider = this;
 			return true;
 		}
@@ -75,7 +72,6 @@ namespace UnityEngine {
 			if (q <= 0f || b > 0f || disc < 0f) return false;
 			hit.distance = -b - (float)Math.Sqrt(disc);
 			hit.point = origin + direction * hit.distance;
-			hit.normal = (hit.point - c).normalized;
 			hit.collider = this;
 			return true;
 		}

@@ -2,28 +2,23 @@
 using System;
 
 namespace UnityEngine {
-	public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8, Used = 12 }
+	public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7 }
 
 	public class Event {
 		public EventType type;
 		public KeyCode keyCode;
-		public char character;
-		public Vector2 mousePosition;
 
 		/** @brief This frame's event (GUI.BeginFrame sets it). */
 		public static Event current;
 
-		public void Use() { type = EventType.Used; }
-
 		// one event a frame: a key that went down, else one that came up, else a left click press or release, else Repaint
 		internal static Event FromInput() {
-			Event e = new Event { type = EventType.Repaint, mousePosition = GUI.Mouse() };
+			Event e = new Event { type = EventType.Repaint };
 			foreach (KeyCode k in Enum.GetValues(typeof(KeyCode))) {
 				if (k == KeyCode.None || k >= KeyCode.Mouse0) continue;
 				if (Input.GetKeyDown(k)) {
 					e.type = EventType.KeyDown;
 					e.keyCode = k;
-					if (Input.inputString.Length > 0) e.character = Input.inputString[0];
 					return e;
 				}
 				if (Input.GetKeyUp(k) && e.type != EventType.KeyUp) {

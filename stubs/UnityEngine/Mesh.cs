@@ -77,11 +77,6 @@ namespace UnityEngine {
 		public bool enabled = true;
 		public bool castShadows = true;
 		public bool receiveShadows = true;
-
-		public Material sharedMaterial {
-			get { return shared.Length > 0 ? shared[0] : null; }
-			set { SetSlot(0, value, false); }
-		}
 		public Material[] sharedMaterials {
 			get { return (Material[])shared.Clone(); }
 			set {

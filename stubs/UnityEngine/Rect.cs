@@ -7,9 +7,6 @@ namespace UnityEngine {
 		float m_x, m_y, m_width, m_height;
 
 		public Rect(float left, float top, float width, float height) { m_x = left; m_y = top; m_width = width; m_height = height; }
-		public Rect(Rect source) : this(source.x, source.y, source.width, source.height) { }
-
-		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
 
 		public float x { get { return m_x; } set { m_x = value; } }
 		public float y { get { return m_y; } set { m_y = value; } }
@@ -23,17 +20,10 @@ namespace UnityEngine {
 			get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); }
 			set { m_x = value.x - m_width / 2f; m_y = value.y - m_height / 2f; }
 		}
-		public Vector2 position { get { return new Vector2(m_x, m_y); } set { m_x = value.x; m_y = value.y; } }
-		public Vector2 size { get { return new Vector2(m_width, m_height); } set { m_width = value.x; m_height = value.y; } }
-
-		public void Set(float left, float top, float width, float height) { m_x = left; m_y = top; m_width = width; m_height = height; }
 
 		public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 		public bool Contains(Vector3 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 		public bool Overlaps(Rect other) { return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax; }
-
-		public static bool operator ==(Rect a, Rect b) { return a.m_x == b.m_x && a.m_y == b.m_y && a.m_width == b.m_width && a.m_height == b.m_height; }
-		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
 		public bool Equals(Rect other) { return m_x.Equals(other.m_x) && m_y.Equals(other.m_y) && m_width.Equals(other.m_width) && m_height.Equals(other.m_height); }
 		public override bool Equals(object other) { return other is Rect r && Equals(r); }
 		public override int GetHashCode() { return HashCode.Combine(m_x, m_y, m_width, m_height); }

@@ -13,7 +13,6 @@ namespace UnityEngine {
 
 		/** @brief Decoded as UTF-8, or as the byte order mark says. */
 		public string text { get { return new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd(); } }
-		public byte[] bytes { get { return (byte[])data.Clone(); } }
 		public override string ToString() { return text; }
 	}
 }

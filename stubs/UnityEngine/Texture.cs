@@ -28,7 +28,6 @@ namespace UnityEngine {
 		}
 		/** @brief Row by row from the bottom, as in the engine. */
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void Apply() { }
 
 		/** @brief Takes the size of a PNG or JPEG image; its pixels stay blank (nothing decodes them). */
 		public bool LoadImage(byte[] data) {

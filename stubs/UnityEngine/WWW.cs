@@ -1,23 +1,18 @@
 // Stand-in for the Unity engine (UnityEngine): WWW; a file:// URL reads the file at once, any other URL fails with "no network"
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine {
 	public class WWW {
-		public string url;
 		public bool isDone = true;
 		public string error;
 		public byte[] bytes = new byte[0];
 
 		public WWW(string url) {
-			this.url = url;
 			if (!url.StartsWith("file://")) { error = "no network"; return; }
 			try { bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
 			catch (Exception e) { error = e.Message; }
 		}
-
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		/** @brief A texture sized from the downloaded image. */
 		public Texture2D texture {
