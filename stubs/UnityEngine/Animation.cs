@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Animation, AnimationState and AnimationClip (named clips with a length; no pose is changed)
+// Stand-in for the Unity engine (UnityEngine): Animation and AnimationState (named states; none is added here, so no pose is changed)
 using System.Collections.Generic;
 
 namespace UnityEngine {
