@@ -11,11 +11,6 @@ public delegate void EasingEvent();
 
 public class Easing {
 
-	/** @brief Read by CustomAnimationCurve; without it the ease runs as Linear. */
-	public AnimationCurve curve;
-	/** @brief Followed by SplinePath; without it the ease runs as Linear. */
-	public CRSpline spline;
-
 	internal string group;
 	internal bool removed, waiting;
 	EasingType type = EasingType.Linear;
@@ -137,13 +132,13 @@ public class Easing {
 		bool end = elapsed >= time;
 		float u = end ? 1 : elapsed / time;
 		if (backwards) u = 1 - u;
-		float f = end ? u : (type == EasingType.CustomAnimationCurve && curve != null ? curve.Evaluate(u) : ease(type, u));
-		Vector3 val = type == EasingType.SplinePath && spline != null ? spline.Interp(f) : from + (to - from) * f;
+		float f = end ? u : ease(type, u);
+		Vector3 val = from + (to - from) * f;
 		if (rotation) {
 			Quaternion d = toRot * Quaternion.Inverse(fromRot);
 			float s = d.w < 0 ? -1 : 1;
 			target.rotation = f == 1 ? toRot : Quaternion.AngleAxis(Quaternion.Angle(fromRot, toRot) * f, new Vector3(d.x * s, d.y * s, d.z * s)) * fromRot;
-		} else if (!(target is null)) {
+		} else if (target != null) {
 			if (align && val != target.position) target.LookAt(val + (val - target.position));
 			target.position = val;
 		}

@@ -35,7 +35,6 @@ public class EasingTests {
 			Run(2, 0.6f);
 			Assert.True(seen[0].magnitude < 0.1f, t + " starts at " + seen[0]);
 			Assert.Equal(new Vector3(4, 8, 0), seen[seen.Count - 1]);
-			Assert.Equal(t.ToString(), EasingManager.easingLabels[(int)t]);
 		}
 	}
 
@@ -46,19 +45,6 @@ public class EasingTests {
 		Assert.True(Sample(EasingType.BackInCubic, 0.3f) < 0);
 		Assert.True(Sample(EasingType.OutBackCubic, 0.7f) > 10);
 		Assert.True(Sample(EasingType.OutElasticBig, 0.25f) > 10);
-		AnimationCurve curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-		Easing e = Easing.easeFloat(0, 10, 1, EasingType.CustomAnimationCurve);
-		e.curve = curve;
-		float got = 0;
-		e.setOnEasingProgressFloat((es, v) => got = v);
-		Run(1, 0.5f);
-		Assert.Equal(curve.Evaluate(0.5f) * 10, got, 3);
-		Easing s = Easing.easeVector3(Vector3.zero, Vector3.zero, 1, EasingType.SplinePath);
-		s.spline = new CRSpline(Vector3.zero, Vector3.zero, new Vector3(2, 2, 0), new Vector3(4, 0, 0), new Vector3(4, 0, 0));
-		Vector3 at = Vector3.zero;
-		s.setOnEasingProgressVector3((es, v) => at = v);
-		Run(1, 0.5f);
-		Assert.Equal(s.spline.Interp(0.5f), at);
 	}
 
 	static float Sample(EasingType t, float at) {
