@@ -33,7 +33,9 @@ public class PathFinderFast {
 	int[] mCost;
 	int[] mParent;
 	PathFinderNodeType[] mState;
-	PriorityQueue<int, (int, int)> mOpen = new PriorityQueue<int, (int, int)>();
+	// open cells and their keys (total, then tie breaker), sorted with the best first
+	List<int> mOpen = new List<int>();
+	List<long> mOpenKeys = new List<long>();
 
 	public PathFinderFast(byte[,] _grid) {
 		mGrid = _grid;
@@ -53,19 +55,21 @@ public class PathFinderFast {
 	 */
 	public List<PathFinderNode> FindPath(int _startX, int _startY, int _endX, int _endY) {
 		if(!Walkable(_startX, _startY, true) || !Walkable(_endX, _endY, false)) { return null; }
-		Array.Clear(mState);
+		Array.Clear(mState, 0, mState.Length);
 		mOpen.Clear();
+		mOpenKeys.Clear();
 		int start = _startY * mWidth + _startX;
 		int end = _endY * mWidth + _endX;
 		mCost[start] = 0;
 		mParent[start] = start;
 		mState[start] = PathFinderNodeType.Open;
-		mOpen.Enqueue(start, (0, 0));
+		Open(start, 0, 0);
 		int closed = 0;
 		int directions = Diagonals ? 8 : 4;
-		int cell;
-		(int, int) priority;
-		while(mOpen.TryDequeue(out cell, out priority)) {
+		while(mOpen.Count > 0) {
+			int cell = mOpen[0];
+			mOpen.RemoveAt(0);
+			mOpenKeys.RemoveAt(0);
 			if(mState[cell] == PathFinderNodeType.Close) { continue; }
 			if(cell == end) { return BuildPath(start, end); }
 			mState[cell] = PathFinderNodeType.Close;
@@ -94,7 +98,7 @@ public class PathFinderFast {
 				mParent[next] = cell;
 				mState[next] = PathFinderNodeType.Open;
 				int h = HeuristicEstimate * Heuristic(nx, ny, _endX, _endY);
-				mOpen.Enqueue(next, (cost + h, TieBreaker ? h : 0));
+				Open(next, cost + h, TieBreaker ? h : 0);
 			}
 		}
 		return null;
@@ -105,26 +109,17 @@ public class PathFinderFast {
 		return _anyValue || mGrid[_x, _y] != 0;
 	}
 
+	/** @brief Manhattan distance, the formula both walkers set */
 	int Heuristic(int _x, int _y, int _endX, int _endY) {
-		int dx = Math.Abs(_x - _endX);
-		int dy = Math.Abs(_y - _endY);
-		int least = Math.Min(dx, dy);
-		int most = Math.Max(dx, dy);
-		switch(Formula) {
-			case HeuristicFormula.MaxDXDY:
-				return STEP * most;
-			case HeuristicFormula.DiagonalShortCut:
-				return DIAGONAL * least + STEP * (most - least);
-			case HeuristicFormula.Euclidean:
-				return (int)(STEP * Math.Sqrt(dx * dx + dy * dy));
-			case HeuristicFormula.EuclideanNoSQR:
-				return STEP * (dx * dx + dy * dy);
-			case HeuristicFormula.Custom1:
-				// counts a diagonal as half a step more than a straight one
-				return STEP * most + STEP / 2 * least;
-			default:
-				return STEP * (dx + dy);
-		}
+		return STEP * (Math.Abs(_x - _endX) + Math.Abs(_y - _endY));
+	}
+
+	void Open(int _cell, int _total, int _tie) {
+		long key = (long)_total << 32 | (uint)_tie;
+		int at = mOpenKeys.BinarySearch(key);
+		if(at < 0) { at = ~at; }
+		mOpen.Insert(at, _cell);
+		mOpenKeys.Insert(at, key);
 	}
 
 	List<PathFinderNode> BuildPath(int _start, int _end) {

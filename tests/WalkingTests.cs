@@ -112,7 +112,6 @@ public class WalkingTests {
 		PathFinderFast pf = Finder(grid);
 		Assert.Equal(3, pf.FindPath(0, 0, 1, 1).Count);
 		Assert.Null(Finder(Walkman(new string[] { ".#", "#." }, -1).myWalkmapArray).FindPath(0, 0, 1, 1));
-		pf.Diagonals = false;
 		byte[,] open = Walkman(new string[] { "....", "....", "...." }, -1).myWalkmapArray;
 		pf = Finder(open);
 		pf.Diagonals = false;
