@@ -17,7 +17,7 @@ public class EvilGui : MonoBehaviour {
 	public bool _________GuiSkins_________;
     // the gui state has its own dictionary
     public Dictionary<string, EvilGuiComponent> components;
-    public Dictionary<string, EvilGuiComponent> scannable = new Dictionary<string, EvilGuiComponent>();
+    public Dictionary<string, EvilGuiComponent> scannable;
     // every component has a list of root components identified by their
     // enumeration state
     public Dictionary<string, List<EvilGuiComponent>> root;

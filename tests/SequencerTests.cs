@@ -13,6 +13,7 @@ public class SequencerTests {
 
 	[Fact]
 	public void StatesRunInOrderAndTheEndIsCalled() {
+		EvilGuiLabel.create("Menu.start", "Start", 0, 0).gatherClicks = true;	// the game has a clickable before it destroys a component
 		Transform box = new GameObject("box").transform;
 		SequenceManager seq = new SequenceManager();
 		seq.queue(0.5f);
