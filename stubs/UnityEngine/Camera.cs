@@ -5,7 +5,6 @@ namespace UnityEngine {
 	public class Camera : Behaviour {
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
 		public float depth;
 		public int cullingMask = -1;
@@ -24,20 +23,19 @@ namespace UnityEngine {
 			}
 		}
 
-		// half width and height of the view at distance z in front of the camera
-		Vector2 HalfSize(float z) {
-			float h = orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			return new Vector2(h * aspect, h);
+		// half width and height of the (orthographic) view
+		Vector2 HalfSize() {
+			return new Vector2(orthographicSize * aspect, orthographicSize);
 		}
 
 		public Vector3 ViewportToWorldPoint(Vector3 v) {
-			Vector2 half = HalfSize(v.z);
+			Vector2 half = HalfSize();
 			return transform.position + transform.rotation * new Vector3((v.x * 2f - 1f) * half.x, (v.y * 2f - 1f) * half.y, v.z);
 		}
 
 		public Vector3 WorldToViewportPoint(Vector3 w) {
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-			Vector2 half = HalfSize(l.z);
+			Vector2 half = HalfSize();
 			return new Vector3(l.x / half.x * 0.5f + 0.5f, l.y / half.y * 0.5f + 0.5f, l.z);
 		}
 
@@ -53,11 +51,11 @@ namespace UnityEngine {
 
 		public Vector3 WorldToScreenPoint(Vector3 w) { return ViewportToScreenPoint(WorldToViewportPoint(w)); }
 
-		/** @brief A ray from the near plane through the screen point (along the view for an orthographic camera). */
+		/** @brief A ray from the near plane through the screen point, along the view. */
 		public Ray ScreenPointToRay(Vector3 s) {
 			Vector3 v = ScreenToViewportPoint(s);
 			Vector3 p = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-			return new Ray(p, orthographic ? transform.rotation * Vector3.forward : p - transform.position);
+			return new Ray(p, transform.rotation * Vector3.forward);
 		}
 	}
 }

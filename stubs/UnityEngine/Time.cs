@@ -5,18 +5,17 @@ namespace UnityEngine {
 		internal static bool inFixedStep;
 
 		public static float time { get; private set; }
-		/** @brief The step's time scaled by timeScale; fixedDeltaTime inside FixedUpdate. */
+		/** @brief The step's time; fixedDeltaTime inside FixedUpdate. */
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : _deltaTime; } }
 		public static float smoothDeltaTime { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
-		public static float timeScale = 1f;
-		/** @brief The unscaled sum of the steps, so runs repeat exactly. */
+		/** @brief The sum of the steps, so runs repeat exactly. */
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float step) {
 			frameCount++;
-			_deltaTime = step * timeScale;
+			_deltaTime = step;
 			smoothDeltaTime = frameCount == 1 ? _deltaTime : smoothDeltaTime + (_deltaTime - smoothDeltaTime) * 0.2f;
 			time += _deltaTime;
 			realtimeSinceStartup += step;
@@ -26,7 +25,6 @@ namespace UnityEngine {
 			time = _deltaTime = smoothDeltaTime = realtimeSinceStartup = 0f;
 			frameCount = 0;
 			fixedDeltaTime = 0.02f;
-			timeScale = 1f;
 			inFixedStep = false;
 		}
 	}
