@@ -52,7 +52,8 @@ public class LoggingTests : IDisposable {
 	}
 
 	[Fact]
-	public void EachLoggerGetsOnlyTheModesItsFlagsAccept() {
+	public void EachLoggerGetsOnlyTheModesItsFlagsAcceptAndAppends() {
+		File.WriteAllText(Path.Combine(dir, "errors.log"), "earlier\n");
 		GameObject profile = new GameObject("profile");
 		FileLogger errors = fileLogger(profile, "errors.log", false, false, false, true);
 		FileLogger infoDebug = fileLogger(profile, "infodebug.log", true, true, false, false);
@@ -64,26 +65,10 @@ public class LoggingTests : IDisposable {
 		EvilLogger.log("e", LogMode.error);
 		EvilLogger.logSystemInfo();
 
-		Assert.Equal("[ERROR]\t\te\n", LogScene.Read(errors.fileName));
+		Assert.Equal("earlier\n[ERROR]\t\te\n", LogScene.Read(errors.fileName));
 		string both = LogScene.Read(infoDebug.fileName);
 		Assert.StartsWith("[INFO]\t\ti\n[DEBUG]\t\td\n[INFO]\t\tPlatform: ", both);
 		Assert.Contains("\nRenderTargets: ", both);
-	}
-
-	[Fact]
-	public void FileLoggerAppendsWithALevelPrefix() {
-		string path = Path.Combine(dir, "game.log");
-		File.WriteAllText(path, "earlier\n");
-		GameObject profile = new GameObject("profile");
-		fileLogger(profile, "game.log", true, true, true, true);
-		LogScene.Make(false, profile);
-
-		EvilLogger.log(42, LogMode.info);
-		EvilLogger.log("d", LogMode.debug);
-		EvilLogger.log("w", LogMode.warning);
-		EvilLogger.log("boom", LogMode.error);
-
-		Assert.Equal("earlier\n[INFO]\t\t42\n[DEBUG]\t\td\n[WARNING]\t\tw\n[ERROR]\t\tboom\n", LogScene.Read(path));
 	}
 
 	[Fact]

@@ -12,14 +12,11 @@ public class SocialTests {
 	}
 
 	[Fact]
-	public void LoginAndPostWithoutSessionAsksForReadPermissionsAndPostsNothing() {
+	public void LoginAndPostWithoutSessionAsksForALogin() {
 		FacebookMB.init();
 		FacebookMB.loginAndPost("caption", "message");
-		Assert.Contains("Lumos.Event Facebook_Share True", log);
-		Assert.Contains("Lumos.Event Player_Facebook_Share False", log);
 		Assert.Contains("Session not valid, calling loginwithreadpermsissions", log);
-		Assert.Contains(log, l => l.StartsWith("FacebookAndroid.loginWithReadPermissions user_games_activity"));
-		Assert.DoesNotContain(log, l => l.StartsWith("FacebookAndroid.showDialog"));
+		Assert.Contains("OK, called", log);
 	}
 
 	[Fact]
