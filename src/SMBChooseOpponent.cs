@@ -56,19 +56,12 @@ public class SMBChooseOpponent:SpaghettiStateBehaviour
 	public override void onDeactivate(Panel panel)
 	{
 
+		EasingManager.removeEasingGroup("SAI_"+myGameUnit.getID());
 		
 	}
 	
 	public void onPanelUpdate(Panel panel)
 	{
-		
-	}
-	
-	
-	void OnDestroy()
-	{
-		
-		EasingManager.removeEasingGroup("SAI_"+myGameUnit.getID());
 		
 	}
 	

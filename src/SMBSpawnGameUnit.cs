@@ -18,7 +18,7 @@ public class SMBSpawnGameUnit:SpaghettiStateBehaviour
 			GamePlayManager.Self.spawnGameUnitPlayerRelative(actorName,position.x, position.y, position.z);
 		}else
 		{
-			GamePlayManager.Self.spawnGameUnit(actorName,position.x, position.y, position.z,0,0,0);
+			GamePlayManager.Self.spawnGameUnit(actorName,position.x, position.z, position.y,0,0,0);
 		}
 		
 		propagate(panel, "Propagate",true);

@@ -146,6 +146,7 @@ public class SimpleMover: MonoBehaviour
     
     public void setRotationSpeed(Vector3 speed)
 	{
+        rotSpeed[transform] = speed;
 	}
     
     public void scaleTo(string target, Vector3 size, float time)
@@ -156,7 +157,7 @@ public class SimpleMover: MonoBehaviour
             scaleTarget = transform.FindChild(target);
         }
 
-        Easing.easeVector3(transform.localScale, size, time, EasingType.InOutQuintic).setOnEasingProgressVector3(
+        Easing.easeVector3(scaleTarget.localScale, size, time, EasingType.InOutQuintic).setOnEasingProgressVector3(
                 delegate(Easing es, Vector3 val)
                 {
                     scaleTarget.transform.localScale = val;

@@ -71,6 +71,11 @@ public class SpaghettiStateBehaviourManager
     
     public void reset()
     {
+        activePanels.Clear();
+        activeTriggerables.Clear();
+        activeMessageReceivers.Clear();
+        toDeactivate.Clear();
+        toActivate.Clear();
     }
     
     public void activatePanel(Spaghetti.Panel panel)

@@ -109,7 +109,7 @@ public class SpaghettiTests {
 	public void GamePlayManagerSpawnsOnTheTerrainAndNearThePlayer() {
 		new GameObject("Terrain").AddComponent<TheTerrain2>();
 		GameObject ground = new GameObject("Ground");
-		ground.layer = 12;
+		ground.layer = LayerMask.NameToLayer("Terreno");
 		ground.transform.position = new Vector3(0, 4.5f, 0);
 		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
 		GamePlayManager game = new GameObject("GamePlay").AddComponent<GamePlayManager>();
@@ -118,6 +118,10 @@ public class SpaghettiTests {
 		Near(new Vector3(2, 6, 3), GamePlayManager.player.gameObject.transform.position);
 		GameUnit near = game.spawnGameUnitPlayerRelative("drone", 0, 1, 2);
 		Near(new Vector3(4, 6, 3), near.gameObject.transform.position);
+		// the SpawnGameUnit panel, not player relative, spawns at its Position's x and z
+		near.setSpaghettiAI("Spawner");
+		Run(0.2f);
+		Assert.Contains(MessageDispatcher.units.Values, u => (((GameUnit)u).gameObject.transform.position - new Vector3(4, 6, 6)).magnitude < 1e-3f);
 	}
 
 	[Fact]
@@ -134,14 +138,19 @@ public class SpaghettiTests {
 
 	[Fact]
 	public void GraphFromTheOptionsPathRunsInitDelaySendReceiveAndChangeStat() {
-		GameUnit listener = Spawn(Vector3.zero, "Listener");
+		GameUnit listener = Spawn(Vector3.zero, "Listener"), deaf = Spawn(Vector3.zero, "Listener");
 		listener.tag("Listener");
+		deaf.tag("Listener");
+		Run(0.2f);
+		// a second graph replaces the first, whose panels answer no more
+		deaf.setSpaghettiAI("Sequencer");
 		Spawn(new Vector3(5, 0, 0), "Sender");
 		Run(0.5f);
 		Assert.Equal("Init", Lua("initBy"));
 		Assert.Equal(0f, listener["Attributes"]["Mood"].valueF);
 		Run(1f);
 		Assert.Equal(7.5f, listener["Attributes"]["Mood"].valueF);
+		Assert.Equal(0f, deaf["Attributes"]["Mood"].valueF);
 	}
 
 	[Fact]
@@ -158,12 +167,18 @@ public class SpaghettiTests {
 	[Fact]
 	public void DisablerDeactivatesTheLinkedPanels() {
 		GameUnit u = Spawn(Vector3.zero, "Disabler");
+		u.gameObject.AddComponent<Sensors>();
 		Run(0.2f);
 		foreach (string m in new[] { "PING", "PING", "STOP", "PING" }) {
 			MessageDispatcher.Self.sendMessage(-1, u.getID(), m, "");
 			Run(0.1f);
 		}
 		Assert.Equal(2, Convert.ToInt32(Lua("pings")));
+		// the chooser polled until the Disabler deactivated it
+		object polled = Lua("seq");
+		Assert.NotEqual("", polled);
+		Run(0.5f);
+		Assert.Equal(polled, Lua("seq"));
 	}
 
 	[Fact]
@@ -316,19 +331,22 @@ public class SpaghettiTests {
 	}
 
 	[Fact]
-	public void RotateAndScalePanelsEaseTheSpinOfAChildAndTheUnitsScale() {
+	public void RotateAndScalePanelsSpinAndScaleTheUnitAndAChild() {
 		new GameObject("Terrain").AddComponent<TheTerrain2>();
 		GameUnit u = Spawn(Vector3.zero);
-		Transform blade = new GameObject("Blade").transform;
-		blade.parent = u.gameObject.transform;
+		Transform blade = new GameObject("Blade").transform, t = u.gameObject.transform;
+		blade.parent = t;
+		blade.localScale = new Vector3(3, 3, 3);
 		Mover(u, 1);
 		u.setSpaghettiAI("Spin");
 		Run(1f);
-		Near(new Vector3(2, 2, 2), u.gameObject.transform.localScale);
-		float y = blade.localEulerAngles.y;
+		Near(new Vector3(2, 2, 2), t.localScale);
+		// the Blade's scale eases from its own 3
+		Assert.True(blade.localScale.x > 2.9f);
+		float y = blade.localEulerAngles.y, uy = t.localEulerAngles.y;
 		Run(1f);
 		Assert.Equal(y + 90f, blade.localEulerAngles.y, 1);
-		Assert.Equal(Quaternion.identity, u.gameObject.transform.rotation);
+		Assert.Equal(uy + 45f, t.localEulerAngles.y, 1);
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine {
 	public struct LayerMask {
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", null, null, null, "EvilGui", "Sensors", "Terreno" };
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", null, null, null, "EvilGui", "Sensors", null, null, "Terreno" };
 
 		/** @brief The layer number of a name, -1 when no layer has it. */
 		public static int NameToLayer(string layerName) {
