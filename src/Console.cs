@@ -242,6 +242,7 @@ public class Console : MonoBehaviour {
 		String line = commandLine.getText();
 		
 		if (line.Trim () == String.Empty) {
+			commandLine.focus(commandLine);
 			return;
 		}
 		

@@ -419,7 +419,7 @@ public class InGameStoreGUI {
 	}
 	
 	public void onInfoClick(Vector3 pos, EvilGuiComponent sender) {
-		
+		Application.OpenURL(((GameUnit) sender.tagObject)["Generics"]["InfoLink"].valueS);
 	}
 	
 	public void destroyGUI(bool anim) {

@@ -191,7 +191,7 @@ public class State_MainMenu : State {
 	
 	public void destroyGUI() {
 		
-		EvilGui.Self.destroyGui("MainMenuGui"); 
+		EvilGui.Self.destroyGui("MainMenu"); 
 		EvilGui.Self.destroyGui("MainMenuIcons"); 
 		Destroy(sfondo);
 	}

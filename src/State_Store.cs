@@ -58,7 +58,7 @@ public class State_Store : State {
 			Debug.Log("Press");
 		EvilAudioManager.Self.StopMusic();
 		
-		goToState("Game");
+		goToState("LevelSelection");
 		playPressed=true;
 		
 		}

@@ -172,6 +172,7 @@ public class StartTests : IDisposable {
 		MainSceneRun.ConsoleLine("lua StateManager:changeToState(\"Store\")");
 		Program.Do("key F1");
 		MainSceneRun.Wait(1f);
+		Assert.Null(MainSceneRun.Gui("MainMenu.Button_0"));
 		InventorySlotContainer weapons = PlayerProfileManager.currentPlayer.inventory["Weapons"];
 		MainSceneRun.Click("StoreGui.kit");
 		Assert.Equal("Kit", Text("StoreGui.prodName"));
@@ -182,6 +183,9 @@ public class StartTests : IDisposable {
 		Assert.Equal(70f, PlayerProfileManager.currentPlayer.playerStats["Resources"]["Money"].valueF);
 		Assert.Equal(1, weapons.slotsCount);
 		MainSceneRun.Click("StoreGui.defibrillator");
+		Assert.Equal("Ridà il ritmo al cuore", Text("StoreGui.prodLabel"));
+		MainSceneRun.Click("StoreGui.prodInfo");
+		Assert.Equal("https://it.wikipedia.org/wiki/Defibrillatore", Application.lastOpenedURL);
 		MainSceneRun.Click("StoreGui.prodBuy");
 		Assert.Equal("NEGOZIO", Text("Modal.title"));
 		Assert.Equal(1, weapons.slotsCount);
@@ -211,7 +215,11 @@ public class StartTests : IDisposable {
 		LuaManager.getGameLua().DoString("StateManager:changeToState(\"GameOver\")");
 		MainSceneRun.Wait(0.5f);
 		MainSceneRun.Click("GAMEOVER.reply");
-		Assert.NotNull(MainSceneRun.Gui("StoreGui.kit"));
+		MainSceneRun.Click("StoreGui.kit");
+		MainSceneRun.Click("StoreGui.prodBuy");
+		MainSceneRun.Click("StoreGui.gotoNext");
+		MainSceneRun.Wait(2.5f);
+		Assert.Equal(c["SELLIV"], Text("LevelSelection.titolo"));
 	}
 
 	[Fact]
@@ -222,6 +230,7 @@ public class StartTests : IDisposable {
 		Program.Do("key F1");
 		MainSceneRun.Wait(1f);
 		Assert.True(panel.ry < Screen.height);
+		MainSceneRun.ConsoleLine("");
 		MainSceneRun.ConsoleLine("help");
 		Assert.Contains("storemanager:  Lists the available stores", MainSceneRun.ConsoleText());
 		MainSceneRun.ConsoleLine("lua c[\"CONSOLE_TEST\"] = \"done\"");

@@ -1,10 +1,15 @@
 // Stand-in for the LuaInterface library, handing on to NLua: an interpreter with global get/set,
-// DoString and GetFunction; script errors raise KopiLua.Lua.LuaException with the message on luaState.
+// DoString and GetFunction; strings pass as UTF-8; script errors raise KopiLua.Lua.LuaException with
+// the message on luaState.
 
 namespace LuaInterface {
 	public class Lua {
 		NLua.Lua lua = new NLua.Lua();
 		public KopiLua.Lua.lua_State luaState = new KopiLua.Lua.lua_State();
+
+		public Lua() {
+			lua.State.Encoding = System.Text.Encoding.UTF8;
+		}
 
 		public object this[string fullPath] {
 			get {
