@@ -520,8 +520,8 @@ public class EvilAudioManager : MonoBehaviour
         if (mClip == musicAudioSource.clip && !dirtyMusicClip) return;
 
         // A playing track fades from its current volume to zero over musicFadeTime with an
-        // OutCubic curve, then the completion callback swaps in the new clip and jumps straight to
-        // maxMusicVolume.
+        // OutCubic curve, then the completion callback swaps in the new clip and loop flag and jumps
+        // straight to maxMusicVolume.
         if (musicAudioSource.isPlaying)
         {
             // Marks a fade in progress; while it is true, even a request for the clip already on
@@ -537,6 +537,7 @@ public class EvilAudioManager : MonoBehaviour
                 {
                     dirtyMusicClip = false;
                     musicAudioSource.clip = mClip;
+                    musicAudioSource.loop = _loop;
                     musicAudioSource.Play();
                     musicAudioSource.volume = maxMusicVolume;
                 });

@@ -131,6 +131,7 @@ public class EvilGuiLabel : EvilGuiComponent {
 		int posx = 0;
 		int posy = 0;
 		int maxh = 0;
+		int maxw = 0;
 		sfactor = (float)fontSize / (float) font.getBaseSize();
 	
 		if(text == null) return;
@@ -157,7 +158,7 @@ public class EvilGuiLabel : EvilGuiComponent {
 				posx+= Mathf.RoundToInt(ch.width * sfactor) + actualState.textKerning;
 			} //end of char
 			maxh = Mathf.Max(maxh , Mathf.RoundToInt(ch.height * sfactor) + Mathf.RoundToInt(ch.yoffset * sfactor) , fontSize );
-			rw = Mathf.Max(posx , Mathf.RoundToInt(ch.width * sfactor) );
+			rw = maxw = Mathf.Max(maxw, posx , Mathf.RoundToInt(ch.width * sfactor) );
 			
 		} //end of string
 		

@@ -65,9 +65,7 @@ public class OnScreenLogger : GenericLogger
 	override public void log(object _toLog, LogMode _mode)
 	{
 		checkLines();
-		// The oldest line is dropped only when the count already exceeds lineBuffer. With
-		// lineBuffer 100, the list grows to 101 lines and then stays at that size.
-		if(logLines.Count > lineBuffer) {
+		if(logLines.Count >= lineBuffer) {
 			logLines.RemoveAt(0);
 		}
 		logLines.Add(new LogLine(_toLog.ToString(), _mode));

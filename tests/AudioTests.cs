@@ -31,12 +31,13 @@ public class AudioTests {
 		audio.PlayMusic("Theme", true);
 		Assert.True(music.isPlaying);
 		Assert.Equal(0.8f, music.volume);
-		audio.PlayMusic("Other", true);
+		audio.PlayMusic("Other", false);
 		Frames.Step(0.5f);
 		Assert.Equal("Theme", music.clip.name);
 		Assert.Equal(0.1f, music.volume, 3);
 		Frames.Step(0.6f);
 		Assert.Equal("Other", music.clip.name);
+		Assert.False(music.loop);
 		Assert.Equal(0.8f, music.volume);
 		Assert.False(audio.dirtyMusicClip);
 		audio.MuteMusic(true);

@@ -17,6 +17,7 @@ public class EvilGuiTests {
 		lbl.setFontScale(2);
 		GuiScene.Step(1);
 		Assert.Equal(64, lbl.rh);
+		Assert.Equal(90, lbl.rw);
 		Assert.Same(lbl, gui.getComponent<EvilGuiLabel>("lbl"));
 		Assert.Null(gui.getSkin("NoSuchSkin"));
 	}

@@ -177,7 +177,7 @@ public class LoggingTests : IDisposable {
 
 		Frames.Step(.02f);
 
-		Assert.Equal(new[] { "Window Log", "Label line3", "Label line4", "Label line5" }, GUI.drawn.ConvertAll(d => d.kind + " " + d.text));
+		Assert.Equal(new[] { "Window Log", "Label line4", "Label line5" }, GUI.drawn.ConvertAll(d => d.kind + " " + d.text));
 	}
 
 	static void click(string kind, string text) {
