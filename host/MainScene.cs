@@ -104,6 +104,7 @@ public static class MainScene {
 				s.textVerticalAlign = EvilGuiComponent.Align.Top;
 				s.textHorizontalAlign = name.StartsWith("GAME_M") ? EvilGuiComponent.Align.Middle : EvilGuiComponent.Align.Left;
 				s.imageMaterial = new Material(Shader.Find("EvilGui/Image"));
+				s.imageVerticalAlign = s.imageHorizontalAlign = EvilGuiComponent.Align.Middle;
 				skin.hover = skin.clicked = skin.selected = s;
 			}
 		});

@@ -51,16 +51,16 @@ public class CameraTests {
 		fader.FadeOutColor(Color.black, 1, EasingType.Linear).setOnEasingComplete(() => done = true);
 		Frames.Step(0.5f);
 		Assert.True(plane.enabled);
-		Assert.Equal(new Color(0, 0, 0, 0.5f), plane.material.GetColor("_Color"));
+		Assert.Equal(new Color(0, 0, 0, 0.5f), plane.sharedMaterials[0].GetColor("_Color"));
 		Frames.Step(0.5f);
 		Assert.True(done);
 		fader.FadeIn(1);
 		Frames.Step(0.25f);
-		Assert.Equal(0.75f, plane.material.GetColor("_Color").a);
+		Assert.Equal(0.75f, plane.sharedMaterials[0].GetColor("_Color").a);
 		Frames.Step(1);
 		Assert.False(plane.enabled);
 		fader.SetColor(Color.red);
 		Assert.True(plane.enabled);
-		Assert.Equal(Color.red, plane.material.GetColor("_Color"));
+		Assert.Equal(Color.red, plane.sharedMaterials[0].GetColor("_Color"));
 	}
 }

@@ -84,10 +84,10 @@ namespace UnityEngine {
 				owned = new bool[shared.Length];
 			}
 		}
-		/** @brief This renderer's own copy of the material: the shared one is cloned on first use; one assigned here is used as it is. */
+		/** @brief This renderer's own copy of the material: the shared or assigned one is cloned on first use. */
 		public Material material {
 			get { return Own(0); }
-			set { SetSlot(0, value, true); }
+			set { SetSlot(0, value, false); }
 		}
 		public Material[] materials {
 			get {
