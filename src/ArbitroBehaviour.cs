@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 public class ArbitroBehaviour : CharacterBehaviour {
 
-	public virtual void Initialize(bool _needPathFinder, bool _useDepthMapForZ){
+	public override void Initialize(bool _needPathFinder, bool _useDepthMapForZ){
 		useDepthMapForZ = _useDepthMapForZ;
 		needPathFinder = _needPathFinder;
 		currentPath = new List<PathFinderNode>();

@@ -566,6 +566,9 @@ public class LevelMan : MonoBehaviour {
 
 			EvilGui.Self.destroyGui("LevelMan");
 			EvilGui.Self.destroyGui("Pausa");
+			lblPUNTI = null;
+			uppingScore = null;
+			pausa_image = null;
 			
 			Resources.UnloadUnusedAssets();
 		}

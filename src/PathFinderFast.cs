@@ -36,6 +36,7 @@ public class PathFinderFast {
 	PriorityQueue<int, (int, int)> mOpen = new PriorityQueue<int, (int, int)>();
 
 	public PathFinderFast(byte[,] _grid) {
+		if(_grid == null) { _grid = new byte[0, 0]; }
 		mGrid = _grid;
 		mWidth = _grid.GetLength(0);
 		mHeight = _grid.GetLength(1);

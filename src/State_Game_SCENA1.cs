@@ -89,7 +89,7 @@ public class State_Game_SCENA1 : State
  		
  		LM.characterBehaviours[nerdID].PlayAnim ("IDLE-Campo");
 		
-		LM.characterBehaviours[nerdID].DeactivateClickable("c_Patatine");
+		LM.characterBehaviours[nerdID].DeactivateClickable("C_PATATINE");
  		
  		canePortiereID = LM.AddCharacter ("character_CANEPORTIERE", new Vector3(0, -12.7f, 0), false);
  		
@@ -125,6 +125,7 @@ public class State_Game_SCENA1 : State
 		culoToccato 		= false;
 		barraPiegataToccata = false;
 		scenettaCalcio		= false;
+		exiting				= false;
 		
 		state = 1;
 		
@@ -303,7 +304,7 @@ public class State_Game_SCENA1 : State
 							CameraMan.S.SetZoom(1);
 							CameraMan.S.SetTargetToFollow(LM.player.transform);
 						
-							LM.characterBehaviours[nerdID].ActivateClickable("c_Patatine");
+							LM.characterBehaviours[nerdID].ActivateClickable("C_PATATINE");
 							//do next state
 							NextState();
 						}
@@ -324,7 +325,7 @@ public class State_Game_SCENA1 : State
 				
 				// BLOCK INPUT
 				LM.inputEnabled = false;
-				LM.characterBehaviours[nerdID].DeactivateClickable("c_Patatine");
+				LM.characterBehaviours[nerdID].DeactivateClickable("C_PATATINE");
 				
 				// CLEAR THIS INPUT FROM LIST
 				LM.clickablesClicked.Remove("c_Patatine");

@@ -174,6 +174,8 @@ public class State_Game_SCENA2 : State
 		this.polpettoneGiusto = false;
 		this.polpettoneSbagliato = false;
 		this.endGame = false;
+		this.exiting = false;
+		this.ficoInfarto = false;
 		this.sceltaCibiElapsed = 0f;
 		this.elapsedFumettoFico = 0f;
 		this.elapsedFumettoNerd = 0f;
