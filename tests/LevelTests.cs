@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// JOBS 7 to 9 in part: LevelMan's score, clickables, the icon sequence and the pause modal, on the main
-// scene with the objects that a level prefab would bring built here.
+// JOBS 7 to 9: LevelMan's score, clickables, the icon sequence and the pause modal; the level states from
+// their onStateEnter. On the main scene, with the objects that the level prefabs would bring built here.
 public class LevelTests {
 	static readonly CatalogManager c = CatalogManager.Self;
 
@@ -107,5 +108,121 @@ public class LevelTests {
 		float halfWidth = cam.orthographicSize * cam.aspect;
 		Assert.Equal(5 + halfWidth, cam.transform.position.x, 3);
 		Assert.Equal(cam.orthographicSize, cam.transform.position.y, 3);
+	}
+
+	static GameObject Child(GameObject parent, string name) {
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		return g;
+	}
+
+	// A prefab that a level state loads, with the named children: a level, PLAYER or #LevelMan is its blank
+	// placeholder in tests/Data/Resources, a character or an object a blueprint.
+	static GameObject Prefab(string name, params string[] children) {
+		GameObject p = Resources.Load(name) as GameObject ?? (ResourceManager.gameObjectsBlueprints[name] = new GameObject(name));
+		foreach (string n in children) Child(p, n);
+		return p;
+	}
+
+	// PLAYER, a character or an object: its behaviour, its clip under Graphics, the named clickables
+	static void Thing<T>(string name, params string[] clickables) where T : Component {
+		GameObject p = Prefab(name), box = Child(p, "Clickables");
+		MovieClipBehaviour clip = Child(p, "Graphics").AddComponent<MovieClipBehaviour>();
+		if (p.AddComponent<T>() is CharacterBehaviour cb) cb.myMCB = clip;
+		foreach (string n in clickables) Child(box, n).AddComponent<BoxCollider>();
+	}
+
+	// a level with a walkmap and a depth map
+	static void WalkLevel(string name, params string[] placeholders) {
+		GameObject p = Prefab(name, placeholders);
+		string[] open = { "....", "...." };
+		WalkingTests.Plane("#walkmap", WalkingTests.Map(open)).transform.parent = p.transform;
+		WalkingTests.Plane("#depthmap", WalkingTests.Map(open)).transform.parent = p.transform;
+	}
+
+	// presses at the massage point, world (-6, 0), when the heart monitor shows that frame
+	static void Press(pumpkin.display.MovieClip monitor, int frame) {
+		for (int n = 0; n < 100 && monitor.getCurrentFrame() != frame; n++) Frames.Step(Program.FrameTime);
+		Vector3 s = Camera.main.WorldToScreenPoint(new Vector3(-6, 0, 0));
+		Program.Do("click " + (int)s.x + " " + (int)s.y);
+	}
+
+	[Fact]
+	public void MassaggioCountsCompressionsOnTheMonitorsBeatsOnTheBarAndEnoughLeadToTheFinale() {
+		LevelMan lm = Level();
+		Thing<PlayerBehaviour>("PLAYER");
+		foreach (string o in new string[] { "MANINE", "BACKANIMRIANIMAZIONE", "BARRA" }) Thing<ObjectBehaviour>("object_" + o);
+		Child(Prefab("RIANIMAZIONE"), "#MASSAGEPOINT").transform.position = new Vector3(-6, 0, 0);	// off the menu's buttons
+		lm.UnloadALL();	// as a level leaves in the frame that MASSAGGIO enters
+		EvilGameManager.Self.gameStates.changeToState("MASSAGGIO");
+		pumpkin.display.MovieClip monitor = lm.objectsMCB[1].movieClip, bar = lm.objectsMCB[2].movieClip;
+		Press(monitor, 56);
+		Assert.Equal(11, bar.getCurrentFrame());
+		Assert.Equal("00010", Text("LevelMan.Score"));
+		Assert.NotNull(MainSceneRun.Gui("Pausa.pausa"));
+		Press(monitor, 63);
+		Assert.Equal(0, bar.getCurrentFrame());
+		int[] beats = { 55, 58, 68, 71, 81, 84 };
+		for (int i = 0; i < 30 && MainSceneRun.Gui("FINALE.menu") == null; i++) Press(monitor, beats[i % 6]);
+		Assert.NotNull(MainSceneRun.Gui("FINALE.menu"));
+	}
+
+	[Fact]
+	public void FinaleAddsTheLevelsBonusAndItsForwardIconLeadsToLevelSelection() {
+		LevelMan lm = Level();
+		Thing<PlayerBehaviour>("PLAYER");
+		Prefab("CAMPETTO_FINALE", "#FINALESCENA");
+		Thing<ObjectBehaviour>("object_PLAYER");
+		lm.scenaPrecedente = "01";
+		EvilGameManager.Self.gameStates.changeToState("FINALE");
+		MainSceneRun.Wait(0.1f);
+		Assert.Equal("00100", Text("LevelMan.Score"));
+		MainSceneRun.Click("FINALE.menu");
+		Assert.NotNull(MainSceneRun.Gui("LevelSelection.btn1"));
+	}
+
+	[Fact]
+	public void Scena1StartsWithTheCrispsNotClickableAndTheRefereeSetUpByItsOwnInitialize() {
+		MainSceneRun.Boot(MainSceneRun.NewDataPath());
+		Prefab("#LevelMan").AddComponent<LevelMan>();
+		Thing<PlayerBehaviour>("PLAYER");
+		WalkLevel("CAMPETTO", "#START", "#TRAVE");
+		foreach (string n in "RAGAZZINA FICO MAESTRA CANEPORTIERE BIDELLO CALCIATORE".Split(' ')) Thing<CharacterBehaviour>("character_" + n);
+		Thing<CharacterBehaviour>("character_NERD", "c_Patatine");
+		Thing<ArbitroBehaviour>("character_ARBITRO", "c_Arbitro");
+		foreach (string n in "BALL DENTE TRAVE PATATINA BARRAPIEGATA".Split(' ')) Thing<ObjectBehaviour>("object_" + n);
+		EvilGameManager.Self.gameStates.changeToState("SCENA1");
+		LevelMan lm = LevelMan.S;
+		Assert.False(lm.characterBehaviours[3].myClickables["C_PATATINE"].enabled);
+		Assert.True(lm.characterBehaviours[5].myClickables.ContainsKey("c_Arbitro"));
+	}
+
+	[Fact]
+	public void Scena2PlayedAgainAfterARescueRunsAndMakesTheRescueIcons() {
+		MainSceneRun.Boot(MainSceneRun.NewDataPath());
+		Prefab("#LevelMan").AddComponent<LevelMan>();
+		Thing<PlayerBehaviour>("PLAYER");
+		string items = "RAGNO DINOSX DINODX NIDO LIBRI DART TESCHIO BANANA FORMAGGIO TNT MATTONI BUG OSSO CANDELA POLLO";
+		WalkLevel("CASA01", ("#START #DIVANO #LASER #P_" + items.Replace(" ", " #P_")).Split(' '));
+		WalkLevel("CASA02");
+		foreach (string o in (items + " DIVANOEAMICI LASER VOGLIE01 VOGLIE02 SPAGHETTI_polp " + items.Replace(" ", "_polp ") + "_polp").Split(' '))
+			Thing<ObjectBehaviour>("object_" + o);
+		for (int i = 1; i <= 5; i++) Thing<ObjectBehaviour>("object_INFARTOICONA0" + i);
+		string thrown = "";
+		Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) thrown += text; });
+		State_Game_SCENA2 s = new State_Game_SCENA2();
+		StateManager states = EvilGameManager.Self.gameStates;
+		states.addState(s, "SCENA2");
+		states.changeToState("SCENA2");
+		// the first play ends as after a rescue: the heart attack seen, exiting, then back through the menu
+		s.exiting = true;
+		typeof(State_Game_SCENA2).GetField("ficoInfarto", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(s, true);
+		s.LM.backToMenu = true;
+		MainSceneRun.Wait(0.1f);
+		states.changeToState("SCENA2");
+		s.state = 4;
+		MainSceneRun.Wait(0.5f);
+		Assert.True(s.LM.salvataggioInCorso);
+		Assert.Equal("", thrown);
 	}
 }
