@@ -38,6 +38,7 @@ public class PathFinderFast {
 	List<long> mOpenKeys = new List<long>();
 
 	public PathFinderFast(byte[,] _grid) {
+		if(_grid == null) { _grid = new byte[0, 0]; }
 		mGrid = _grid;
 		mWidth = _grid.GetLength(0);
 		mHeight = _grid.GetLength(1);
