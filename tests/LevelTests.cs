@@ -152,7 +152,7 @@ public class LevelTests {
 		LevelMan lm = Level();
 		Thing<PlayerBehaviour>("PLAYER");
 		foreach (string o in new string[] { "MANINE", "BACKANIMRIANIMAZIONE", "BARRA" }) Thing<ObjectBehaviour>("object_" + o);
-		Child(Prefab("RIANIMAZIONE"), "#MASSAGEPOINT").transform.position = new Vector3(-6, 0, 0);	// off the menu's buttons
+		Child(Prefab("RIANIMAZIONE"), "#MASSAGEPOINT").transform.position = new Vector3(-6, 0, 0);
 		lm.UnloadALL();	// as a level leaves in the frame that MASSAGGIO enters
 		EvilGameManager.Self.gameStates.changeToState("MASSAGGIO");
 		pumpkin.display.MovieClip monitor = lm.objectsMCB[1].movieClip, bar = lm.objectsMCB[2].movieClip;
