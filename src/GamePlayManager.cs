@@ -123,7 +123,7 @@ public class GamePlayManager : MonoBehaviour
 
     public void loadScene(string name, string masterObject, float x, float y, float z)
     {
-        _loadSceneSync(name, masterObject, new Vector3(x, y, z));
+        StartCoroutine(_loadSceneAsync(name, masterObject, new Vector3(x, y, z)));
     }
 
     public IEnumerator _loadSceneAsync(string name, string masterObject, Vector3 pos)

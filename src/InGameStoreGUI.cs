@@ -133,9 +133,7 @@ public class InGameStoreGUI {
 		// - Weapons
 		Inventory playerInventory = PlayerProfileManager.currentPlayer.inventory;
 		weapons = playerInventory["Weapons"];
-		weapons.clear();
 		objects = playerInventory["Objects"];
-		objects.clear();
 		
 		
 		pnInventoryWeapons = new EvilGuiImage[weapons.capacity];
@@ -167,6 +165,7 @@ public class InGameStoreGUI {
 		}
 		
 		containerObjects.setLayout(EvilGuiContainer.ContainerLayout.HorizontalDistributed, EvilGuiComponent.Align.Left);
+		redrawInventory();
 	
 	}
 	

@@ -39,7 +39,8 @@ public class InventorySlotContainer {
 		
 		GameUnit tmp = slots[slotPos];
 		slots[slotPos] = element;
-		slotsCount++;
+		if(tmp == null)
+			slotsCount++;
 		return tmp;
 	}
 	//--------------------------------------------------------------------------

@@ -502,6 +502,7 @@ public class LevelMan : MonoBehaviour {
 			infartoIcona04ID = AddObject("object_INFARTOICONA04", mixedCoords[3]);
 			infartoIcona05ID = AddObject("object_INFARTOICONA05", mixedCoords[4]);
 			
+			sequenzaCorrente.Clear();
 			sequenzaGiusta = new List<string>();
 			sequenzaGiusta.Add("1");
 			sequenzaGiusta.Add("2");
@@ -546,6 +547,7 @@ public class LevelMan : MonoBehaviour {
 			
 			levelNames.Clear();
 			levelObjs.Clear();
+			walkMans.Clear();
 			currentLevelID = -1;
 			
 			uppingScore.setAlpha(0.0f);

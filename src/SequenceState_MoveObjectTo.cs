@@ -33,9 +33,7 @@ public class SequenceState_MoveObjectTo : SequenceState
 
     public override void onStateEnter()
     {
-        float speed = (targetObj.position - moveToPos).magnitude / 60;
-
-        Easing.easeToPosition(targetObj,targetObj.position, moveToPos, speed, EasingType.Linear).alignPathWithSpeed(true).setOnEasingComplete(delegate() 
+        Easing.easeToPosition(targetObj,targetObj.position, moveToPos, moveTime, EasingType.Linear).alignPathWithSpeed(true).setOnEasingComplete(delegate() 
         {
             skip = true;
         });

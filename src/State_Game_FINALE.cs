@@ -187,8 +187,6 @@ public class State_Game_FINALE : State
 	
 	public void facebookShare()
 	{
-			LM.scenaPrecedente = "03";
-		
 		string  DeviceModel = SystemInfo.deviceModel;
 			string judgeName = string.Empty;
 		string punteggio = string.Empty;

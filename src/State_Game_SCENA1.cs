@@ -133,6 +133,7 @@ public class State_Game_SCENA1 : State
 		sfxincazzo	= false;
 		
 		elapsedPallonata = 0;
+		patapos = 0;
 
 		LM.ShowScore();
 		
@@ -568,7 +569,7 @@ public class State_Game_SCENA1 : State
 					LM.playerBehaviour.PlayAnim("CALCIO", true);
 					
 					arbitroInCalcio = true;
-					arbitroInCalcioBarra = true;
+					arbitroInCalcioBarra = false;
 				}
 			}	
 		}

@@ -293,7 +293,7 @@ public class State_Game_SCENA2 : State
 					this.LM.playerBehaviour.FindPathWorldSpace(this.LM.GetPlaceholderTransform("#EXITCUCINA").position, "EXITED", false, true);
 					this.LM.exitingFromLevel = true;
 				}
-				else if (this.LM.clickablesClicked.Contains("c_POLPETTONE"))
+				else if (this.LM.clickablesClicked.Contains("c_POLPETTONE") && this.LM.playerBehaviour.currentObject != null && this.currentPolpettonePlaceholder < this.polpettonePlaceholderList.Count)
 				{
 					Debug.Log("CLICK POLPETTONE");
 					this.LM.clickablesClicked.Remove("c_POLPETTONE");

@@ -277,10 +277,10 @@ public class State_Game_SCENA3 : State {
 				{
 					Debug.Log("CLICK TO BANCO");
 					LM.clickablesClicked.Remove("c_BANCO06");
-					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#ACESSSOALBANCO"), "ARRIVATOALBANCO", false, true);
+					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#ACESSOALBANCO"), "ARRIVATOALBANCO", false, true);
 				}
 				
-				if(LM.clickablesClicked.Contains("c_PORTASX"))
+				else if(LM.clickablesClicked.Contains("c_PORTASX"))
 				{
 					Debug.Log("CLICK TO PORTASX");
 					LM.clickablesClicked.Remove("c_PORTASX");
@@ -288,7 +288,7 @@ public class State_Game_SCENA3 : State {
 					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#APRIPORTASX"), "ARRIVATOPORTASX", true, true);
 				}
 				
-				if(LM.clickablesClicked.Contains("c_PORTADX"))
+				else if(LM.clickablesClicked.Contains("c_PORTADX"))
 				{
 					Debug.Log("CLICK TO PORTADX");
 					LM.clickablesClicked.Remove("c_PORTADX");
@@ -296,7 +296,7 @@ public class State_Game_SCENA3 : State {
 					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#APRIPORTADX"), "ARRIVATOPORTADX", true, true);
 				}
 				
-				if(LM.playerBehaviour != null && LM.inputEnabled && !LM.exitingFromLevel)	// usa questa per spostare il player
+				else if(LM.playerBehaviour != null && LM.inputEnabled && !LM.exitingFromLevel)	// usa questa per spostare il player
 					LM.playerBehaviour.FindPathScreenSpace(Input.mousePosition, false, true);
 			}
 			

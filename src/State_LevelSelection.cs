@@ -133,6 +133,8 @@ public class State_LevelSelection : State {
 	}
 	
 	public void sceltoLivello1(Vector3 coords,EvilGuiComponent sender){
+		if (starting) return;
+		starting = true;
 		EvilAudioManager.Self.PlaySFX("Tappino","sfx",1f,0f,0.0f,false);
 		
 		ShowLoadingIndicator();
@@ -142,6 +144,8 @@ public class State_LevelSelection : State {
 		});
 	}
 	public void sceltoLivello2(Vector3 coords,EvilGuiComponent sender){
+		if (starting) return;
+		starting = true;
 		EvilAudioManager.Self.PlaySFX("Tappino","sfx",1f,0f,0.0f,false);
 		
 		ShowLoadingIndicator();
@@ -151,6 +155,8 @@ public class State_LevelSelection : State {
 		});
 	}
 	public void sceltoLivello3(Vector3 coords,EvilGuiComponent sender){
+		if (starting) return;
+		starting = true;
 		EvilAudioManager.Self.PlaySFX("Tappino","sfx",1f,0f,0.0f,false);
 		
 		ShowLoadingIndicator();

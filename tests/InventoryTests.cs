@@ -34,6 +34,8 @@ public class InventoryTests {
 		Assert.Equal(0, inv["Weapons"].getFreeSlot());
 		Assert.True(inv["Weapons"].alreadyEquipped(new GameUnit("sword", "other", "other")));
 		Assert.False(inv["Weapons"].alreadyEquipped(shield));
+		Assert.Same(sword, inv.addToSlot("Weapons", shield, 1));
+		Assert.False(inv["Weapons"].isFull());
 		Assert.Null(inv["Objects"]);
 
 		inv["Weapons"].clear();

@@ -64,6 +64,13 @@ public class LevelTests {
 		Assert.Equal("00170", Text("LevelMan.Score"));
 		Assert.True(lm.prontoAlMassaggio);
 		Assert.False(lm.salvataggioInCorso);
+		// the rescue scene started again on this LevelMan, as a level entering it does
+		lm.exitingFromLevel = false;
+		for (int i = 1; i <= 5; i++) Thing<ObjectBehaviour>("object_INFARTOICONA0" + i, "INFARTOICONA0" + i);
+		lm.StartScenettaSalvataggio(1);
+		MainSceneRun.Wait(2.5f);
+		ClickIcon(lm, lm.infartoIcona01ID + 1);
+		Assert.Equal(180, lm.puntiTotali);
 	}
 
 	[Fact]
@@ -110,6 +117,19 @@ public class LevelTests {
 		Assert.Equal(cam.orthographicSize, cam.transform.position.y, 3);
 	}
 
+	[Fact]
+	public void ALevelLoadedAfterUnloadAllWalksOnItsOwnWalkmap() {
+		LevelMan lm = Level();
+		Thing<PlayerBehaviour>("PLAYER");
+		WalkLevel("CASA01");
+		WalkLevel("CASA02");
+		lm.LoadAndAddLevel("CASA01", true, true);
+		lm.UnloadALL();
+		lm.LoadAndAddLevel("CASA02", true, true);
+		lm.ActivateLevel("CASA02", Vector3.zero, false);
+		Assert.Same(lm.walkMans[lm.walkMans.Count - 1], lm.currentWalkMan);
+	}
+
 	static GameObject Child(GameObject parent, string name) {
 		GameObject g = new GameObject(name);
 		g.transform.parent = parent.transform;
@@ -135,7 +155,7 @@ public class LevelTests {
 	// a level with a walkmap and a depth map
 	static void WalkLevel(string name, params string[] placeholders) {
 		GameObject p = Prefab(name, placeholders);
-		string[] open = { "....", "...." };
+		string[] open = { "............", "............", "............", "............", "............", "............" };
 		WalkingTests.Plane("#walkmap", WalkingTests.Map(open)).transform.parent = p.transform;
 		WalkingTests.Plane("#depthmap", WalkingTests.Map(open)).transform.parent = p.transform;
 	}
@@ -174,9 +194,13 @@ public class LevelTests {
 		Prefab("CAMPETTO_FINALE", "#FINALESCENA");
 		Thing<ObjectBehaviour>("object_PLAYER");
 		lm.scenaPrecedente = "01";
+		State_Game_FINALE s = new State_Game_FINALE();
+		EvilGameManager.Self.gameStates.addState(s, "FINALE");
 		EvilGameManager.Self.gameStates.changeToState("FINALE");
 		MainSceneRun.Wait(0.1f);
 		Assert.Equal("00100", Text("LevelMan.Score"));
+		s.facebookShare();
+		Assert.Equal(string.Format(c["IM_PLAYING"], c["NOMELIV1"]), typeof(FacebookMB).GetField("caption", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
 		MainSceneRun.Click("FINALE.menu");
 		Assert.NotNull(MainSceneRun.Gui("LevelSelection.btn1"));
 	}
@@ -197,23 +221,56 @@ public class LevelTests {
 		Assert.True(lm.characterBehaviours[5].myClickables.ContainsKey("c_Arbitro"));
 	}
 
-	[Fact]
-	public void Scena2PlayedAgainAfterARescueRunsAndMakesTheRescueIcons() {
+	static string thrown;
+
+	// SCENA2 entered, with its items, their meatloaf versions, the player at (2, 2), the meatloaf clickable at (8, 3) and its placeholders
+	static State_Game_SCENA2 Scena2() {
 		MainSceneRun.Boot(MainSceneRun.NewDataPath());
 		Prefab("#LevelMan").AddComponent<LevelMan>();
 		Thing<PlayerBehaviour>("PLAYER");
 		string items = "RAGNO DINOSX DINODX NIDO LIBRI DART TESCHIO BANANA FORMAGGIO TNT MATTONI BUG OSSO CANDELA POLLO";
-		WalkLevel("CASA01", ("#START #DIVANO #LASER #P_" + items.Replace(" ", " #P_")).Split(' '));
+		WalkLevel("CASA01", ("#START #DIVANO #LASER #PPOLP1 #PPOLP2 #PPOLP3 #P_" + items.Replace(" ", " #P_")).Split(' '));
+		GameObject casa = Prefab("CASA01", "#PPOSAROBA", "c_POLPETTONE");
+		casa.transform.FindChild("#START").position = new Vector3(2, 2, 0);
+		casa.transform.FindChild("#PPOSAROBA").position = casa.transform.FindChild("c_POLPETTONE").position = new Vector3(8, 3, 0);
+		casa.transform.FindChild("c_POLPETTONE").gameObject.AddComponent<BoxCollider>();
 		WalkLevel("CASA02");
 		foreach (string o in (items + " DIVANOEAMICI LASER VOGLIE01 VOGLIE02 SPAGHETTI_polp " + items.Replace(" ", "_polp ") + "_polp").Split(' '))
 			Thing<ObjectBehaviour>("object_" + o);
 		for (int i = 1; i <= 5; i++) Thing<ObjectBehaviour>("object_INFARTOICONA0" + i);
-		string thrown = "";
+		thrown = "";
 		Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) thrown += text; });
 		State_Game_SCENA2 s = new State_Game_SCENA2();
+		EvilGameManager.Self.gameStates.addState(s, "SCENA2");
+		EvilGameManager.Self.gameStates.changeToState("SCENA2");
+		return s;
+	}
+
+	static void ClickWorld(float x, float y) {
+		Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
+		Program.Do("click " + (int)p.x + " " + (int)p.y);
+		MainSceneRun.Wait(2f);
+	}
+
+	[Fact]
+	public void Scena2MeatloafTakesOnlyACarriedObjectAndThreeAtMost() {
+		State_Game_SCENA2 s = Scena2();
+		MainSceneRun.Wait(1f);
+		ClickWorld(8, 3);	// nothing carried
+		foreach (int id in new int[] { s.ragnoID, s.nidoID, s.libriID, s.dartID }) {
+			ClickWorld(2, 2);
+			s.LM.playerBehaviour.currentObject = s.LM.objectsObjs[id];	// as when picked up
+			s.pickedObjectID = id;
+			ClickWorld(8, 3);
+		}
+		Assert.Equal(new[] { "OBJECT_RAGNO", "OBJECT_NIDO", "OBJECT_LIBRI" }, s.oggettiPiazzati);
+		Assert.Equal("", thrown);
+	}
+
+	[Fact]
+	public void Scena2PlayedAgainAfterARescueRunsAndMakesTheRescueIcons() {
+		State_Game_SCENA2 s = Scena2();
 		StateManager states = EvilGameManager.Self.gameStates;
-		states.addState(s, "SCENA2");
-		states.changeToState("SCENA2");
 		// the first play ends as after a rescue: the heart attack seen, exiting, then back through the menu
 		s.exiting = true;
 		typeof(State_Game_SCENA2).GetField("ficoInfarto", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(s, true);

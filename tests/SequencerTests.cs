@@ -29,6 +29,8 @@ public class SequencerTests {
 		Assert.Equal("Hello", hello.text);
 		GuiScene.Step(20);
 		Assert.False(hello);
+		Assert.InRange(box.position.x, 0.1f, 10f);	// early in its 9 s
+		GuiScene.Step(90);
 		Assert.Equal(new Vector3(30, 0, 0), box.position);
 		Assert.Equal(new[] { "delegate 0.5", "easing", "end" }, order);
 		Assert.DoesNotContain(seq, Sequencer.sequences);

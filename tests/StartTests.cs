@@ -200,6 +200,9 @@ public class StartTests : IDisposable {
 		MainSceneRun.Wait(2f);
 		Assert.Null(MainSceneRun.Gui("StoreGui.kit"));
 		Assert.NotNull(MainSceneRun.Gui("MainMenuIcons.Facebook"));
+		LuaManager.getGameLua().DoString("StateManager:changeToState(\"Store\")");
+		MainSceneRun.Wait(1f);
+		Assert.Equal("kit", weapons.getfromSlot(0).gameUnitID);
 	}
 
 	[Fact]
