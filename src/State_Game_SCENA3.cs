@@ -280,7 +280,7 @@ public class State_Game_SCENA3 : State {
 					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#ACESSOALBANCO"), "ARRIVATOALBANCO", false, true);
 				}
 				
-				else if(LM.clickablesClicked.Contains("c_PORTASX"))
+				if(LM.clickablesClicked.Contains("c_PORTASX"))
 				{
 					Debug.Log("CLICK TO PORTASX");
 					LM.clickablesClicked.Remove("c_PORTASX");
@@ -288,7 +288,7 @@ public class State_Game_SCENA3 : State {
 					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#APRIPORTASX"), "ARRIVATOPORTASX", true, true);
 				}
 				
-				else if(LM.clickablesClicked.Contains("c_PORTADX"))
+				if(LM.clickablesClicked.Contains("c_PORTADX"))
 				{
 					Debug.Log("CLICK TO PORTADX");
 					LM.clickablesClicked.Remove("c_PORTADX");
@@ -296,7 +296,7 @@ public class State_Game_SCENA3 : State {
 					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#APRIPORTADX"), "ARRIVATOPORTADX", true, true);
 				}
 				
-				else if(LM.playerBehaviour != null && LM.inputEnabled && !LM.exitingFromLevel)	// usa questa per spostare il player
+				if(LM.playerBehaviour != null && LM.inputEnabled && !LM.exitingFromLevel)	// usa questa per spostare il player
 					LM.playerBehaviour.FindPathScreenSpace(Input.mousePosition, false, true);
 			}
 			

@@ -221,6 +221,36 @@ public class LevelTests {
 		Assert.True(lm.characterBehaviours[5].myClickables.ContainsKey("c_Arbitro"));
 	}
 
+	[Fact]
+	public void Scena3DeskClickedWalksToItsAccessPointAndSits() {
+		MainSceneRun.Boot(MainSceneRun.NewDataPath());
+		Prefab("#LevelMan").AddComponent<LevelMan>();
+		Thing<PlayerBehaviour>("PLAYER");
+		WalkLevel("SCUOLA01", "#START", "#ACESSOALBANCO", "#BANCO06");
+		WalkLevel("SCUOLA02");
+		GameObject scuola = Prefab("SCUOLA01");
+		scuola.transform.FindChild("#START").position = new Vector3(2, 2, 0);
+		scuola.transform.FindChild("#ACESSOALBANCO").position = new Vector3(8, 3, 0);
+		scuola.transform.FindChild("#BANCO06").position = new Vector3(10, 4, 0);
+		Thing<CharacterBehaviour>("character_MAESTRA");
+		Thing<CharacterBehaviour>("character_BIDELLO");
+		foreach (string o in "BEVANDA01 BEVANDA02 BEVANDA03 BEVANDA04 PORTASX PORTADX BOTTIGLIONE SEQUENZABOTTIGLIONE LEVA".Split(' ')) Thing<ObjectBehaviour>("object_" + o);
+		Thing<ObjectBehaviour>("object_BANCO06", "c_BANCO06");
+		State_Game_SCENA3 s = new State_Game_SCENA3();
+		EvilGameManager.Self.gameStates.addState(s, "SCENA3");
+		EvilGameManager.Self.gameStates.changeToState("SCENA3");
+		s.maestraNonPuoSgridare = true;	// as after drinking
+		MainSceneRun.Wait(1f);
+		ClickWorld(2, 2);	// stands up and walks away
+		Assert.Equal("INPIEDI", s.playerSTATE);
+		Vector3 desk = Camera.main.WorldToScreenPoint(new Vector3(10, 4, 0));
+		Program.Do("click " + (int)desk.x + " " + (int)desk.y);
+		MainSceneRun.Wait(0.5f);
+		Assert.True(s.LM.player.transform.position.x > 3);	// on its way to the desk's access point
+		MainSceneRun.Wait(2f);
+		Assert.Equal("SEDUTO", s.playerSTATE);
+	}
+
 	static string thrown;
 
 	// SCENA2 entered, with its items, their meatloaf versions, the player at (2, 2), the meatloaf clickable at (8, 3) and its placeholders
