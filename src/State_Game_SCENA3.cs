@@ -277,7 +277,7 @@ public class State_Game_SCENA3 : State {
 				{
 					Debug.Log("CLICK TO BANCO");
 					LM.clickablesClicked.Remove("c_BANCO06");
-					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#ACESSSOALBANCO"), "ARRIVATOALBANCO", false, true);
+					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#ACESSOALBANCO"), "ARRIVATOALBANCO", false, true);
 				}
 				
 				if(LM.clickablesClicked.Contains("c_PORTASX"))
