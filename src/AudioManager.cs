@@ -222,8 +222,9 @@ public class EvilAudioManager : MonoBehaviour
         if (maxSfxChannels > 256)
         {
             // More than 256 channels logs an error and leaves Awake before any list or channel is
-            // created, so Initialize never runs.
+            // created, so Initialize never runs; the component is disabled, so Update never reads them.
             EvilLogger.log("EvilAudioManager: too many sfx channels!", LogMode.error);
+            enabled = false;
             return;
         }
 
@@ -325,7 +326,9 @@ public class EvilAudioManager : MonoBehaviour
         // create sfx audio sources
         for (int i = 0; i < maxSfxChannels; i++)
         {
-            // Each pass builds a new GameObject for slot i and appends i to freeSFX.
+            // Each pass destroys the channel an earlier Initialize left in slot i, builds a new
+            // GameObject for slot i and appends i to freeSFX.
+            if (channelsAS[i] != null) Destroy(channelsAS[i].gameObject);
             GameObject gameObject = new GameObject();
             gameObject.transform.position = Vector3.zero;
             AudioSource audioSource = gameObject.AddComponent<AudioSource>();
@@ -516,12 +519,12 @@ public class EvilAudioManager : MonoBehaviour
         }
 
         // if the requested music clip its the same one and wasnt fade out, cuz we dont want to cut the music anymore,
-        // fade it and cut it near
-        if (mClip == musicAudioSource.clip && !dirtyMusicClip) return;
+        // fade it and cut it near; a clip that has played to its end is started again
+        if (mClip == musicAudioSource.clip && !dirtyMusicClip && musicAudioSource.isPlaying) return;
 
         // A playing track fades from its current volume to zero over musicFadeTime with an
         // OutCubic curve, then the completion callback swaps in the new clip and loop flag and jumps
-        // straight to maxMusicVolume.
+        // straight to maxMusicVolume, or stays at zero while the music is muted.
         if (musicAudioSource.isPlaying)
         {
             // Marks a fade in progress; while it is true, even a request for the clip already on
@@ -539,14 +542,14 @@ public class EvilAudioManager : MonoBehaviour
                     musicAudioSource.clip = mClip;
                     musicAudioSource.loop = _loop;
                     musicAudioSource.Play();
-                    musicAudioSource.volume = maxMusicVolume;
+                    musicAudioSource.volume = _mutedMusic ? 0 : maxMusicVolume;
                 });
         }
         else
         {
             // With nothing playing, either the first track or after StopMusic, the clip switches
-            // at once at full max volume with no fade-in, and the loop flag is applied.
-            musicAudioSource.volume = maxMusicVolume;
+            // at once at full max volume (zero while muted) with no fade-in, and the loop flag is applied.
+            musicAudioSource.volume = _mutedMusic ? 0 : maxMusicVolume;
 
             musicAudioSource.clip = mClip;
             musicAudioSource.loop = _loop;
@@ -838,8 +841,8 @@ public class EvilAudioManager : MonoBehaviour
         else channelsAS[assnum].panLevel = 1;
 
         // A grouped effect's volume is the group max times the percent, for example 0.8 × 0.5 =
-        // 0.4, and a muted group forces 0; an ungrouped effect uses maxSfxVolume times the
-        // percent.
+        // 0.4, and a muted group forces 0; an ungrouped effect, or one whose group was never
+        // registered, uses maxSfxVolume times the percent.
         if (_groupName != String.Empty)
         {
             float val = 0;
@@ -848,6 +851,8 @@ public class EvilAudioManager : MonoBehaviour
             {
                 channelsAS[assnum].volume = val * _volumePercent;
             }
+            else
+                channelsAS[assnum].volume = maxSfxVolume * _volumePercent;
 
             bool val2 = false;
 

@@ -54,6 +54,21 @@ public class AudioTests {
 	}
 
 	[Fact]
+	public void AnEndedTrackPlaysAgainAndMutedMusicChangesTrackSilently() {
+		AudioSource music = Channel("MUSIC");
+		audio.PlayMusic("Theme", false);
+		Frames.Step(2.1f);
+		Assert.False(music.isPlaying);
+		audio.PlayMusic("Theme", false);
+		Assert.True(music.isPlaying);
+		audio.MuteMusic(true);
+		audio.PlayMusic("Other", true);
+		Frames.Step(1.1f);
+		Assert.Equal("Other", music.clip.name);
+		Assert.Equal(0, music.volume);
+	}
+
+	[Fact]
 	public void SfxTakeFreeChannelsAndGiveThemBack() {
 		audio.SetSFXGroupVolume("ui", 0.5f);
 		audio.PlaySFX("Beep", "ui", 0.5f, 0, 0);
