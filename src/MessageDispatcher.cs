@@ -157,7 +157,7 @@ public class MessageDispatcher
 
 	public void broadcastMessage(int from, String messageType, String messageData) {
 		
-		foreach(KeyValuePair<int, IMessageReceiver> entry in units) {
+		foreach(KeyValuePair<int, IMessageReceiver> entry in new List<KeyValuePair<int, IMessageReceiver>>(units)) {
 			
 			mds mds			= new mds();
 			mds.rec	= entry.Value;
@@ -179,7 +179,7 @@ public class MessageDispatcher
 				continue;
 			}
 
-			foreach(KeyValuePair<int, IMessageReceiver> gu in tagsUnits[tag]) {
+			foreach(KeyValuePair<int, IMessageReceiver> gu in new List<KeyValuePair<int, IMessageReceiver>>(tagsUnits[tag])) {
 
 				if (sended.ContainsKey(gu.Key)) {
 					continue;

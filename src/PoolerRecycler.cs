@@ -9,11 +9,15 @@ public class PoolerRecycler : MonoBehaviour {
 	/** Time until this object deactivation, in seconds */
 	public float lifeTime;
 	
+	/** Hand-outs so far; a timer frees the object only on its own hand-out */
+	int handOuts;
+
 	//--------------------------------------------------------------------------
-	// Use this for initialization
-	void Start () {
+	// Sent by the pooler each time it hands the object out
+	void OnObjectActivated () {
+		int handOut = ++handOuts;
 		Easing.easeFloat(0.0f, 1.0f, lifeTime, EasingType.Linear).setOnEasingComplete(delegate {
-			ResourceManager.freeGameObject(gameObject);
+			if (handOut == handOuts) ResourceManager.freeGameObject(gameObject);
 		});
 	}
 	

@@ -5,9 +5,10 @@ public class MessageDispatchTests {
 	class Unit : IMessageReceiver {
 		int id;
 		public List<string> got = new List<string>();
+		public System.Action then;
 		public void setID(int _id) { id = _id; }
 		public int getID() { return id; }
-		public void onMessageReceived(MDMessage m) { got.Add(m.sender + ":" + m.messageType + ":" + m.messageDataString); }
+		public void onMessageReceived(MDMessage m) { got.Add(m.sender + ":" + m.messageType + ":" + m.messageDataString); if (then != null) then(); }
 	}
 
 	Unit a = new Unit(), b = new Unit(), c = new Unit();
@@ -47,6 +48,19 @@ public class MessageDispatchTests {
 		Assert.Equal(new[] { "7:GO:now" }, b.got);
 		Assert.Empty(c.got);
 		Assert.Equal(new[] { "enemy", "boss" }, MessageDispatcher.tags[a.getID()]);
+	}
+
+	[Fact]
+	public void DeliveryGoesOnWhenAReceiverRegistersAnotherUnit() {
+		Unit d = new Unit();
+		MessageDispatcher.tagReceiver(a, "enemy");
+		MessageDispatcher.tagReceiver(c, "enemy");
+		a.then = delegate { MessageDispatcher.registerReceiver(d); };
+		MessageDispatcher.Self.broadcastMessage(1, "ALL", "");
+		a.then = delegate { MessageDispatcher.tagReceiver(b, "enemy"); };
+		MessageDispatcher.Self.sendMessageToGroup(2, "GO", "", "enemy");
+		Assert.Equal(new[] { "1:ALL:", "2:GO:" }, c.got);
+		Assert.Empty(d.got);
 	}
 
 	[Fact]

@@ -45,15 +45,26 @@ public class ResourceTests {
 	public void TimedObjectsGoAndTexturesAreCached() {
 		ResourceManager.gameObjectsBlueprints["TestShot"] = new GameObject("Shot");
 		GameObject shot = ResourceManager.loadAndDestroyNonPooled("TestShot", Vector3.one, Quaternion.identity, 1);
-		GameObject pooled = ResourceManager.loadAndInstantiateGameObject("TestShot");
-		pooled.AddComponent<PoolerRecycler>().lifeTime = 0.5f;
+		GameObject bullet = new GameObject("Bullet");
+		bullet.AddComponent<PoolerRecycler>().lifeTime = 0.5f;
+		ResourceManager.gameObjectsBlueprints["TestBullet"] = bullet;
+		GameObject pooled = ResourceManager.loadAndInstantiateGameObject("TestBullet");
 		Frames.Step(0.3f);
 		Assert.True(shot);
-		Assert.Equal(1, Used("TestShot"));
+		Assert.Equal(1, Used("TestBullet"));
 		Frames.Step(0.3f);
-		Assert.Equal(0, Used("TestShot"));
+		Assert.Equal(0, Used("TestBullet"));
 		Frames.Step(0.5f);
 		Assert.False(shot);
+		// handed out again: recycled after its lifetime, not by the timer of an earlier hand-out
+		ResourceManager.loadAndInstantiateGameObject("TestBullet");
+		Frames.Step(0.3f);
+		ResourceManager.freeGameObject(pooled);
+		Assert.Same(pooled, ResourceManager.loadAndInstantiateGameObject("TestBullet"));
+		Frames.Step(0.3f);
+		Assert.Equal(1, Used("TestBullet"));
+		Frames.Step(0.3f);
+		Assert.Equal(0, Used("TestBullet"));
 		Texture2D tex = ResourceManager.loadTexture("Textures/Gui/skin");
 		Assert.NotNull(tex);
 		Assert.Same(tex, ResourceManager.loadTexture("Textures/Gui/skin"));
