@@ -127,8 +127,8 @@ public class LuaManager {
 			}
 			return luaFunc.Call(args);
 		}
-		catch(Exception ) {
-			EvilLogger.log("Lua Exception in function: " + fullpath, LogMode.error);
+		catch(Exception e) {
+			EvilLogger.log("Lua Exception in function: " + fullpath + "\n" + e.Message, LogMode.error);
 			return new object[0];
 		}
 	}

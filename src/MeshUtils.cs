@@ -7,7 +7,7 @@ public class 	MeshUtils : MonoBehaviour
 	public static void 	meshTreeEnabler( Transform tr, string path, bool enable)
 	{
 		if (path!=string.Empty) tr = tr.FindChild(path);
-		if (tr.renderer!=null) tr.renderer.enabled = true;
+		if (tr.renderer!=null) tr.renderer.enabled = enable;
 		foreach ( Renderer r in tr.gameObject.GetComponentsInChildren<Renderer>() )
 		{
 			r.enabled = enable;

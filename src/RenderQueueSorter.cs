@@ -1,6 +1,7 @@
 /*
- * On Awake, sets every listed material's renderQueue to its group's queue, skips null entries,
- * then removes this component but keeps its GameObject. Groups apply in array order, so a material
+ * On the first Awake of any instance, sets every listed material's renderQueue to its group's
+ * queue, skips null entries, then removes this component but keeps its GameObject; later instances
+ * only remove themselves. Groups apply in array order, so a material
  * listed in two groups ends up with the later group's queue.
  */
 using UnityEngine;
@@ -35,6 +36,7 @@ public class RenderQueueSorter : MonoBehaviour {
 				}
 			}
 		}
+		queuesSet = true;
 		
 		Destroy(this);
 	}

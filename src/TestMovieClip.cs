@@ -25,7 +25,7 @@ public class TestMovieClip : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(stop) { return; }
+		if(stop || clip == null) { return; }
 		elapsed += Time.deltaTime;
 		
 		if(!clip.isPlaying)
