@@ -183,7 +183,7 @@ public class EvilGui : MonoBehaviour {
                 EvilGuiComponent cmp=cmplist[0];
                 cmplist.RemoveAt(0);
                 components.Remove(cmp.name);
-                if (scannable.ContainsKey(cmp.name))
+                if (scannable!=null && scannable.ContainsKey(cmp.name))
                     scannable.Remove(cmp.name);
 
                 GameObject.Destroy(cmp.gameObject);
@@ -223,7 +223,7 @@ public class EvilGui : MonoBehaviour {
         if (_cmp!=null) {
             GameObject.Destroy(_cmp.gameObject);
             components.Remove(_cmp.name);
-            if (scannable.ContainsKey(_cmp.name))
+            if (scannable!=null && scannable.ContainsKey(_cmp.name))
                 scannable.Remove(_cmp.name);
         }
     }

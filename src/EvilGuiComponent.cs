@@ -135,7 +135,7 @@ public class EvilGuiComponent : MonoBehaviour
             {
                 EvilGui.instance().addScannable(this);
             }
-            else
+            else if (_gatherMoves == false)
             {
                 EvilGui.instance().removeScannable(this);
             }
@@ -151,7 +151,7 @@ public class EvilGuiComponent : MonoBehaviour
             {
                 EvilGui.instance().addScannable(this);
             }
-            else
+            else if (_gatherClicks == false)
             {
                 EvilGui.instance().removeScannable(this);
             }
@@ -337,17 +337,18 @@ public class EvilGuiComponent : MonoBehaviour
     }
     public void removeDelegate(string eventName) 
     {
-
-        if (eventName == "onMouseUp" || eventName == "onMouseDown")
+        delegates.Remove(eventName);
+        if ((eventName == "onMouseUp" || eventName == "onMouseDown") && !delegates.ContainsKey("onMouseUp") && !delegates.ContainsKey("onMouseDown"))
         {
             gatherClicks = false;
         }
-        if (eventName == "onDragMove" || eventName == "onDragStart" || eventName == "onDragEnd")
+        if ((eventName == "onDragMove" || eventName == "onDragStart" || eventName == "onDragEnd")
+            && !delegates.ContainsKey("onDragMove") && !delegates.ContainsKey("onDragStart") && !delegates.ContainsKey("onDragEnd"))
         {
             gatherMoves = false;
         }
-        delegates[eventName] = null;
-        evilgui.removeScannable(this);
+        if (delegates.Count == 0)
+            evilgui.removeScannable(this);
     }
     public void dispatchEvent(string eventName, Vector3 coords, EvilGuiComponent cmp)
     {

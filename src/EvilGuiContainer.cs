@@ -124,7 +124,7 @@ public class EvilGuiContainer : EvilGuiComponent
         }
 
         var spaceLeft = rw - totalWidth;
-        setSpacing(spaceLeft / (childs.Count - 1), SpacingType.Absolute);
+        setSpacing(spaceLeft / Mathf.Max(childs.Count - 1, 1), SpacingType.Absolute);
         stackHorizontally();
     }
     public void distributeVertically()
@@ -141,7 +141,7 @@ public class EvilGuiContainer : EvilGuiComponent
         }
 
         var spaceLeft = rh - totalHeight;
-        setSpacing(spaceLeft / (childs.Count - 1), SpacingType.Absolute);
+        setSpacing(spaceLeft / Mathf.Max(childs.Count - 1, 1), SpacingType.Absolute);
         stackVertically();
     }
 

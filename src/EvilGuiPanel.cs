@@ -99,6 +99,12 @@ public class EvilGuiPanel : EvilGuiComponent {
 		_w = Mathf.Max(_w,actualState.backGroundBorderSize*2);
 		_h = Mathf.Max(_h,actualState.backGroundBorderSize*2);
 		
+		//without a background texture a single tile fills the middle
+		if(guiSkin == null){
+			texture_size_x = Mathf.Max(_w,borderSize*2+1);
+			texture_size_y = Mathf.Max(_h,borderSize*2+1);
+		}
+		
 		Vector3 [] vertex;
 		Vector2 [] uv;
 		int [] faces;

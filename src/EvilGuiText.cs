@@ -184,7 +184,7 @@ public class EvilGuiText : EvilGuiComponent {
 				dispatchEvent("onPressEnter", Vector3.zero, this);
 				
 			} else {
-				if (actual.Length <= maxChars)
+				if (actual.Length < maxChars)
 					actual += i;
 			}
 		}

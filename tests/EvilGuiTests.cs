@@ -34,6 +34,21 @@ public class EvilGuiTests {
 		cnt.setLayout(EvilGuiContainer.ContainerLayout.HorizontalDistributed, EvilGuiComponent.Align.Left);
 		Assert.Equal(new float[] { 0, 125, 250 }, kids.ConvertAll(k => k.x));
 		Assert.Equal(new[] { cnt.rx, cnt.rx + 125, cnt.rx + 250 }, kids.ConvertAll(k => k.rx));
+		EvilGuiContainer one = EvilGuiContainer.create("T.one", 0, 0, 300, 300);
+		EvilGuiPanel.create("T.only", 0, 0, 50, 100, one);
+		one.setLayout(EvilGuiContainer.ContainerLayout.HorizontalDistributed, EvilGuiComponent.Align.Left);
+		Assert.Equal(300, one.contentWidth);
+	}
+
+	[Fact]
+	public void PanelWithoutBackgroundTextureIsDrawnAndItsGuiDestroyed() {
+		gui.getSkin("Generic").normal.backGroundTexture = null;
+		EvilGuiPanel p = EvilGuiPanel.create("T.p", 0, 0, 200, 100);
+		GuiScene.Step(1);
+		Assert.NotEmpty(p.GetComponent<MeshFilter>().mesh.triangles);
+		gui.destroyGui("T");
+		GuiScene.Step(1);
+		Assert.False(p);
 	}
 
 	[Fact]
@@ -49,6 +64,34 @@ public class EvilGuiTests {
 		Assert.Equal(new[] { "high" }, got);
 		GuiScene.Click(low.rx + 10, low.ry + 10);
 		Assert.Equal(new[] { "high", "low" }, got);
+	}
+
+	[Fact]
+	public void RemovingOneHandlerOrClickGatheringLeavesTheOthersWorking() {
+		List<string> got = new List<string>();
+		EvilGuiPanel p = EvilGuiPanel.create("T.p", 100, 100, 200, 200);
+		p.registerDelegate("onMouseDown", (c, cmp) => got.Add("down"));
+		p.registerDelegate("onMouseUp", (c, cmp) => got.Add("up"));
+		p.registerDelegate("onFocus", (c, cmp) => got.Add("focus"));
+		p.registerDelegate("onDragMove", (c, cmp) => got.Add("drag"));
+		GuiScene.Step(1);
+		p.gatherClicks = false;
+		Input.SetMousePosition(new Vector3(p.rx + 100, p.ry + 100, 0));
+		Input.SetMouseButton(0, true);
+		GuiScene.Step(2, 0.05f);
+		Input.SetMousePosition(new Vector3(p.rx + 50, p.ry + 50, 0));
+		GuiScene.Step(2, 0.05f);
+		Input.SetMouseButton(0, false);
+		GuiScene.Step(3, 0.05f);
+		Assert.Equal(new[] { "drag" }, got);
+		p.gatherClicks = true;
+		p.removeDelegate("onFocus");
+		p.removeDelegate("onMouseUp");
+		GuiScene.Click(p);
+		Assert.Equal(new[] { "drag", "down" }, got);
+		p.removeDelegate("onDragMove");
+		GuiScene.Click(p);
+		Assert.Equal(new[] { "drag", "down", "down" }, got);
 	}
 
 	[Fact]
