@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class EvilLogger : MonoBehaviour
 {
-    protected GenericLogger[] loggers;
+    protected GenericLogger[] loggers = new GenericLogger[0];
     /// <summary>
     /// Cached instance behind Self; it stays null until Self is first read.
     /// </summary>
@@ -31,7 +31,7 @@ public class EvilLogger : MonoBehaviour
                 // Loggers are collected only when a profile is assigned. GetComponents returns
                 // every GenericLogger subclass on that object, so a single profile can mix
                 // console, in-game and file output.
-                if (logger.loggingProfile != null)
+                if (logger != null && logger.loggingProfile != null)
                 {
                     logger.loggers = logger.loggingProfile.gameObject.GetComponents<GenericLogger>();
                     foreach (GenericLogger l in logger.loggers) { l.Init(); }
@@ -86,6 +86,8 @@ public class EvilLogger : MonoBehaviour
     /// </summary>
     public static void log(object _toLog, LogMode _mode)
     {
+        if (EvilLogger.Self == null)
+            return;
         foreach (GenericLogger g in EvilLogger.Self.loggers)
         {
             if (g.canILog(_mode))

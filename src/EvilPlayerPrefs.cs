@@ -182,15 +182,18 @@ public class EvilPlayerPrefs
 		StreamReader sr = new StreamReader(sPath+"/"+sFileName);
 		if (debug) EvilLogger.log("Streamreader created ("+sPath+"/"+sFileName+")");
 		
-		string data_to_read = sr.ReadToEnd();
-		if (debug) EvilLogger.log("datatoread");
-		
-		
-		data = LitJson.JsonMapper.ToObject<Dictionary<string, string>>(data_to_read);
-		if (debug) EvilLogger.log("JSoned");
-		
-		
-		sr.Close();
+		try {
+			string data_to_read = sr.ReadToEnd();
+			if (debug) EvilLogger.log("datatoread");
+			
+			
+			data = LitJson.JsonMapper.ToObject<Dictionary<string, string>>(data_to_read);
+			if (debug) EvilLogger.log("JSoned");
+		} catch (LitJson.JsonException e) {
+			EvilLogger.log("EvilPlayerPrefs: unreadable file ("+e.Message+")", LogMode.error);
+		} finally {
+			sr.Close();
+		}
 		if (debug) EvilLogger.log("Closed");
 	}
 	
@@ -212,8 +215,11 @@ public class EvilPlayerPrefs
 		
 
 		StreamWriter sw = new StreamWriter(sPath+"/"+sFileName);
-		sw.Write(data_to_write);
-		sw.Close();
+		try {
+			sw.Write(data_to_write);
+		} finally {
+			sw.Close();
+		}
 		
 		if (debug) EvilLogger.log("Evilplayerprefs SAVED");
 	}

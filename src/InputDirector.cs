@@ -27,7 +27,7 @@ public class InputDirector
 	public static T checkAndReturn<T>(string _focus,T _value) {
 		if (_focus!="All") {
 			if (focus==null)
-				return default(T);
+				return _value;
 
 			if (focus.Count==0)
 				return _value;

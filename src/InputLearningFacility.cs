@@ -53,7 +53,7 @@ public class InputLearningFacility : MonoBehaviour {
 		}
 
 		void Update() {
-		if (Input.GetKeyDown(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape) && learning!=null) {
 			endProcess();
 			return ;
 		}
@@ -210,6 +210,7 @@ public class InputLearningFacility : MonoBehaviour {
 			foreach(KeyCode key in master.extraKeysToCheck) {
 				if (Input.GetKeyUp(key)) {
 					keyLearned(key);
+					break;
 				}
 			}
 		}

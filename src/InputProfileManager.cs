@@ -217,6 +217,10 @@ public class InputProfileManager
 				
 				String keyname = "Controls_"+profileName+"_"+id;
 				
+				if (!PlayerPrefs.HasKey(keyname)) {
+					return;
+				}
+				
 				String data = PlayerPrefs.GetString(keyname);
 				
 				StringReader	sWr	= new StringReader(data);

@@ -31,6 +31,7 @@ public class InputTests {
 
 		InputProfileManager again = new InputProfileManager();
 		again.registerBinding(InputEntry.createButton("Fire", KeyCode.X, KeyCode.Y));
+		again.registerBinding(InputEntry.createButton("Jump", KeyCode.J, KeyCode.None));	// nothing saved for it
 		again.loadProfile("missing");
 		Assert.Equal(KeyCode.X, again.currentProfile.getBindingByID("Fire").key1);
 		again.loadProfile("p1");
@@ -62,6 +63,25 @@ public class InputTests {
 		Assert.Equal(LearningPass.learningAborted, passes[passes.Count - 1]);
 		Assert.Equal(KeyCode.C, m.currentProfile.getBindingByID("Jump").key1);
 		Assert.Null(GameObject.Find("InputLearning"));
+
+		m.learnBinding("Fire", LearnDevice.keyboard);
+		m.learnBinding("Jump", LearnDevice.keyboard);	// a second learning asked before the first ends
+		Key(KeyCode.L);
+		int seen = passes.Count;
+		Key(KeyCode.Escape);	// no learning left to abort
+		Assert.Equal(seen, passes.Count);
+	}
+
+	[Fact]
+	public void InputDirectorPassesInputUntilAFocusIsTaken() {
+		InputDirector.focus = null;
+		Input.SetKey(KeyCode.A, true);
+		Frames.Step(0.1f);
+		Assert.True(InputDirector.getKey("EvilGuiText_name", KeyCode.A));
+		InputDirector.getFocus("EvilGuiText_other");
+		Assert.False(InputDirector.getKey("EvilGuiText_name", KeyCode.A));
+		InputDirector.releaseFocus("EvilGuiText_other");
+		InputDirector.focus = null;
 	}
 
 	static List<GestureType> Gestures() {

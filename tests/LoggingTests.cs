@@ -72,6 +72,13 @@ public class LoggingTests : IDisposable {
 	}
 
 	[Fact]
+	public void WithoutALoggerOrItsProfileMessagesAreDropped() {
+		EvilLogger.log("no logger in the scene");
+		new GameObject("EvilLogger").AddComponent<EvilLogger>();
+		EvilLogger.log("no logging profile", LogMode.error);
+	}
+
+	[Fact]
 	public void DebugLogIsRedirectedWhenAsked() {
 		GameObject profile = new GameObject("profile");
 		FileLogger f = fileLogger(profile, "redirect.log", true, true, true, true);

@@ -58,4 +58,14 @@ public class PrefsTests : IDisposable {
 		Assert.False(EvilPlayerPrefs.HasKey("name"));
 		Assert.Equal(0f, EvilPlayerPrefs.GetFloat("speed"));
 	}
+
+	[Fact]
+	public void AnUnreadableFileIsLoggedAndWrittenAnew() {
+		File.WriteAllText(Path.Combine(dir, "JalvaVo_Default"), "{\"mus_vol\":\"0.");
+		Assert.Equal(0f, EvilPlayerPrefs.GetFloat("mus_vol"));
+		Assert.Contains("EvilPlayerPrefs: unreadable file", LogScene.Read(log.fileName));
+		EvilPlayerPrefs.SetInt("music", 7);
+		newRun();
+		Assert.Equal(7, EvilPlayerPrefs.GetInt("music"));
+	}
 }
