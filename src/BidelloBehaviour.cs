@@ -5,6 +5,7 @@
  * has already visited.
  */
 using UnityEngine;
+using System.Collections.Generic;
 
 public class BidelloBehaviour : CharacterBehaviour {
 	
@@ -21,7 +22,7 @@ public class BidelloBehaviour : CharacterBehaviour {
 			newPathRequested = true;
 			walking = false;
 			gettingOut = true;
-			requestedPath.Clear();
+			requestedPath = new List<PathFinderNode>();
 			requestedPath.Add(n2);
 			requestedPath.Add(n1);
 			requestedPath.Add(n0);
@@ -67,11 +68,11 @@ public class BidelloBehaviour : CharacterBehaviour {
 				()=>{
 				walkingToNode = false;
 				// Index 0 is reached by the segment that starts at index 1, so the walk ends when
-				// currentNode is 1.
+				// currentNode is 1, unless a new path waits to be swapped in.
 				if( currentNode > 1) {
 					currentNode--;	
 				}
-				else {
+				else if(!newPathRequested) {
 					pathFindingFinito = true;
 					walking = false;
 					gettingOut = false;

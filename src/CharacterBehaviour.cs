@@ -272,7 +272,7 @@ public class CharacterBehaviour : MonoBehaviour {
 			newPathRequested = true;
 			walking = false;
 			gettingOut = true;
-			requestedPath.Clear();
+			requestedPath = new List<PathFinderNode>();
 			requestedPath.Add(n2);
 			requestedPath.Add(n1);
 			requestedPath.Add(n0);
@@ -322,12 +322,13 @@ public class CharacterBehaviour : MonoBehaviour {
 				} ).setOnEasingComplete(
 				()=>{
 					walkingToNode = false;
-					// The segment from index 1 to index 0 is the last one; after it the character
-					// idles, clears its collision state and publishes the walk tag.
+					// The segment from index 1 to index 0 is the last one; after it, unless a new path
+					// waits to be swapped in, the character idles, clears its collision state and
+					// publishes the walk tag.
 					if( currentNode > 1) {
 						currentNode--;	
 					}
-					else {
+					else if(!newPathRequested) {
 						pathFindingFinito = true;
 						walking = false;
 						gettingOut = false;

@@ -41,7 +41,7 @@ public class CompilerController : MonoBehaviour {
 		programSize = sc.nodes.Count;
 		
 		compiling = true;
-		moving = true;
+		moving = programSize > 0;
 
 		gliphs = new GliphController[programSize];
 
@@ -74,6 +74,7 @@ public class CompilerController : MonoBehaviour {
 			return;
 		}
 		compiling = false;
+		moving = programSize > 0;
 		PGScriptProcessor sc = targetObject.myScript;
 		for(int i=0; i<programSize; i++){
 			GliphController h = gliphs[i];

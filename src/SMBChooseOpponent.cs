@@ -16,6 +16,7 @@ public class SMBChooseOpponent:SpaghettiStateBehaviour
 		
 		if(!disable)
 		{
+			EasingManager.removeEasingGroup("SAI_"+myGameUnit.getID());
 			Easing 
 				e = Easing.easeFloat (0, 1, pollingInterval, EasingType.Linear,"SAI_"+myGameUnit.getID()).setOnEasingComplete(delegate() {
 						checkAndPropagate(panel,disable);

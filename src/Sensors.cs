@@ -77,18 +77,18 @@ public class Sensors : MonoBehaviour
 	
 	public void setFriendID		(int id)
 	{
-        if(!friendTags.Contains(tag))   friendTags.Add(tag);
-        if(enemyTags.Contains(tag))    enemyTags.Remove(tag);
+        if(!friendID.Contains(id))   friendID.Add(id);
+        if(enemyID.Contains(id))    enemyID.Remove(id);
 	}
 	public void setEnemyID(int id)
 	{		
-        if(!enemyTags.Contains(tag))   enemyTags.Add(tag);
-        if(friendTags.Contains(tag))    friendTags.Remove(tag);
+        if(!enemyID.Contains(id))   enemyID.Add(id);
+        if(friendID.Contains(id))    friendID.Remove(id);
 	}
 	public void setNeutralID	(int id)
 	{
-        if(enemyTags.Contains(tag))    enemyTags.Remove(tag);
-        if(friendTags.Contains(tag))   friendTags.Remove(tag);
+        if(enemyID.Contains(id))    enemyID.Remove(id);
+        if(friendID.Contains(id))   friendID.Remove(id);
 	}
 	
 	public void OnTriggerEnter(Collider target)

@@ -194,7 +194,7 @@ public class SimpleMover: MonoBehaviour
 	}
 	public void stopAll (Vector3 speed)
 	{
-		moveSpeed = moveSpeed;
+		moveSpeed = speed;
 	}
 	
 	public void playerShoot()
@@ -226,7 +226,7 @@ public class SimpleMover: MonoBehaviour
 		float shootTime = 1f/rot;
 		
 		
-		if(charge == -1 || (charge-epe >= 0 && shootTimer <= 0 ))
+		if((charge == -1 || charge-epe >= 0) && shootTimer <= 0 )
 		{
 			float yaw = (UnityEngine.Random.value - UnityEngine.Random.value) * spreadAngle;
 			float ptc = (UnityEngine.Random.value - UnityEngine.Random.value) * spreadAngle;
@@ -264,7 +264,7 @@ public class SimpleMover: MonoBehaviour
 					}
 				}
 			}
-			charge -=epe;
+			if(charge != -1) charge -=epe;
 			connector["Shoot"]["Charge"].valueF = charge;
 		}
 	}

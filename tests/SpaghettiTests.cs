@@ -179,18 +179,28 @@ public class SpaghettiTests {
 		Assert.NotEqual("", polled);
 		Run(0.5f);
 		Assert.Equal(polled, Lua("seq"));
+		// activated twice, it still polls once every 0.1 seconds
+		Spaghetti.Panel chooser = u.connector.FindPanelByType("ChooseOpponent");
+		chooser.Activate();
+		chooser.Activate();
+		Run(1.05f);
+		Assert.Equal(((string)polled).Length + 12, ((string)Lua("seq")).Length);
 	}
 
 	[Fact]
 	public void TriggerHandsTheEnteringUnitToSetTargetAndTheLeavingOneToSetGameUnitVar() {
 		GameUnit guard = Spawn(Vector3.zero, "Trigger");
 		SimpleMover mover = guard.gameObject.AddComponent<SimpleMover>();
+		Sensors sensors = guard.gameObject.AddComponent<Sensors>();
 		GameUnit visitor = Spawn(new Vector3(1, 0, 0));
 		Collider body = visitor.gameObject.GetComponent<Collider>();
 		Run(0.2f);
 		guard.gameObject.SendMessage("OnTriggerEnter", body);
 		Run(0.1f);
 		Assert.Same(visitor.connector, mover.targetUnit);
+		// SetFriendship keeps the entering unit's ID, not a tag
+		Assert.Equal(new[] { visitor.getID() }, sensors.friendID);
+		Assert.Empty(sensors.friendTags);
 		mover.targetUnit = null;
 		guard.gameObject.SendMessage("OnTriggerExit", body);
 		Run(0.1f);
@@ -235,12 +245,14 @@ public class SpaghettiTests {
 
 	[Fact]
 	public void ShotWithinRangeDamagesTheTargetUntilItDies() {
+		new GameObject("Terrain").AddComponent<TheTerrain2>();
 		GameUnit shooter = Spawn(Vector3.zero), target = Spawn(new Vector3(0, 0, -5));
 		StatGroup shoot = shooter["Shoot"];
 		shoot["Range"].valueF = 10;
 		shoot["RateOfFire"].valueF = 1;
 		shoot["Damage"].valueF = 6;
 		shoot["Charge"].valueF = -1;
+		shoot["EnergyPerShoot"].valueF = 1;
 		shoot["ImpactForce"].valueF = 2;
 		shoot.setStat("HitEffect", "Hit");
 		target["Attributes"]["Life"].valueF = 10;
@@ -251,10 +263,16 @@ public class SpaghettiTests {
 		gun.objectShoot();
 		Assert.Equal(4f, target["Attributes"]["Life"].valueF);
 		Near(new Vector3(0, 0, -2), target.gameObject.GetComponent<Rigidbody>().velocity);
+		// an unlimited charge (-1) keeps the rate of fire, one shot a second, and stays unlimited
+		gun.objectShoot();
+		Assert.Equal(4f, target["Attributes"]["Life"].valueF);
+		Run(1.1f);
 		gun.objectShoot();
 		Assert.Equal(new[] { "HIT ", "DIE " }, Sent(target));
+		Assert.Equal(-1f, shoot["Charge"].valueF);
 
 		target.gameObject.transform.position = new Vector3(0, 0, -15);
+		Run(1.1f);
 		gun.objectShoot();
 		Assert.Equal(-2f, target["Attributes"]["Life"].valueF);
 	}
@@ -269,6 +287,9 @@ public class SpaghettiTests {
 		Assert.False(body.useGravity);
 		Near(new Vector3(0, 3, 0), body.velocity);
 		float z = u.gameObject.transform.position.z;
+		Run(1f);
+		Assert.Equal(z + 2f, u.gameObject.transform.position.z, 3);
+		u.gameObject.GetComponent<SimpleMover>().stopAll(Vector3.zero);
 		Run(1f);
 		Assert.Equal(z + 2f, u.gameObject.transform.position.z, 3);
 	}
@@ -374,7 +395,19 @@ public class SpaghettiTests {
 		compiler.deactivate();
 		Assert.Equal(new[] { 0, 4, 1, 4 }, u.connector.myScript.nodes.ConvertAll(n => n.module.type));
 		Assert.Equal(new[] { "PROGRAM " }, Sent(u));
+		// an activate while the glyphs fly off is ignored
+		compiler.activate(u.connector);
 		Run(3.1f);
 		Assert.Empty(compiler.GetComponentsInChildren<GliphController>());
+
+		// a program with no nodes shows nothing and leaves the compiler free
+		PGScriptProcessor program = u.connector.myScript;
+		u.connector.myScript = new PGScriptProcessor(0);
+		compiler.activate(u.connector);
+		compiler.deactivate();
+		u.connector.myScript = program;
+		compiler.activate(u.connector);
+		Run(3.1f);
+		Assert.Equal(4, compiler.GetComponentsInChildren<GliphController>().Length);
 	}
 }

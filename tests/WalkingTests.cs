@@ -141,6 +141,15 @@ public class WalkingTests {
 		Assert.Equal(5f, highest);
 		Assert.Equal("IDLE", cb.currentAnim);
 		Assert.Equal(-1, cb.xSign);
+
+		// after a search that finds no path (into the wall), a collision still steps it back
+		cb.FindPathWorldSpace(new Vector3(4, 2, 0));
+		StepUntil(() => cb.pathFindingFinito);
+		cb.iCollide = true;
+		Frames.Step(0.05f);
+		Assert.True(cb.gettingOut);
+		StepUntil(() => !cb.gettingOut);
+		Assert.NotEqual(new Vector3(8, 1, 0), go.transform.position);
 	}
 
 	[Fact]
