@@ -125,7 +125,7 @@ public class PlayerBehaviour : MonoBehaviour
 	
 	public void ReleaseAllObjects()
 	{
-		for(int i = 0; i < bringPlaceholder.childCount; ++i)
+		for(int i = bringPlaceholder.childCount - 1; i >= 0; --i)
 		{
 			bringPlaceholder.GetChild(i).parent = null;
 		}
@@ -592,7 +592,7 @@ public class PlayerBehaviour : MonoBehaviour
 			{
 				onWalkFinished = setOnWalkFinished;
 			}
-			InputTapFeedback.Self.TapWrong(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+			if(byuser){ InputTapFeedback.Self.TapWrong(new Vector2(Input.mousePosition.x, Input.mousePosition.y)); }
 			if(debug)
 			{
 				Debug.Log("PF non valido.");	

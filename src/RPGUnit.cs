@@ -126,7 +126,7 @@ public class RPGUnit {
 
 	//--------------------------------------------------------------------------
 	public void Update() {
-		if(recalcPerks) {
+		if(recalcPerks && !paused) {
 			calculateStats();
 			recalcPerks = false;
 		}

@@ -11,6 +11,12 @@ public class SMBClearTarget:SpaghettiStateBehaviour
 		
 		
 		SimpleMover sm = myGameUnit.gameObject.GetComponent<SimpleMover>();
+		
+		if(sm == null)
+		{
+			panel.Deactivate();
+			return;
+		}
 		sm.targetUnit = null;
 
 		panel.Deactivate();

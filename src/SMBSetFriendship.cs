@@ -9,6 +9,12 @@ public class SMBSetFriendship:SpaghettiStateBehaviour
 	{
 		
 		Sensors sens = myGameUnit.gameObject.GetComponent<Sensors>();
+		
+		if(sens == null)
+		{
+			panel.Deactivate();
+			return;
+		}
 
 		
 		if ( inputHaveData(panel, "Friend" ) )

@@ -11,16 +11,16 @@ public class SMBSetGameUnitVar:SpaghettiStateBehaviour
 		Sensors sens = myGameUnit.gameObject.GetComponent<Sensors>();
 		SimpleMover sm = myGameUnit.gameObject.GetComponent<SimpleMover>();
 		
-		if(inputHaveData(panel, "Target") )
+		if(sm != null && inputHaveData(panel, "Target") )
 			sm.targetUnit = (getInputGameUnit(panel,"Target")as GameUnit).connector ;
 		
-		if(inputHaveData(panel, "Friend") )
+		if(sens != null && inputHaveData(panel, "Friend") )
 			sens.setFriendID((getInputGameUnit(panel,"Friend") as GameUnit).getID());
 		
-		if(inputHaveData(panel, "Enemy"))
+		if(sens != null && inputHaveData(panel, "Enemy"))
 			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as GameUnit).getID());
 		
-		if(inputHaveData(panel, "Neutral"))
+		if(sens != null && inputHaveData(panel, "Neutral"))
 			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as GameUnit).getID());
 	
 		panel.Deactivate();

@@ -11,6 +11,12 @@ public class SMBSetTarget:SpaghettiStateBehaviour
 		
 		SimpleMover sm = myGameUnit.gameObject.GetComponent<SimpleMover>();
 		
+		if(sm == null)
+		{
+			panel.Deactivate();
+			return;
+		}
+		
 		
 		
 		if(inputHaveData(panel, "Target") )

@@ -167,7 +167,8 @@ public class WalkMan {
 			return -1;
 		}
 		
-		return walkmap.GetPixel(wo2wmX(_worldPos.x),wo2wmY(_worldPos.y)).r;
+		Color c = walkmap.GetPixel(wo2wmX(_worldPos.x),wo2wmY(_worldPos.y));
+		return channelForWalkmap == "G" ? c.g : channelForWalkmap == "B" ? c.b : channelForWalkmap == "A" ? c.a : c.r;
 	}
 		
 }
