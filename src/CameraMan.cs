@@ -72,14 +72,14 @@ public class CameraMan : MonoBehaviour {
 	/// more of the scene.
 	/// </summary>
 	public float currentZoom, wantedZoom;
-	private float v;
+	private float zoomVelocity;
 	public bool stopped;
 	public Camera myCam;
 	private Vector3 camBLW, camTRW;
 	
 
 
-	private Vector3 cv;
+	private Vector3 followVelocity;
 	
 	void Start () {
 	}
@@ -150,7 +150,7 @@ public class CameraMan : MonoBehaviour {
 		//update camera var._target
 		if(target != null) {
 			myCam.transform.position = Vector3.SmoothDamp(myCam.transform.position, 
-				                                              new Vector3(target.position.x, target.position.y, myCam.transform.position.z) + offset, ref cv, smoothFollowTime) ;
+				                                              new Vector3(target.position.x, target.position.y, myCam.transform.position.z) + offset, ref followVelocity, smoothFollowTime) ;
 		}
 		else {return;}
  
@@ -171,8 +171,8 @@ public class CameraMan : MonoBehaviour {
 		
 		// The zoom is applied after the clamp, so a zoom-out can leave the view past a scene edge
 		// until the next frame's clamp.
-		currentZoom = Mathf.SmoothDamp(currentZoom, wantedZoom, ref v, smoothZoomTime);
-		float previouszoom = myCam.orthographicSize;
+		currentZoom = Mathf.SmoothDamp(currentZoom, wantedZoom, ref zoomVelocity, smoothZoomTime);
+		float previousSize = myCam.orthographicSize;
 		myCam.orthographicSize = defaultCameraSize * currentZoom;
  
 		
@@ -184,7 +184,7 @@ public class CameraMan : MonoBehaviour {
 		// A size that shows more than the whole scene in either direction is reverted to the
 		// previous size; currentZoom keeps easing regardless.
 		if(cameraWidthInWorldUnits > sWidth  || cameraHeightInWorldUnits > sHeight) {
-			myCam.orthographicSize = previouszoom;
+			myCam.orthographicSize = previousSize;
 		}
 	}
 	#endregion
