@@ -94,7 +94,7 @@ public class CameraMan : MonoBehaviour {
 	public void SetCameraSize(float _camerasize) {
 		// Screens wider than 3:2 use the given size and narrower ones get 20% more. For example, a
 		// size of 6 stays 6 at 16:9 but becomes 7.2 at 4:3.
-		float ratio = (float)Screen.width / (float)Screen.height;
+		float ratio = (float)Screen.width / Screen.height;
 		if(ratio > 1.5f)
 			defaultCameraSize = _camerasize;
 		else
@@ -208,8 +208,7 @@ public class CameraMan : MonoBehaviour {
 	/// Uses myCam, which AttachToScene assigns.
 	/// </summary>
 	public Vector3 ScreenToWorldPoint(Vector3 _screen) {
-		Vector3 resVec = myCam.ScreenToWorldPoint(_screen);
-		return resVec;
+		return myCam.ScreenToWorldPoint(_screen);
 	}
 	
 	
