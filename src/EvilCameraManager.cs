@@ -68,11 +68,11 @@ public class EvilCameraManager :MonoBehaviour
 		Vector2[] newUV = new Vector2[4 * numPlanes];
 		int[] newTriangles = new int[6 * numPlanes];
 		Mesh pMesh = new Mesh();
-		Vector3 rightdown = myCam.ViewportToWorldPoint(new Vector3(-0.1f, -0.1f, myCam.nearClipPlane));
-		Vector3 leftdown = myCam.ViewportToWorldPoint(new Vector3(1.1f, -0.1f, myCam.nearClipPlane));
-		Vector3 leftup = myCam.ViewportToWorldPoint(new Vector3(-0.1f, 1.1f, myCam.nearClipPlane));
-		Vector3 rightup = myCam.ViewportToWorldPoint(new Vector3(1.1f, 1.1f, myCam.nearClipPlane));
-		AddPlane(newVertices, newTriangles, newUV, rightdown, leftdown, leftup, rightup);
+		Vector3 bottomLeft = myCam.ViewportToWorldPoint(new Vector3(-0.1f, -0.1f, myCam.nearClipPlane));
+		Vector3 bottomRight = myCam.ViewportToWorldPoint(new Vector3(1.1f, -0.1f, myCam.nearClipPlane));
+		Vector3 topLeft = myCam.ViewportToWorldPoint(new Vector3(-0.1f, 1.1f, myCam.nearClipPlane));
+		Vector3 topRight = myCam.ViewportToWorldPoint(new Vector3(1.1f, 1.1f, myCam.nearClipPlane));
+		AddPlane(newVertices, newTriangles, newUV, bottomLeft, bottomRight, topLeft, topRight);
 		pMesh.vertices = newVertices;
 		pMesh.uv = newUV;
 		pMesh.triangles = newTriangles;
