@@ -825,9 +825,9 @@ public class EvilAudioManager : MonoBehaviour
 
         // Takes the longest-free channel; the index is already in usedSFX before the channel is
         // configured.
-        int assnum = MyGetFreeAudioSource();
+        int channel = MyGetFreeAudioSource();
 
-        if (assnum == -1)
+        if (channel == -1)
         {
             // When every channel is busy the request is dropped, not queued, and no playing
             // channel is taken over.
@@ -837,34 +837,34 @@ public class EvilAudioManager : MonoBehaviour
 
         // set up audiosource
 
-        if (!_play3D) channelsAS[assnum].panLevel = 0;
-        else channelsAS[assnum].panLevel = 1;
+        if (!_play3D) channelsAS[channel].panLevel = 0;
+        else channelsAS[channel].panLevel = 1;
 
         // A grouped effect's volume is the group max times the percent, for example 0.8 × 0.5 =
         // 0.4, and a muted group forces 0; an ungrouped effect, or one whose group was never
         // registered, uses maxSfxVolume times the percent.
         if (_groupName != String.Empty)
         {
-            float val = 0;
+            float groupMaxVolume = 0;
 
-            if (perGroupMaxVolumes.TryGetValue(_groupName, out val))
+            if (perGroupMaxVolumes.TryGetValue(_groupName, out groupMaxVolume))
             {
-                channelsAS[assnum].volume = val * _volumePercent;
+                channelsAS[channel].volume = groupMaxVolume * _volumePercent;
             }
             else
-                channelsAS[assnum].volume = maxSfxVolume * _volumePercent;
+                channelsAS[channel].volume = maxSfxVolume * _volumePercent;
 
-            bool val2 = false;
+            bool groupMuted = false;
 
-            if (perGroupMuting.TryGetValue(_groupName, out val2))
+            if (perGroupMuting.TryGetValue(_groupName, out groupMuted))
             {
-                if (val2)
-                    channelsAS[assnum].volume = 0;
+                if (groupMuted)
+                    channelsAS[channel].volume = 0;
             }
         }
         else
         {
-            channelsAS[assnum].volume = maxSfxVolume * _volumePercent;
+            channelsAS[channel].volume = maxSfxVolume * _volumePercent;
         }
 
         // we dont want another random when we can just use 1
@@ -872,22 +872,22 @@ public class EvilAudioManager : MonoBehaviour
         {
             // Pitch is drawn evenly around 1: a variation of 0.1 gives a pitch between 0.9 and
             // 1.1, while zero or a negative value gives exactly 1.
-            channelsAS[assnum].pitch = 1 + UnityEngine.Random.Range(-_randomPitchVar, _randomPitchVar);
+            channelsAS[channel].pitch = 1 + UnityEngine.Random.Range(-_randomPitchVar, _randomPitchVar);
         }
         else
-            channelsAS[assnum].pitch = 1;
+            channelsAS[channel].pitch = 1;
 
         // Every property is set on each play because channels are reused without being reset;
         // panLevel was set to 0 for flat or 1 for 3D above, so the position only matters for 3D
         // sounds.
-        channelsAS[assnum].dopplerLevel = _dopplerValue;
-        channelsAS[assnum].clip = sfx;
-        channelsAS[assnum].pan = _pan;
-        channelsAS[assnum].transform.position = _position;
-        channelsAS[assnum].loop = _loop;
+        channelsAS[channel].dopplerLevel = _dopplerValue;
+        channelsAS[channel].clip = sfx;
+        channelsAS[channel].pan = _pan;
+        channelsAS[channel].transform.position = _position;
+        channelsAS[channel].loop = _loop;
 
         // Playback starts now, and Update releases the channel once it stops.
-        channelsAS[assnum].Play();
+        channelsAS[channel].Play();
 
     }
 
@@ -914,17 +914,17 @@ public class EvilAudioManager : MonoBehaviour
     /// <summary>
     /// Release the audio source that was being used.
     /// </summary>
-    /// <param name='_ass'>
+    /// <param name='_channel'>
     /// position in the channelsAS AudioSource array.
     /// </param>
-    private void MyReleaseAudioSource(int _ass)
+    private void MyReleaseAudioSource(int _channel)
     {
 
         // Moves the index from the used list to the end of the free list, so with free [1,2]
         // releasing 0 gives [1,2,0]; the channel keeps its settings until the next MyPlaySFX
         // overwrites them.
-        usedSFX.Remove(_ass);
-        freeSFX.Add(_ass);
+        usedSFX.Remove(_channel);
+        freeSFX.Add(_channel);
 
         // NO NEED TO RESET VARIABLES
     }
