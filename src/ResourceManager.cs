@@ -114,14 +114,14 @@ public class ResourceManager  {
 		if(freeGameObjectPool[name].Count == 0) {
 			populateFreeGameObjectPool(name, poolIncrements[name]);
 		}
-		PooledObjectController dang = freeGameObjectPool[name][0];
+		PooledObjectController pooledObject = freeGameObjectPool[name][0];
 		freeGameObjectPool[name].RemoveAt(0);
 		
-		dang.transform.position = pos;
-		dang.transform.rotation = rot;
+		pooledObject.transform.position = pos;
+		pooledObject.transform.rotation = rot;
 
-		addToUsedGameObjectPool(dang);
-		return dang.gameObject;
+		addToUsedGameObjectPool(pooledObject);
+		return pooledObject.gameObject;
 	}
 	//--------------------------------------------------------------------------
 	public static void freeGameObject(GameObject pooledObject) {
