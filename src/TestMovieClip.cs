@@ -11,14 +11,14 @@ public class TestMovieClip : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Application.targetFrameRate = 30;
-        MovieClipBehaviour a = GetComponent<MovieClipBehaviour>();
-        if(a == null)
+        MovieClipBehaviour movieClipBehaviour = GetComponent<MovieClipBehaviour>();
+        if(movieClipBehaviour == null)
         {
             Debug.Log("MovieClipBehaviour not found");
             return;
         }
 		
-		clip = a.movieClip;
+		clip = movieClipBehaviour.movieClip;
 
 		clip.gotoAndPlay("LANCIO-Patatina");
 	}
