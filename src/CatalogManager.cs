@@ -83,7 +83,7 @@ public class CatalogManager
 		
 		// Nothing here clears _catalog, so keys loaded for an earlier language stay until they are
 		// overwritten.
-		if(LuaManager.preloadedSctiptExists("Lua/Localization", language)) {
+		if(LuaManager.preloadedScriptExists("Lua/Localization", language)) {
 			LuaManager.executePreloadedScript("Lua/Localization", language);
 		} else {
 			LuaManager.executePreloadedScript("Lua/Localization", GameOptions.Self.fallbackLanguage.ToString());

@@ -61,7 +61,7 @@ public class LuaManager {
 	}	
 
 	//--------------------------------------------------------------------------
-	public static bool preloadedSctiptExists(string path, string name) {
+	public static bool preloadedScriptExists(string path, string name) {
 		if(!preloadedScripts.ContainsKey(path)) 
 			return false;
 		if(!preloadedScripts[path].ContainsKey(name)) return false;

@@ -77,8 +77,8 @@ public class LuaTests : IDisposable {
 		Assert.True(log.Has("Lua error in file TestLua/Startup/a_broken\n"));
 		Assert.True(log.Has("attempt to call a nil value (global 'missingFunction')"));
 
-		Assert.True(LuaManager.preloadedSctiptExists("TestLua/Preload", "greet"));
-		Assert.False(LuaManager.preloadedSctiptExists("TestLua/Preload", "nothere"));
+		Assert.True(LuaManager.preloadedScriptExists("TestLua/Preload", "greet"));
+		Assert.False(LuaManager.preloadedScriptExists("TestLua/Preload", "nothere"));
 		c["WHO"] = "world";
 		LuaManager.executePreloadedScript("TestLua/Preload", "greet");
 		Assert.Equal("hello world", LuaScene.Lua("greeting"));
