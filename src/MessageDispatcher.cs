@@ -171,7 +171,7 @@ public class MessageDispatcher
 	}
 	
 	public void sendMessageToGroup(int from, String messageType, String messageData, params String[] categoriesTag) {
-		Dictionary<int, bool>	sended	= new Dictionary<int, bool>();
+		Dictionary<int, bool>	sent	= new Dictionary<int, bool>();
 
 		foreach(String tag in categoriesTag) {
 			
@@ -181,7 +181,7 @@ public class MessageDispatcher
 
 			foreach(KeyValuePair<int, IMessageReceiver> gu in new List<KeyValuePair<int, IMessageReceiver>>(tagsUnits[tag])) {
 
-				if (sended.ContainsKey(gu.Key)) {
+				if (sent.ContainsKey(gu.Key)) {
 					continue;
 				}
 
@@ -192,7 +192,7 @@ public class MessageDispatcher
 				messages.Add(mds);
 
 				gu.Value.onMessageReceived(new MDMessage(from, messageType, messageData));
-				sended[gu.Key]	= true;
+				sent[gu.Key]	= true;
 			}
 
 		}
