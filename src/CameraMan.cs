@@ -72,14 +72,14 @@ public class CameraMan : MonoBehaviour {
 	/// more of the scene.
 	/// </summary>
 	public float currentZoom, wantedZoom;
-	private float v;
+	private float zoomVelocity;
 	public bool stopped;
 	public Camera myCam;
 	private Vector3 camBLW, camTRW;
 	
 
 
-	private Vector3 cv;
+	private Vector3 followVelocity;
 	
 	void Start () {
 	}
@@ -94,7 +94,7 @@ public class CameraMan : MonoBehaviour {
 	public void SetCameraSize(float _camerasize) {
 		// Screens wider than 3:2 use the given size and narrower ones get 20% more. For example, a
 		// size of 6 stays 6 at 16:9 but becomes 7.2 at 4:3.
-		float ratio = (float)Screen.width / (float)Screen.height;
+		float ratio = (float)Screen.width / Screen.height;
 		if(ratio > 1.5f)
 			defaultCameraSize = _camerasize;
 		else
@@ -150,7 +150,7 @@ public class CameraMan : MonoBehaviour {
 		//update camera var._target
 		if(target != null) {
 			myCam.transform.position = Vector3.SmoothDamp(myCam.transform.position, 
-				                                              new Vector3(target.position.x, target.position.y, myCam.transform.position.z) + offset, ref cv, smoothFollowTime) ;
+				                                              new Vector3(target.position.x, target.position.y, myCam.transform.position.z) + offset, ref followVelocity, smoothFollowTime) ;
 		}
 		else {return;}
  
@@ -171,8 +171,8 @@ public class CameraMan : MonoBehaviour {
 		
 		// The zoom is applied after the clamp, so a zoom-out can leave the view past a scene edge
 		// until the next frame's clamp.
-		currentZoom = Mathf.SmoothDamp(currentZoom, wantedZoom, ref v, smoothZoomTime);
-		float previouszoom = myCam.orthographicSize;
+		currentZoom = Mathf.SmoothDamp(currentZoom, wantedZoom, ref zoomVelocity, smoothZoomTime);
+		float previousSize = myCam.orthographicSize;
 		myCam.orthographicSize = defaultCameraSize * currentZoom;
  
 		
@@ -184,7 +184,7 @@ public class CameraMan : MonoBehaviour {
 		// A size that shows more than the whole scene in either direction is reverted to the
 		// previous size; currentZoom keeps easing regardless.
 		if(cameraWidthInWorldUnits > sWidth  || cameraHeightInWorldUnits > sHeight) {
-			myCam.orthographicSize = previouszoom;
+			myCam.orthographicSize = previousSize;
 		}
 	}
 	#endregion
@@ -208,8 +208,7 @@ public class CameraMan : MonoBehaviour {
 	/// Uses myCam, which AttachToScene assigns.
 	/// </summary>
 	public Vector3 ScreenToWorldPoint(Vector3 _screen) {
-		Vector3 resVec = myCam.ScreenToWorldPoint(_screen);
-		return resVec;
+		return myCam.ScreenToWorldPoint(_screen);
 	}
 	
 	
