@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// JOBS 31: EvilAudioManager music and sound effects.
+// EvilAudioManager music and sound effects.
 public class AudioTests {
 	readonly EvilAudioManager audio;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// JOBS 30: CameraMan and EvilCameraManager.
+// CameraMan and EvilCameraManager.
 public class CameraTests {
 	public CameraTests() {
 		Frames.Reset();

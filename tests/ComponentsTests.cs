@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// JOBS 35: the small components (mesh trees, render queues, scrolling, mesh swap, clip tests).
+// The small components (mesh trees, render queues, scrolling, mesh swap, clip tests).
 public class ComponentsTests {
 	public ComponentsTests() {
 		Frames.Reset();

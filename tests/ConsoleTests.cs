@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// JOBS 12 and 20: the console and its commands, the store manager.
+// The console and its commands, the store manager.
 public class ConsoleTests {
 	readonly EvilGui gui = GuiScene.Build();
 	readonly EvilGuiLabel label;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// JOBS 26: the easing library, its demos and PathScript.
+// The easing library, its demos and PathScript.
 public class EasingTests {
 	public EasingTests() {
 		Frames.Reset();

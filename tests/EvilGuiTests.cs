@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// JOBS 28: the mesh GUI.
+// The mesh GUI.
 public class EvilGuiTests {
 	readonly EvilGui gui = GuiScene.Build();
 

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// JOBS 29: bindings, learning a binding, gestures.
+// Bindings, learning a binding, gestures.
 public class InputTests {
 	public InputTests() {
 		Frames.Reset();

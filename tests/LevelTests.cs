@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// JOBS 7 to 9: LevelMan's score, clickables, the icon sequence and the pause modal; the level states from
+// LevelMan's score, clickables, the icon sequence and the pause modal; the level states from
 // their onStateEnter. On the main scene, with the objects that the level prefabs would bring built here.
 public class LevelTests {
 	static readonly CatalogManager c = CatalogManager.Self;

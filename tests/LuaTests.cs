@@ -47,7 +47,7 @@ static class LuaScene {
 	public static object Lua(string name) { return LuaManager.getGameLua()[name]; }
 }
 
-// JOBS 13 and 14: Lua scripting through the LuaInterface hand-on, and localisation.
+// Lua scripting through the LuaInterface hand-on, and localisation.
 public class LuaTests : IDisposable {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "luatests-" + Guid.NewGuid().ToString("N"));
 	readonly LogLines log;

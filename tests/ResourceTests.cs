@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// JOBS 32: texture cache, object pools, timed objects, PoolerRecycler.
+// Texture cache, object pools, timed objects, PoolerRecycler.
 public class ResourceTests {
 	public ResourceTests() {
 		Frames.Reset();

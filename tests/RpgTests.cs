@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// JOBS 17 and 18: player profiles made by Lua and kept in prefs; RPG units, their stats and perks.
+// Player profiles made by Lua and kept in prefs; RPG units, their stats and perks.
 public class RpgTests : IDisposable {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "rpgtests-" + Guid.NewGuid().ToString("N"));
 	readonly LogLines log;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// JOBS 27: sequences of states run by the Sequencer.
+// Sequences of states run by the Sequencer.
 public class SequencerTests {
 	readonly EvilGui gui = GuiScene.Build();
 	readonly List<string> order = new List<string>();

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// JOBS 36: sharing and analytics through the sign-in and analytics stand-ins (no session here).
+// Sharing and analytics through the sign-in and analytics stand-ins (no session here).
 public class SocialTests {
 	readonly List<string> log = new List<string>();
 

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// JOBS 22 to 25: units in the world, their AI graphs, sensors and movers, unit programs.
+// Units in the world, their AI graphs, sensors and movers, unit programs.
 public class SpaghettiTests {
 	const string Script = @"
 		seq = ''

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// JOBS 33: walkmaps and depth maps, PathFinderFast, the walking characters.
+// Walkmaps and depth maps, PathFinderFast, the walking characters.
 public class WalkingTests {
 	// a wall down column 4 with a gap in the top row
 	static readonly string[] WALL = {
