@@ -18,13 +18,13 @@ public class SMBSetFriendship:SpaghettiStateBehaviour
 
 		
 		if ( inputHaveData(panel, "Friend" ) )
-			sens.setFriendID((getInputGameUnit(panel,"Friend") as GameUnit).getID());
+			sens.setFriendID(getInputGameUnit(panel,"Friend").getID());
 		
 		if(inputHaveData(panel, "Enemy" ))
-			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as GameUnit).getID());
+			sens.setEnemyID(getInputGameUnit(panel,"Enemy").getID());
 
 		if(inputHaveData(panel, "Neutral" ))
-			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as GameUnit).getID());
+			sens.setNeutralID(getInputGameUnit(panel,"Neutral").getID());
 		
 		
 		panel.Deactivate();

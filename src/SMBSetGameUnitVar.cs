@@ -12,16 +12,16 @@ public class SMBSetGameUnitVar:SpaghettiStateBehaviour
 		SimpleMover sm = myGameUnit.gameObject.GetComponent<SimpleMover>();
 		
 		if(sm != null && inputHaveData(panel, "Target") )
-			sm.targetUnit = (getInputGameUnit(panel,"Target")as GameUnit).connector ;
+			sm.targetUnit = getInputGameUnit(panel,"Target").connector ;
 		
 		if(sens != null && inputHaveData(panel, "Friend") )
-			sens.setFriendID((getInputGameUnit(panel,"Friend") as GameUnit).getID());
+			sens.setFriendID(getInputGameUnit(panel,"Friend").getID());
 		
 		if(sens != null && inputHaveData(panel, "Enemy"))
-			sens.setEnemyID((getInputGameUnit(panel,"Enemy") as GameUnit).getID());
+			sens.setEnemyID(getInputGameUnit(panel,"Enemy").getID());
 		
 		if(sens != null && inputHaveData(panel, "Neutral"))
-			sens.setNeutralID((getInputGameUnit(panel,"Neutral") as GameUnit).getID());
+			sens.setNeutralID(getInputGameUnit(panel,"Neutral").getID());
 	
 		panel.Deactivate();
 		

@@ -20,7 +20,7 @@ public class SMBSetTarget:SpaghettiStateBehaviour
 		
 		
 		if(inputHaveData(panel, "Target") )
-			sm.targetUnit = (getInputGameUnit(panel,"Target")as GameUnit).connector ;
+			sm.targetUnit = getInputGameUnit(panel,"Target").connector ;
 			
 	
 		
