@@ -90,7 +90,7 @@ public class CompilerController : MonoBehaviour {
 			});
 			
 		}
-		MessageDispatcher.Self.sendMessage(-1,targetObject.gameUnit.getID(),"PROGRAM",string.Empty);
+		MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN,targetObject.gameUnit.getID(),"PROGRAM",string.Empty);
 	}
 		                                   
 

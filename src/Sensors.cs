@@ -114,12 +114,12 @@ public class Sensors : MonoBehaviour
 		if (isEnemy)
 		{
 			enemyInRange.Add(gc);
-			MessageDispatcher.Self.sendMessage(-1, connector.gameUnit.getID(), "ENEMYINRANGE", "ENTER");
+			MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN, connector.gameUnit.getID(), "ENEMYINRANGE", "ENTER");
 		}
 		if (isFriend)
 		{
 			friendInRange.Add(gc);
-			MessageDispatcher.Self.sendMessage(-1, connector.gameUnit.getID(), "FRIENDINRANGE", "ENTER");
+			MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN, connector.gameUnit.getID(), "FRIENDINRANGE", "ENTER");
 		}
 	}
 	
@@ -146,12 +146,12 @@ public class Sensors : MonoBehaviour
 		if (isEnemy)
 		{
 			enemyInRange.Remove(gc);
-			MessageDispatcher.Self.sendMessage(-1, connector.gameUnit.getID(), "ENEMYINRANGE", "EXIT");
+			MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN, connector.gameUnit.getID(), "ENEMYINRANGE", "EXIT");
 		}
 		if (isFriend)
 		{
 			friendInRange.Remove(gc);
-			MessageDispatcher.Self.sendMessage(-1, connector.gameUnit.getID(), "FRIENDINRANGE", "EXIT");
+			MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN, connector.gameUnit.getID(), "FRIENDINRANGE", "EXIT");
 		}
 	}
 }

@@ -276,11 +276,11 @@ public class SimpleMover: MonoBehaviour
 		connector["Attributes"]["Life"].valueF = life;
 		if(life <= 0f)
 		{
-			MessageDispatcher.Self.sendMessage(-1, connector.gameUnit.getID(), "DIE", "");
+			MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN, connector.gameUnit.getID(), "DIE", "");
 		}
 		else
 		{
-			MessageDispatcher.Self.sendMessage(-1, connector.gameUnit.getID(), "HIT", "");
+			MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN, connector.gameUnit.getID(), "HIT", "");
 		}
 	}
 	
