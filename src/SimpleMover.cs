@@ -210,9 +210,9 @@ public class SimpleMover: MonoBehaviour
 	public void _shoot(Ray direction)
 	{
 		float range = connector["Shoot"]["Range"].valueF;
-		float rot = connector["Shoot"]["RateOfFire"].valueF;
+		float rateOfFire = connector["Shoot"]["RateOfFire"].valueF;
 		float damage = connector["Shoot"]["Damage"].valueF;
-		float epe = connector["Shoot"]["EnergyPerShoot"].valueF;
+		float energyPerShoot = connector["Shoot"]["EnergyPerShoot"].valueF;
 		float charge = connector["Shoot"]["Charge"].valueF;
 		float impactForce = connector["Shoot"]["ImpactForce"].valueF;
 		float spreadAngle = connector["Shoot"]["SpreadAngle"].valueF;
@@ -223,14 +223,14 @@ public class SimpleMover: MonoBehaviour
 		
 		Transform shootRay = transform.FindChild("ShootRay");
 		
-		float shootTime = 1f/rot;
+		float shootTime = 1f/rateOfFire;
 		
 		
-		if((charge == -1 || charge-epe >= 0) && shootTimer <= 0 )
+		if((charge == -1 || charge-energyPerShoot >= 0) && shootTimer <= 0 )
 		{
 			float yaw = (UnityEngine.Random.value - UnityEngine.Random.value) * spreadAngle;
-			float ptc = (UnityEngine.Random.value - UnityEngine.Random.value) * spreadAngle;
-			direction.direction = Quaternion.Euler(ptc,yaw,0f) * direction.direction;
+			float pitch = (UnityEngine.Random.value - UnityEngine.Random.value) * spreadAngle;
+			direction.direction = Quaternion.Euler(pitch,yaw,0f) * direction.direction;
 			Ray dr = direction;
 			Debug.DrawRay(dr.origin,dr.direction*30f,Color.red);
 			shootTimer = shootTime;
@@ -264,7 +264,7 @@ public class SimpleMover: MonoBehaviour
 					}
 				}
 			}
-			if(charge != -1) charge -=epe;
+			if(charge != -1) charge -=energyPerShoot;
 			connector["Shoot"]["Charge"].valueF = charge;
 		}
 	}
