@@ -45,14 +45,14 @@ public class PGScriptProcessor {
 	/// balanced by flow
 	/// </summary>
 	public void processScript(){
-		PGEnergy zeroEnergy = new PGEnergy(PGEnergyType.pure,0);
+		PGEnergy inputEnergy = new PGEnergy(PGEnergyType.pure,0);
 		for(int i=0; i<nodes.Count; i++){
 			ScriptNode sc = nodes[i];
-			sc.module.energyIn(zeroEnergy);
+			sc.module.energyIn(inputEnergy);
 
 			PGEnergy actuatorEnergy = sc.module.getDeployEnergy();
 			// The variable is reused to carry this module's output into the next node's energyIn.
-			zeroEnergy = sc.module.getOutEnergy();
+			inputEnergy = sc.module.getOutEnergy();
 
 			sc.actuator.operate( actuatorEnergy ); //operate after getting deploy energy to ensure a valid value
 			sc.module.calculateEnergyBalance();
