@@ -11,7 +11,6 @@ public class SMBDelay:SpaghettiStateBehaviour
 		float seconds = panel.FindSlot("Seconds").GetDataFloat();
 		
 		
-		Easing e = 
 			Easing.easeFloat (0, 1, seconds, EasingType.Linear).setOnEasingComplete (delegate() {
 
 			propagate(panel,"Propagate",true);

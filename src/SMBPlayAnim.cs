@@ -15,7 +15,6 @@ public class SMBPlayAnim:SpaghettiStateBehaviour
 			
 			myGameUnit.gameObject.animation.Play(animName);
 			
-			Easing e = 
 				Easing.easeFloat (0, 1, myGameUnit.gameObject.animation[animName].length, EasingType.Linear).setOnEasingComplete (delegate() {
 
 				propagate(panel,"PropagateAtStop",true);	

@@ -303,7 +303,6 @@ public class SimpleMover: MonoBehaviour
 			return;
 		}
 		
-		Ray dr = new Ray(transform.position, transform.rotation*(Vector3.forward*-1f));
 		Vector3 directionToOpp = targetUnit.transform.position - transform.position;
 		Vector3 forward = transform.forward*-1;
 		float attackAngle = connector["AI"]["ShootConeAngle"].valueF;
