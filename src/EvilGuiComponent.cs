@@ -172,27 +172,22 @@ public class EvilGuiComponent : MonoBehaviour
         switch (type) {
             case CoordsType.Absolute:
             case CoordsType.Relative:
-                var t = type;
-                coordsType_H = t;
-                coordsType_W = t;
-                coordsType_Y = t;
-                coordsType_X = t;
+                coordsType_H = type;
+                coordsType_W = type;
+                coordsType_Y = type;
+                coordsType_X = type;
                 break;
             case CoordsType.RelativePosition:
-                t = CoordsType.Relative;
-                coordsType_Y = t;
-                coordsType_X = t;
-                t = CoordsType.Absolute;
-                coordsType_H = t;
-                coordsType_W = t;
+                coordsType_Y = CoordsType.Relative;
+                coordsType_X = CoordsType.Relative;
+                coordsType_H = CoordsType.Absolute;
+                coordsType_W = CoordsType.Absolute;
                 break;
             case CoordsType.RelativeSize:
-                t = CoordsType.Absolute;
-                coordsType_Y = t;
-                coordsType_X = t;
-                t = CoordsType.Relative;
-                coordsType_H = t;
-                coordsType_W = t;
+                coordsType_Y = CoordsType.Absolute;
+                coordsType_X = CoordsType.Absolute;
+                coordsType_H = CoordsType.Relative;
+                coordsType_W = CoordsType.Relative;
                 break;
         }
         recalcSizeAndPos();
