@@ -132,13 +132,13 @@ public class EvilGuiLabel : EvilGuiComponent {
 		int posy = 0;
 		int maxh = 0;
 		int maxw = 0;
-		sfactor = (float)fontSize / (float) font.getBaseSize();
+		sfactor = (float)fontSize / font.getBaseSize();
 	
 		if(text == null) return;
 		
 		//first, grab width and height of the entire string
 		int newlines = text.Split('\n').Length;
-		posy = Mathf.RoundToInt( (float) font.getBaseSize() * sfactor * newlines ) + actualState.textLineSpacing * newlines;
+		posy = Mathf.RoundToInt( font.getBaseSize() * sfactor * newlines ) + actualState.textLineSpacing * newlines;
 		
 		//create vertexes
 		vertex = new Vector3[text.Length*4];
@@ -149,10 +149,10 @@ public class EvilGuiLabel : EvilGuiComponent {
 			EvilGuiChar ch = font.getChar(text[e].ToString());
 			if(text[e]== '\n'){
 				posx = 0;
-				posy = posy - Mathf.RoundToInt((float)font.getBaseSize() * sfactor) - actualState.textLineSpacing;
+				posy = posy - Mathf.RoundToInt(font.getBaseSize() * sfactor) - actualState.textLineSpacing;
 				maxh = 0;
 			}else if(text[e]==' '){ 
-				posx+= Mathf.RoundToInt((float)font.getBaseSize() * 0.3f * sfactor) + actualState.textKerning;
+				posx+= Mathf.RoundToInt(font.getBaseSize() * 0.3f * sfactor) + actualState.textKerning;
 			}else{
 				buildCharQuad(posx, posy, ch, e);
 				posx+= Mathf.RoundToInt(ch.width * sfactor) + actualState.textKerning;
@@ -162,7 +162,7 @@ public class EvilGuiLabel : EvilGuiComponent {
 			
 		} //end of string
 		
-		rh = Mathf.RoundToInt( (float) font.getBaseSize() * sfactor * newlines ) + actualState.textLineSpacing * newlines;
+		rh = Mathf.RoundToInt( font.getBaseSize() * sfactor * newlines ) + actualState.textLineSpacing * newlines;
 		
 		w = rw;
 		h = rh;

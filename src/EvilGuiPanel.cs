@@ -119,8 +119,8 @@ public class EvilGuiPanel : EvilGuiComponent {
 		Vector3 middleSize = INSIDE_SIZE - ZERO;
 		Vector3 middleTextureSize = INSIDE_TEXTURESIZE - ZERO;
 		
-		float border_size_x = ((float)size.x * borderSize) / (float)(_w);
-		float border_size_y = ((float)size.z * borderSize) / (float)(_h);
+		float border_size_x = (size.x * borderSize) / (float)(_w);
+		float border_size_y = (size.z * borderSize) / (float)(_h);
 
 		float border_size_x_pc = (float) borderSize / (float) texture_size_x;
 		float border_size_y_pc = (float) borderSize / (float) texture_size_y;
