@@ -150,7 +150,7 @@ public class GesturesTracker : MonoBehaviour
 		Touch	touch;
 		Vector2	currentPosition;
 		
-		Vector3	is3d;
+		Vector3	delta3d;
 		Vector2	delta2;
 		float	screenH			= Screen.height;
 
@@ -188,16 +188,16 @@ public class GesturesTracker : MonoBehaviour
 				touch = Input.touches[0];
 				
 				currentPosition	= touch.position;
-				is3d			= currentPosition - oldPosition;
+				delta3d			= currentPosition - oldPosition;
 				
-				delta2	= new Vector2(is3d.x,is3d.y);
+				delta2	= new Vector2(delta3d.x,delta3d.y);
 				
 			} else {
 				
 				currentPosition	= new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-				is3d			= currentPosition - oldPosition;
+				delta3d			= currentPosition - oldPosition;
 				
-				delta2	= new Vector2(is3d.x,is3d.y);
+				delta2	= new Vector2(delta3d.x,delta3d.y);
 				
 			}
 			oldPosition = currentPosition;
@@ -209,13 +209,13 @@ public class GesturesTracker : MonoBehaviour
 				tapRecording		= true;
 				tapCounter			= tapTimeGap;
 				oldPosition		= currentPosition;
-				is3d			= Vector2.zero;
+				delta3d			= Vector2.zero;
 				delta2			= Vector2.zero;
 				holdRecording = true;
 				holdCounter = holdTimeGap;
 
 				tQueue.Add(new GestureSample(GestureType.Begin, System.TimeSpan.FromMilliseconds(Time.time * 1000.0f), new Vector2(currentPosition.x, currentPosition.y),
-				                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,is3d.y),new Vector2(delta2.x,is3d.y)));
+				                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta3d.y),new Vector2(delta2.x,delta3d.y)));
 			}
 
 
@@ -223,14 +223,14 @@ public class GesturesTracker : MonoBehaviour
 
 			if (holdRecording && holdCounter <= 0) {
 				tQueue.Add(new GestureSample(GestureType.Hold, System.TimeSpan.FromMilliseconds(Time.time * 1000.0f), new Vector2(currentPosition.x, currentPosition.y),
-				                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,is3d.y)));
+				                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,delta3d.y)));
 				holdRecording = false;
 
 			}
 			
 			if (touch.phase == TouchPhase.Moved || mouseMoved) {
 				
-				if ((is3d).magnitude > 0) {
+				if ((delta3d).magnitude > 0) {
 
 					if (!dragRecording) {
 					
@@ -238,7 +238,7 @@ public class GesturesTracker : MonoBehaviour
 					}
 					holdRecording = false;
 					tQueue.Add(new GestureSample(GestureType.FreeDrag, System.TimeSpan.FromMilliseconds(Time.time * 1000.0f), new Vector2(currentPosition.x, currentPosition.y),
-					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,-delta2.y) * deltaMUL,new Vector2(delta2.x,-is3d.y) * deltaMUL));
+					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,-delta2.y) * deltaMUL,new Vector2(delta2.x,-delta3d.y) * deltaMUL));
 				}
 			}
 			if (Input.GetMouseButtonUp(0) || touch.phase == TouchPhase.Ended || touch.phase ==  TouchPhase.Canceled) {
@@ -246,7 +246,7 @@ public class GesturesTracker : MonoBehaviour
 				if (dragRecording) {
 					
 					tQueue.Add(new GestureSample(GestureType.DragComplete, System.TimeSpan.FromMilliseconds(Time.time * 1000.0f), new Vector2(currentPosition.x, currentPosition.y),
-					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,is3d.y)));
+					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,delta3d.y)));
 					dragRecording	= false;
 				}
 
@@ -254,7 +254,7 @@ public class GesturesTracker : MonoBehaviour
 				if (doubleTapRecording && doubleTapCounter >= 0) {	
 
 					tQueue.Add(new GestureSample(GestureType.DoubleTap, System.TimeSpan.FromMilliseconds(Time.time * 1000.0f), new Vector2(currentPosition.x, currentPosition.y),
-					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,is3d.y)));
+					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,delta3d.y)));
 					
 					tapRecording = false;
 					doubleTapRecording = false;
@@ -265,7 +265,7 @@ public class GesturesTracker : MonoBehaviour
 				if (tapCounter >= 0 && tapRecording) {
 					if ((tapStartPosition - currentPosition).magnitude < 100.0f) {
 						tQueue.Add(new GestureSample(GestureType.Tap, System.TimeSpan.FromMilliseconds(Time.time * 1000.0f), new Vector2(currentPosition.x, currentPosition.y),
-						                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,is3d.y)));
+						                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta2.y),new Vector2(delta2.x,delta3d.y)));
 						doubleTapRecording = !doubleTapRecording;
 						doubleTapCounter	= doubleTapTimeGap;
 						tapRecording		= false;
@@ -275,11 +275,11 @@ public class GesturesTracker : MonoBehaviour
 					
 				}
 			}
-			if (is3d.magnitude >= (4f)) {
+			if (delta3d.magnitude >= (4f)) {
 				if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled || Input.GetMouseButtonUp(0)) {
 
 					tQueue.Add(new GestureSample(GestureType.Flick, System.TimeSpan.FromMilliseconds(Time.time * 1000.0f), new Vector2(currentPosition.x, currentPosition.y),
-					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,is3d.y),new Vector2(delta2.x,is3d.y)));
+					                               new Vector2(currentPosition.x,currentPosition.y),new Vector2(delta2.x,delta3d.y),new Vector2(delta2.x,delta3d.y)));
 					Debug.Log("Flick: " + delta2);
 					holdRecording = false;
 					tapRecording = false;
