@@ -170,9 +170,9 @@ public class InputProfileManager
 		learningGameObject			= new GameObject("InputLearning");
 		InputLearningFacility clz	= learningGameObject.AddComponent<InputLearningFacility>();
 		
-		InputEntry one				= currentProfile.getBindingByID(id);
+		InputEntry binding			= currentProfile.getBindingByID(id);
 		
-		clz.learn(this, one, device);
+		clz.learn(this, binding, device);
 		
 	}
 
@@ -223,13 +223,13 @@ public class InputProfileManager
 				
 				String data = PlayerPrefs.GetString(keyname);
 				
-				StringReader	sWr	= new StringReader(data);
+				StringReader	sRd	= new StringReader(data);
 				XmlSerializer	xSer = new XmlSerializer(entry.GetType());
 				
 				XmlReaderSettings	settings = new XmlReaderSettings();
 				settings.XmlResolver	= null;
 				
-				InputEntry en	= (InputEntry)xSer.Deserialize(XmlReader.Create(sWr, settings));
+				InputEntry en	= (InputEntry)xSer.Deserialize(XmlReader.Create(sRd, settings));
 				
 				
 				cntList.Add(en);
