@@ -11,7 +11,7 @@ public class InputEntry
 	public string axisMapping;
 	public bool invertAxis;
 
-	public static InputEntry creatAxis(string ID, JoyAxis axis, KeyCode defaultPositiveKey, KeyCode defaultNegativeKey, bool invert) {
+	public static InputEntry createAxis(string ID, JoyAxis axis, KeyCode defaultPositiveKey, KeyCode defaultNegativeKey, bool invert) {
 		InputEntry ret=new InputEntry();
 		ret.type=InputType.Axis;
 		ret.ID=ID;

@@ -21,7 +21,7 @@ public class InputTests {
 	public void BindingsAnswerKeysAndAreSavedAndLoaded() {
 		InputProfileManager m = new InputProfileManager();
 		m.registerBinding(InputEntry.createButton("Fire", KeyCode.A, KeyCode.B));
-		m.registerBinding(InputEntry.creatAxis("Walk", JoyAxis.Joy1Axis2, KeyCode.D, KeyCode.Q, true));
+		m.registerBinding(InputEntry.createAxis("Walk", JoyAxis.Joy1Axis2, KeyCode.D, KeyCode.Q, true));
 		Input.SetKey(KeyCode.B, true);
 		Input.SetAxis("Joy1 Axis2", 0.5f);
 		Frames.Step(0.1f);
