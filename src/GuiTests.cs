@@ -24,9 +24,8 @@ public class GuiTests : MonoBehaviour {
     }
 
     public void hndl(Vector3 coords, EvilGuiComponent cmp) {
-        EvilGuiContainer tcmp=(EvilGuiContainer)cmp;
         EvilGuiContainer cnt=(EvilGuiContainer)cmp;
-        tcmp.setSliderPos(cnt.sliderPosX+=1,0);
+        cnt.setSliderPos(cnt.sliderPosX+=1,0);
         Debug.Log("Click");
     }
 
