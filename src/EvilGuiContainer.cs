@@ -25,16 +25,16 @@ public class EvilGuiContainer : EvilGuiComponent
     public static EvilGuiContainer create(string name, float x, float y, float w, float h, EvilGuiComponent parentComponent, Align verticalAlign, Align horizontalAlign)
     {
         var egui = EvilGui.instance();
-        var obj = new GameObject();
-        var t = obj.AddComponent("EvilGuiContainer") as EvilGuiContainer;
-        t.setName(name);
-        t.setSkin("Generic");
-        t.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
-        t.evilgui = egui;
-        t.attachTransform = t.transform;
-        t.register(parentComponent);
-        t.layout = ContainerLayout.Free;
-        return t;
+        var gameObj = new GameObject();
+        var newContainer = gameObj.AddComponent("EvilGuiContainer") as EvilGuiContainer;
+        newContainer.setName(name);
+        newContainer.setSkin("Generic");
+        newContainer.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
+        newContainer.evilgui = egui;
+        newContainer.attachTransform = newContainer.transform;
+        newContainer.register(parentComponent);
+        newContainer.layout = ContainerLayout.Free;
+        return newContainer;
     }
 
     public void onScroll(Vector3 delta, EvilGuiComponent cmp)
