@@ -26,51 +26,51 @@ public class EvilGuiText : EvilGuiComponent {
 		
 		GameObject newGameObject = new GameObject();
 		EvilGui evilgui = EvilGui.instance();
-		EvilGuiText newLabel = newGameObject.AddComponent<EvilGuiText>();
+		EvilGuiText newText = newGameObject.AddComponent<EvilGuiText>();
 		
 		// ---------------------------------
 		// Init script
 		
-		newLabel.setName(name);
-		newLabel.attachTransform = newLabel.transform;
+		newText.setName(name);
+		newText.attachTransform = newText.transform;
 		
 		// Register the component
-		newLabel.register(parentComponent);
+		newText.register(parentComponent);
 		
 		// default on click true
-		newLabel.gatherClicks = true;
+		newText.gatherClicks = true;
 		
 		// Get default skin reference
 		EvilGuiSkin refSkin = evilgui.getSkin("EvilGuiText");
 		
 		// Create panel
-		newLabel.panelScript = EvilGuiPanel.create(name+"_frame", 0, 0, w, h, newLabel, Align.Top, Align.Left);
-		newLabel.panelScript.gatherClicks = false;
+		newText.panelScript = EvilGuiPanel.create(name+"_frame", 0, 0, w, h, newText, Align.Top, Align.Left);
+		newText.panelScript.gatherClicks = false;
 		
 		// Create a EvilGuiLabel
-		newLabel.labelScript = EvilGuiLabel.create(name+"_label", labeltext, refSkin.normal.textHorizontalPadding, refSkin.normal.textVerticalPadding, newLabel.panelScript, refSkin.normal.textVerticalAlign, refSkin.normal.textHorizontalAlign);
-		newLabel.labelScript.gatherClicks = false;
-		newLabel.labelScript.setSkin("EvilGuiText");
-		newLabel.labelScript.setAlignment(EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Left);
+		newText.labelScript = EvilGuiLabel.create(name+"_label", labeltext, refSkin.normal.textHorizontalPadding, refSkin.normal.textVerticalPadding, newText.panelScript, refSkin.normal.textVerticalAlign, refSkin.normal.textHorizontalAlign);
+		newText.labelScript.gatherClicks = false;
+		newText.labelScript.setSkin("EvilGuiText");
+		newText.labelScript.setAlignment(EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Left);
 		
-		newLabel.cursorScript = EvilGuiLabel.create(name+"_label_cursor", "_", -refSkin.normal.textHorizontalPadding, refSkin.normal.textVerticalPadding, newLabel.labelScript);
-		newLabel.cursorScript.gatherClicks = false;
-		newLabel.cursorScript.setSkin("EvilGuiText");
-		newLabel.cursorScript.setAlignment(EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Right);
+		newText.cursorScript = EvilGuiLabel.create(name+"_label_cursor", "_", -refSkin.normal.textHorizontalPadding, refSkin.normal.textVerticalPadding, newText.labelScript);
+		newText.cursorScript.gatherClicks = false;
+		newText.cursorScript.setSkin("EvilGuiText");
+		newText.cursorScript.setAlignment(EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Right);
 		
 		// Update parameters
-		newLabel.evilgui = evilgui;
-		newLabel.w = w;
-		newLabel.h = h;
-		newLabel.x = x;
-		newLabel.y = y;
-		newLabel.verticalAlign = verticalAlign;
-		newLabel.horizontalAlign = horizontalAlign;
+		newText.evilgui = evilgui;
+		newText.w = w;
+		newText.h = h;
+		newText.x = x;
+		newText.y = y;
+		newText.verticalAlign = verticalAlign;
+		newText.horizontalAlign = horizontalAlign;
 		
-		newLabel.tm = new TimedExecution();
+		newText.tm = new TimedExecution();
 		
 		
-		return newLabel;
+		return newText;
 		
 	}
 	
