@@ -107,9 +107,9 @@ public class State_Game_SCENA2 : State
 	public override void onStateEnter()
 	{
 		timeSceltaCibi = 100000f;
-		UnityEngine.Object @object = Resources.Load("#LevelMan");
-		GameObject gameObject = UnityEngine.Object.Instantiate(@object, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
-		this.LM = gameObject.GetComponent<LevelMan>();
+		UnityEngine.Object levelManPrefab = Resources.Load("#LevelMan");
+		GameObject levelManObj = UnityEngine.Object.Instantiate(levelManPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+		this.LM = levelManObj.GetComponent<LevelMan>();
 		this.LM.Initialize();
 		this.LM.backToMenu = false;
 		EvilCameraManager.Self.FadeIn(1f, EasingType.Linear);
@@ -143,23 +143,23 @@ public class State_Game_SCENA2 : State
 		this.polloID = this.LM.AddObject("object_POLLO", this.LM.GetPlaceholderTransform("#P_POLLO").position);
 		this.laserID = this.LM.AddObject("object_LASER", this.LM.GetPlaceholderTransform("#LASER").position);
 		this.LM.objectBehaviours[this.laserID].MyStopAnimation();
-		Vector3 position = new Vector3(-100f, 0f, 0f);
-		this.ragnoPolpID = this.LM.AddObject("object_RAGNO_polp", position);
-		this.dinosxPolpID = this.LM.AddObject("object_DINOSX_polp", position);
-		this.dinodxPolpID = this.LM.AddObject("object_DINODX_polp", position);
-		this.nidoPolpID = this.LM.AddObject("object_NIDO_polp", position);
-		this.libriPolpID = this.LM.AddObject("object_LIBRI_polp", position);
-		this.dartPolpID = this.LM.AddObject("object_DART_polp", position);
-		this.teschioPolpID = this.LM.AddObject("object_TESCHIO_polp", position);
-		this.bananaPolpID = this.LM.AddObject("object_BANANA_polp", position);
-		this.formaggioPolpID = this.LM.AddObject("object_FORMAGGIO_polp", position);
-		this.tntPolpID = this.LM.AddObject("object_TNT_polp", position);
-		this.mattoniPolpID = this.LM.AddObject("object_MATTONI_polp", position);
-		this.bugPolpID = this.LM.AddObject("object_BUG_polp", position);
-		this.ossoPolpID = this.LM.AddObject("object_OSSO_polp", position);
-		this.candelaPolpID = this.LM.AddObject("object_CANDELA_polp", position);
-		this.polloPolpID = this.LM.AddObject("object_POLLO_polp", position);
-		this.spaghettiPolpID = this.LM.AddObject("object_SPAGHETTI_polp", position);
+		Vector3 hiddenPosition = new Vector3(-100f, 0f, 0f);
+		this.ragnoPolpID = this.LM.AddObject("object_RAGNO_polp", hiddenPosition);
+		this.dinosxPolpID = this.LM.AddObject("object_DINOSX_polp", hiddenPosition);
+		this.dinodxPolpID = this.LM.AddObject("object_DINODX_polp", hiddenPosition);
+		this.nidoPolpID = this.LM.AddObject("object_NIDO_polp", hiddenPosition);
+		this.libriPolpID = this.LM.AddObject("object_LIBRI_polp", hiddenPosition);
+		this.dartPolpID = this.LM.AddObject("object_DART_polp", hiddenPosition);
+		this.teschioPolpID = this.LM.AddObject("object_TESCHIO_polp", hiddenPosition);
+		this.bananaPolpID = this.LM.AddObject("object_BANANA_polp", hiddenPosition);
+		this.formaggioPolpID = this.LM.AddObject("object_FORMAGGIO_polp", hiddenPosition);
+		this.tntPolpID = this.LM.AddObject("object_TNT_polp", hiddenPosition);
+		this.mattoniPolpID = this.LM.AddObject("object_MATTONI_polp", hiddenPosition);
+		this.bugPolpID = this.LM.AddObject("object_BUG_polp", hiddenPosition);
+		this.ossoPolpID = this.LM.AddObject("object_OSSO_polp", hiddenPosition);
+		this.candelaPolpID = this.LM.AddObject("object_CANDELA_polp", hiddenPosition);
+		this.polloPolpID = this.LM.AddObject("object_POLLO_polp", hiddenPosition);
+		this.spaghettiPolpID = this.LM.AddObject("object_SPAGHETTI_polp", hiddenPosition);
 		this.voglie01ID = this.LM.AddObject("object_VOGLIE01", new Vector3(-100f, 0f, 0f));
 		this.voglie02ID = this.LM.AddObject("object_VOGLIE02", new Vector3(-100f, 0f, 0f));
 		this.LM.ActivateLevel("CASA01", this.LM.GetPlaceholderTransform("#START").position, false);
@@ -233,15 +233,15 @@ public class State_Game_SCENA2 : State
 		if (this.LM.clicked && this.LM.inputEnabled)
 		{
 			this.LM.clicked = false;
-			bool flag = false;
-			foreach (string text in this.LM.clickablesClicked)
+			bool foundPickable = false;
+			foreach (string clickable in this.LM.clickablesClicked)
 			{
-				string text2 = text.Replace("c_", "#R_");
-				Transform placeholderTransform = this.LM.GetPlaceholderTransform(text2);
+				string placeholderName = clickable.Replace("c_", "#R_");
+				Transform placeholderTransform = this.LM.GetPlaceholderTransform(placeholderName);
 				if (placeholderTransform != null && this.LM.playerBehaviour.currentObject == null)
 				{
-					flag = true;
-					this.pickedObjectName = text2.Replace("#R_", string.Empty).ToUpper();
+					foundPickable = true;
+					this.pickedObjectName = placeholderName.Replace("#R_", string.Empty).ToUpper();
 					this.pickedObjectID = this.LM.objectsName.IndexOf("OBJECT_" + this.pickedObjectName);
 					if (placeholderTransform.localScale.x == 1f)
 					{
@@ -273,7 +273,7 @@ public class State_Game_SCENA2 : State
 					}
 				}
 			}
-			if (!flag)
+			if (!foundPickable)
 			{
 				if (this.LM.clickablesClicked.Contains("c_TOCUCINA"))
 				{
@@ -331,18 +331,18 @@ public class State_Game_SCENA2 : State
 		{
 			this.LM.playerBehaviour.ResetWalkFinishedStatus();
 			this.LM.objectBehaviours[this.pickedObjectID].DeactivateAndHide();
-			string text3 = this.LM.objectsName[this.pickedObjectID].ToUpper() + "_POLP";
-			int index = this.LM.objectsName.IndexOf(text3);
-			string text4 = this.polpettonePlaceholderList[this.currentPolpettonePlaceholder];
-			Vector3 position = this.LM.GetPlaceholderTransform(text4).position;
-			this.LM.objectsObjs[index].transform.position = position;
-			this.LM.objectsObjs[index].transform.localScale = new Vector3(1f, 1f, 1f);
+			string polpName = this.LM.objectsName[this.pickedObjectID].ToUpper() + "_POLP";
+			int polpID = this.LM.objectsName.IndexOf(polpName);
+			string polpettonePlaceholder = this.polpettonePlaceholderList[this.currentPolpettonePlaceholder];
+			Vector3 position = this.LM.GetPlaceholderTransform(polpettonePlaceholder).position;
+			this.LM.objectsObjs[polpID].transform.position = position;
+			this.LM.objectsObjs[polpID].transform.localScale = new Vector3(1f, 1f, 1f);
 			this.currentPolpettonePlaceholder++;
 			this.LM.playerBehaviour.SetWalkNormal();
 			this.LM.playerBehaviour.PlayAnim("IDLE", false);
 			this.LM.playerBehaviour.currentObject = null;
 			this.oggettiPiazzati.Add(this.LM.objectsName[this.pickedObjectID].ToUpper());
-			this.oggettiPiazzatiPolpID.Add(index);
+			this.oggettiPiazzatiPolpID.Add(polpID);
 			this.LM.AddScore(2, CatalogManager.Self["PASTICCERE"], this.LM.player.transform.position);
 		}
 		if (this.LM.exitingFromLevel)
@@ -550,9 +550,9 @@ public class State_Game_SCENA2 : State
 			if (this.currentPolpettonePlaceholder >= 3 && !this.polpettoneGiusto && !this.polpettoneSbagliato)
 			{
 				Debug.Log("OGGETTI PIAZZATI:");
-				foreach (string text in this.oggettiPiazzati)
+				foreach (string placedObject in this.oggettiPiazzati)
 				{
-					Debug.Log(text);
+					Debug.Log(placedObject);
 				}
 				this.LM.inputEnabled = false;
 				if ((this.oggettiPiazzati.Contains(this.valideOggetti[0]) && this.oggettiPiazzati.Contains(this.valideOggetti[1]) && this.oggettiPiazzati.Contains(this.valideOggetti[2])) || GameOptions.Self.cheatMode)
@@ -677,9 +677,9 @@ public class State_Game_SCENA2 : State
 				this.polpettoneSbagliato = false;
 				this.currentPolpettonePlaceholder = 0;
 				this.LM.playerBehaviour.ReleaseAllObjects();
-				foreach (string text2 in this.oggettiPiazzati)
+				foreach (string placedObject in this.oggettiPiazzati)
 				{
-					this.SpawnObject(text2);
+					this.SpawnObject(placedObject);
 				}
 				this.oggettiPiazzati.Clear();
 				this.oggettiPiazzatiPolpID.Clear();
@@ -717,14 +717,14 @@ public class State_Game_SCENA2 : State
 	public void ScegliCibi()
 	{
 		Debug.Log("*****NUOVA SCELTA CIBI*****");
-		List<string> list = new List<string>();
+		List<string> shownCravings = new List<string>();
 		this.valide.Clear();
 		this.valideOggetti.Clear();
-		list.Add("Voglie01-01");
-		list.Add("Voglie01-06");
-		list.Add("Voglie02-01");
-		list.Add("Voglie02-02");
-		list.Add("Voglie02-04");
+		shownCravings.Add("Voglie01-01");
+		shownCravings.Add("Voglie01-06");
+		shownCravings.Add("Voglie02-01");
+		shownCravings.Add("Voglie02-02");
+		shownCravings.Add("Voglie02-04");
 		this.valide.Add("Voglie01-01");
 		this.valide.Add("Voglie01-06");
 		this.valide.Add("Voglie02-01");
@@ -736,36 +736,36 @@ public class State_Game_SCENA2 : State
 		this.valideOggetti.Add("OBJECT_BUG");
 		this.valideOggetti.Add("OBJECT_BANANA");
 		int index = -1;
-		string item = string.Empty;
+		string droppedCraving = string.Empty;
 		index = UnityEngine.Random.Range(0, this.valide.Count);
-		item = this.valide[index];
+		droppedCraving = this.valide[index];
 		this.valide.RemoveAt(index);
 		this.valideOggetti.RemoveAt(index);
-		list.Remove(item);
+		shownCravings.Remove(droppedCraving);
 		index = UnityEngine.Random.Range(0, this.valide.Count);
-		item = this.valide[index];
+		droppedCraving = this.valide[index];
 		this.valide.RemoveAt(index);
 		this.valideOggetti.RemoveAt(index);
-		list.Remove(item);
+		shownCravings.Remove(droppedCraving);
 		Debug.Log("VALIDE OGGETTI:");
-		foreach (string text in this.valideOggetti)
+		foreach (string validObject in this.valideOggetti)
 		{
-			Debug.Log(text);
+			Debug.Log(validObject);
 		}
-		foreach (string text2 in list)
+		foreach (string craving in shownCravings)
 		{
-			if (text2.StartsWith("Voglie01"))
+			if (craving.StartsWith("Voglie01"))
 			{
-				this.voglieFico.Add(text2);
+				this.voglieFico.Add(craving);
 			}
 			else
 			{
-				this.voglieNerd.Add(text2);
+				this.voglieNerd.Add(craving);
 			}
 		}
-		foreach (string text3 in this.valideOggetti)
+		foreach (string validObject in this.valideOggetti)
 		{
-			Debug.LogWarning(text3);
+			Debug.LogWarning(validObject);
 		}
 		this.currentVogliaFico = UnityEngine.Random.Range(0, this.voglieFico.Count);
 		this.currentVogliaNerd = UnityEngine.Random.Range(0, this.voglieNerd.Count);
