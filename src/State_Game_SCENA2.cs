@@ -467,7 +467,6 @@ public class State_Game_SCENA2 : State
 
 	public void updateSFXAmiciCheParlano()
 	{
-		float num = 3f;
 		this.ficoTalkElapsed += Time.deltaTime;
 		this.nerdTalkElapsed += Time.deltaTime;
 		if (this.ficoTalkElapsed > this.ficoMaxTalk && this.inSala)
@@ -475,8 +474,7 @@ public class State_Game_SCENA2 : State
 			this.talkStopped = false;
 			this.ficoMaxTalk = UnityEngine.Random.Range(3f, 5f);
 			this.ficoTalkElapsed = 0f;
-			int num2 = UnityEngine.Random.Range(0, 3);
-			switch (num2)
+			switch (UnityEngine.Random.Range(0, 3))
 			{
 			case 0:
 				EvilAudioManager.Self.PlaySFX("figoAnnuisceDivano", "sfx", 0.5f, 0.1f, 0f, false);
@@ -490,8 +488,7 @@ public class State_Game_SCENA2 : State
 			}
 			this.nerdMaxTalk = UnityEngine.Random.Range(3f, 5f);
 			this.nerdTalkElapsed = 0f;
-			int num3 = UnityEngine.Random.Range(0, 2);
-			switch (num3)
+			switch (UnityEngine.Random.Range(0, 2))
 			{
 			case 0:
 				EvilAudioManager.Self.PlaySFX("nerdParlaDivano1", "sfx", 0.5f, 0.1f, 0f, false);
