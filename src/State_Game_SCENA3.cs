@@ -231,9 +231,9 @@ public class State_Game_SCENA3 : State {
 			LM.clicked = false;
 			
 			bool foundPickable = false;
-			foreach(string clackModalita in LM.clickablesClicked)
+			foreach(string clickable in LM.clickablesClicked)
 			{
-				string clickName = clackModalita.Replace("c_", "#R_");
+				string clickName = clickable.Replace("c_", "#R_");
 				
 				Transform anchor = LM.GetPlaceholderTransform(clickName);
 				
