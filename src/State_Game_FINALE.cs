@@ -188,26 +188,26 @@ public class State_Game_FINALE : State
 	public void facebookShare()
 	{
 		string  DeviceModel = SystemInfo.deviceModel;
-			string judgeName = string.Empty;
+			string levelName = string.Empty;
 		string punteggio = string.Empty;
 		
 		switch(LM.scenaPrecedente)
 		{
 		case "01":
-			judgeName = CatalogManager.Self["NOMELIV1"];
+			levelName = CatalogManager.Self["NOMELIV1"];
 			break;
 		case "02":
-			judgeName = CatalogManager.Self["NOMELIV2"];
+			levelName = CatalogManager.Self["NOMELIV2"];
 			break;
 		case "03":
-			judgeName = CatalogManager.Self["NOMELIV3"];
+			levelName = CatalogManager.Self["NOMELIV3"];
 			break;
 		default:
 			break;
 		}
 
 		punteggio = LM.puntiTotali.ToString();
-		string firstMessage =string.Format(CatalogManager.Self["IM_PLAYING"],judgeName);
+		string firstMessage =string.Format(CatalogManager.Self["IM_PLAYING"],levelName);
 		string secondMessage = string.Format(CatalogManager.Self["PLAYING_VIVATHEGAME"],punteggio);
 		FacebookMB.loginAndPost(firstMessage,secondMessage);
 	}
