@@ -59,7 +59,7 @@ public class InGameStoreGUI {
 		EvilGuiContainer topContainer = EvilGuiContainer.create("StoreGui.PanelTop", 0, 0, 1, 0.10f, genericContainer);
 		topContainer.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		topContainer.Update();
-		EvilGuiImage topBarImage = EvilGuiImage.create("StoreGui.topImage", (Texture) ResourceManager.loadTexture("Textures/Gui/shop_topbar"),
+		EvilGuiImage topBarImage = EvilGuiImage.create("StoreGui.topImage", ResourceManager.loadTexture("Textures/Gui/shop_topbar"),
 															0, 0, 1, 0.125f);
 		topBarImage.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		topBarImage.zorder+= 20;
@@ -70,7 +70,7 @@ public class InGameStoreGUI {
 		backLabel.setColor(Color.white);
 		backLabel.setFontSize(0.3f);
 		backLabel.registerDelegate("onMouseUp", backCallback);
-		EvilGuiImage dindiImage = EvilGuiImage.create("StoreGui.dindiImage", (Texture)ResourceManager.loadTexture("Textures/Gui/icon_coin_noframe"), 
+		EvilGuiImage dindiImage = EvilGuiImage.create("StoreGui.dindiImage", ResourceManager.loadTexture("Textures/Gui/icon_coin_noframe"), 
 														0.01f, 0f, -1f, 0.6f, topBarImage, EvilGuiComponent.Align.Middle, 
 															EvilGuiComponent.Align.Right);
 		dindiImage.setCoordsType(EvilGuiComponent.CoordsType.Relative);
@@ -89,7 +89,7 @@ public class InGameStoreGUI {
 		                                                              EvilGuiComponent.Align.Top, EvilGuiComponent.Align.Middle);
 		bottomContainer.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		bottomContainer.Update();
-		EvilGuiImage bottombarImage = EvilGuiImage.create("StoreGui.bottomImage", (Texture)ResourceManager.loadTexture("Textures/Gui/shop_botbar"), 0, 0, 1, 0.125f,
+		EvilGuiImage bottombarImage = EvilGuiImage.create("StoreGui.bottomImage", ResourceManager.loadTexture("Textures/Gui/shop_botbar"), 0, 0, 1, 0.125f,
 														null, EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Right);
 		bottombarImage.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		bottombarImage.zorder+= 20;
@@ -144,7 +144,7 @@ public class InGameStoreGUI {
 		containerWeapon.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		
 		for(int i=0; i != pnInventoryWeapons.Length; i++) {
-			pnInventoryWeapons[i] = EvilGuiImage.create("StoreGui.Inventory_w_"+i, (Texture) ResourceManager.loadTexture("Textures/Gui/icon_empty"),
+			pnInventoryWeapons[i] = EvilGuiImage.create("StoreGui.Inventory_w_"+i, ResourceManager.loadTexture("Textures/Gui/icon_empty"),
 							                                                    0f, 0f, 1f / (weapons.capacity+1), -1f, containerWeapon);
 			pnInventoryWeapons[i].setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		}
@@ -159,7 +159,7 @@ public class InGameStoreGUI {
 		containerObjects.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		
 		for(int i=0; i != pnInventoryObjects.Length; i++) {
-			pnInventoryObjects[i] = EvilGuiImage.create("StoreGui.Inventory_o_"+i, (Texture) ResourceManager.loadTexture("Textures/Gui/icon_empty"),
+			pnInventoryObjects[i] = EvilGuiImage.create("StoreGui.Inventory_o_"+i, ResourceManager.loadTexture("Textures/Gui/icon_empty"),
 													   0f, 0f, 1f/(objects.capacity+1), -1f, containerObjects);
 			pnInventoryObjects[i].setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		}
@@ -206,10 +206,10 @@ public class InGameStoreGUI {
 			characterPortrait = EvilGuiImage.create("StoreGui.portrait", characterPortraitTexture, 0f, 0.15f, 0.6f, -1f, parent, 
 			                                                        EvilGuiComponent.Align.Top, EvilGuiComponent.Align.Middle);
 			characterPortrait.setCoordsType(EvilGuiComponent.CoordsType.Relative);
-			EvilGuiImage nextLabel = EvilGuiImage.create("StoreGui.next", (Texture) ResourceManager.loadTexture("Textures/Gui/arrow_right"),
+			EvilGuiImage nextLabel = EvilGuiImage.create("StoreGui.next", ResourceManager.loadTexture("Textures/Gui/arrow_right"),
                            -0.15f, 0f, 0.25f, -1f, characterPortrait, EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Right);
 			nextLabel.setCoordsType(EvilGuiComponent.CoordsType.Relative);
-			EvilGuiImage prevLabel = EvilGuiImage.create("StoreGui.prev", (Texture) ResourceManager.loadTexture("Textures/Gui/arrow_left"),
+			EvilGuiImage prevLabel = EvilGuiImage.create("StoreGui.prev", ResourceManager.loadTexture("Textures/Gui/arrow_left"),
 			                   -0.15f, 0f, 0.25f, -1f, characterPortrait, EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Left);
 			prevLabel.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 			characterPortrait.recalcSizeAndPos();
@@ -268,7 +268,7 @@ public class InGameStoreGUI {
 			prodDindi.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 			prodDindi.setColor(Color.yellow);
 			prodDindi.setFontSize(0.15f);
-			dindiImage = EvilGuiImage.create("StoreGui.dindiImage", (Texture)ResourceManager.loadTexture("Textures/Gui/icon_coin_noframe"), 
+			dindiImage = EvilGuiImage.create("StoreGui.dindiImage", ResourceManager.loadTexture("Textures/Gui/icon_coin_noframe"), 
 		                          .32f, 0.08f, -1f, 0.25f, parent, EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Right);
 			dindiImage.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 			
@@ -276,7 +276,7 @@ public class InGameStoreGUI {
 			                                EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Right);
 			prodInfo.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 			prodInfo.setSkin("Store_Button_info");
-			prodInfo.setColor(new Color32((byte) 134, (byte) 219, (byte) 255, (byte) 255));
+			prodInfo.setColor(new Color32(134, 219, 255, 255));
 			prodInfo.registerDelegate("onMouseUp", new EvilGuiComponent.EvilGuiEvent(onInfoClick));
 			prodInfo.tagObject = item;
 			// nel caso non ci fossero info indisponibilità pulsante
@@ -290,7 +290,7 @@ public class InGameStoreGUI {
 										   EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Right);
 			prodBuy.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 			prodBuy.setSkin("Store_Button_buy");
-			prodBuy.setColor(new Color32((byte) 227, (byte) 255, (byte) 130, (byte) 255));
+			prodBuy.setColor(new Color32(227, 255, 130, 255));
 			prodBuy.registerDelegate("onMouseUp", new EvilGuiComponent.EvilGuiEvent(onBuyClick));
 			prodBuy.tagObject = item;
 			
@@ -353,7 +353,7 @@ public class InGameStoreGUI {
 		productDindi.setFontSize(0.32f);
 		
 		EvilGuiImage productDindiImage = EvilGuiImage.create("StoreGui.icDindi_"+obj.storeID, 
-		                      (Texture)ResourceManager.loadTexture("Textures/Gui/icon_coin_noframe"), 0.03f, 0f, -1f, 0.5f,
+		                      ResourceManager.loadTexture("Textures/Gui/icon_coin_noframe"), 0.03f, 0f, -1f, 0.5f,
                                                             itemPanel, EvilGuiComponent.Align.Middle, EvilGuiComponent.Align.Right);
 		productDindiImage.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		

@@ -137,7 +137,7 @@ public class LevelMan : MonoBehaviour {
 			int iconSize = (int)(buttonPausaHeight/8.0f);
 			if(pausa_image == null)
 			{
-				pausa_image = EvilGuiImage.create("Pausa.pausa", Resources.Load("textures/icons/pausa") as Texture, iconSize, Screen.height - buttonPausaHeight, buttonPausaHeight - iconSize, buttonPausaHeight - iconSize,(EvilGuiComponent) null, EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Left);
+				pausa_image = EvilGuiImage.create("Pausa.pausa", Resources.Load("textures/icons/pausa") as Texture, iconSize, Screen.height - buttonPausaHeight, buttonPausaHeight - iconSize, buttonPausaHeight - iconSize,null, EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Left);
 				pausa_image.registerDelegate("onMouseUp", hPausa);
 				pausa_image.zorder+=2;
 				pausa_image.recalcSizeAndPos();

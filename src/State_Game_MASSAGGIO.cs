@@ -158,7 +158,7 @@ public class State_Game_MASSAGGIO : State
 		
 		float distanza = Vector2.Distance(new Vector2(manineTargetPos.x,manineTargetPos.y),new Vector2(massagePoint.x,massagePoint.y));
 		
-		int fcorrente = ((pumpkin.swf.MovieClipPlayer)LM.objectsMCB[backAnimRianimazioneID].movieClip).getCurrentFrame();
+		int fcorrente = LM.objectsMCB[backAnimRianimazioneID].movieClip.getCurrentFrame();
 		
 		if(manineInPress)
 		{

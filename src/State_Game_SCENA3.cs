@@ -559,7 +559,7 @@ public class State_Game_SCENA3 : State {
 	{
 		if(spazza)
 		{
-			int spazzafrm = ((pumpkin.swf.MovieClipPlayer)LM.charactersMCB[bidelloID].movieClip).getCurrentFrame();
+			int spazzafrm = LM.charactersMCB[bidelloID].movieClip.getCurrentFrame();
 			
 			if(spazzafrm >= 915 && spazzafrm < 920 && !spazzasuonato)
 			{
