@@ -59,8 +59,7 @@ public class FacebookMB {
 		postParams.Add("caption", caption);
 		postParams.Add("description", message);
 		// native dialog
-		Dictionary<String, String> params2 = postParams;
-		FacebookAndroid.showDialog("stream.publish", params2);		
+		FacebookAndroid.showDialog("stream.publish", postParams);		
 	}
 	
 	public static void loginAndPost(string _caption,string _message) {

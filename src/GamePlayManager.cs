@@ -89,9 +89,7 @@ public class GamePlayManager : MonoBehaviour
         float h = TheTerrain2.Self.GetTerrainHeightAtWorldPoint(x, z);
 
 		// load prefab and instantiate it
-		GameObject obj = ResourceManager.loadAndInstantiateGameObject(name, new Vector3(x, h+y, z), Quaternion.Euler(rx, ry, rz));
-
-        return obj;
+		return ResourceManager.loadAndInstantiateGameObject(name, new Vector3(x, h+y, z), Quaternion.Euler(rx, ry, rz));
     }
 
     // spawns an animated unit with walk animations
@@ -100,12 +98,8 @@ public class GamePlayManager : MonoBehaviour
         // put the object on the terrain
         float h = TheTerrain2.Self.GetTerrainHeightAtWorldPoint(x, z);
 		
-		GameUnit unit = null;
-		
 		// load prefab and instantiate it
-		unit = GameUnitFactory.instantiateGameUnit(name, new Vector3(x, h + y, z), Quaternion.Euler(rx, ry, rz));
-
-        return unit;
+		return GameUnitFactory.instantiateGameUnit(name, new Vector3(x, h + y, z), Quaternion.Euler(rx, ry, rz));
     }
 
 	// Spawns a Game Unit at a given offset to the player unit centeral pivot
@@ -116,9 +110,7 @@ public class GamePlayManager : MonoBehaviour
         Vector3 pos = player.gameObject.transform.position + (player.gameObject.transform.rotation * new Vector3(x, 0.0f, z));
         float h = TheTerrain2.Self.GetTerrainHeightAtWorldPoint(pos.x, pos.z);
 
-		GameUnit unit = GameUnitFactory.instantiateGameUnit(name, new Vector3(pos.x, h + y, pos.z), Quaternion.identity);
-
-        return unit;
+		return GameUnitFactory.instantiateGameUnit(name, new Vector3(pos.x, h + y, pos.z), Quaternion.identity);
     }
 
     public void loadScene(string name, string masterObject, float x, float y, float z)

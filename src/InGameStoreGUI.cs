@@ -319,7 +319,7 @@ public class InGameStoreGUI {
 		cmpSlider.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		
 		foreach(InGameStoreObject obj in store.storeObjects.Values) {
-			EvilGuiPanel itemPanel = createItemPanel(obj, cmpSlider);
+			createItemPanel(obj, cmpSlider);
 		}
 		
 		cmpSlider.setSpacing(8, EvilGuiContainer.SpacingType.Absolute);

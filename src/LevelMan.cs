@@ -446,9 +446,7 @@ public class LevelMan : MonoBehaviour {
 			for (int i=0; i<_path.Count; i++)
 				thisPosVector[i] = _path[i].position;
 			
-			CRSpline	thisSpline = new CRSpline(thisPosVector);
-			
-			return thisSpline;
+			return new CRSpline(thisPosVector);
 		}
 		
 		public void StartScenettaSalvataggio(int _signAnim)

@@ -85,8 +85,6 @@ public class State_GameOver : State
 	
 	public Easing destroyGUI()
 	{
-		Easing e= new Easing();
-		
-		return e;
+		return new Easing();
 	}
 }

@@ -141,8 +141,7 @@ public class WalkMan {
 		int _x = Mathf.RoundToInt((x-dmLeft) * dmXr);
 		int _y = Mathf.RoundToInt((y-dmBottom) * dmYr);
 		
-		float depth = depthmap.GetPixel(_x, _y).a;
-		return depth;
+		return depthmap.GetPixel(_x, _y).a;
 	}
 	
 	public bool GetWalkPermissionAtWMPos(int _x, int _y) {
