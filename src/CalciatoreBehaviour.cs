@@ -29,7 +29,7 @@ public class CalciatoreBehaviour : CharacterBehaviour {
 		
 		transform.Translate(new Vector3(direction * speed, Mathf.Sin(Time.realtimeSinceStartup), 0) * Time.deltaTime);
 		
-		if(Mathf.Abs(transform.position.x) > 20f) {
+		if(Mathf.Abs(transform.position.x) > minmax) {
 			direction = -direction;
 			transform.Translate(new Vector3(direction * speed, Mathf.Sin(Time.realtimeSinceStartup), 0) * Time.deltaTime);
 			speed = UnityEngine.Random.Range(3f, 5f);

@@ -160,8 +160,8 @@ public class State_Game_SCENA2 : State
 		this.candelaPolpID = this.LM.AddObject("object_CANDELA_polp", hiddenPosition);
 		this.polloPolpID = this.LM.AddObject("object_POLLO_polp", hiddenPosition);
 		this.spaghettiPolpID = this.LM.AddObject("object_SPAGHETTI_polp", hiddenPosition);
-		this.voglie01ID = this.LM.AddObject("object_VOGLIE01", new Vector3(-100f, 0f, 0f));
-		this.voglie02ID = this.LM.AddObject("object_VOGLIE02", new Vector3(-100f, 0f, 0f));
+		this.voglie01ID = this.LM.AddObject("object_VOGLIE01", hiddenPosition);
+		this.voglie02ID = this.LM.AddObject("object_VOGLIE02", hiddenPosition);
 		this.LM.ActivateLevel("CASA01", this.LM.GetPlaceholderTransform("#START").position, false);
 		this.LM.playerBehaviour.SetWalkNormal();
 		this.currentPolpettonePlaceholder = 0;
