@@ -19,8 +19,8 @@ public class State_Guide : State {
 	public override void update() {
 		handleControls();
 		
-		Vector2 pp=egc.getSliderPos();
-		egc.setSliderPos(pp.x,pp.y+Time.deltaTime*10);
+		Vector2 sliderPos=egc.getSliderPos();
+		egc.setSliderPos(sliderPos.x,sliderPos.y+Time.deltaTime*10);
 		
 	}
 	public override void resetState() {
@@ -60,10 +60,10 @@ public class State_Guide : State {
 		
 		
 		
-		string ctx = "\n";
-		ctx+=CM["GUIDE_TEXT1"];
+		string guideText = "\n";
+		guideText+=CM["GUIDE_TEXT1"];
 		
-		SpampanizzaStringa(ctx);
+		SpampanizzaStringa(guideText);
 		addText(" ");
 		
 		addImage("Textures/Icons/icona01A",0.1f);
@@ -97,54 +97,54 @@ public class State_Guide : State {
 		
 		egc.Update();
 		egc.setClipArea(0,0,egc.rw,egc.rh);
-		EvilGuiLabel bb=EvilGuiLabel.create("Credits.back",CatalogManager.Self["MENU_BACK"],0f,0.05f);
-		bb.setSkin("GAME_MenuButton");
-		bb.setCoordsType(EvilGuiComponent.CoordsType.Relative);
-		bb.setAlignment(EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
-		bb.setFontSize(0.1f);
-		bb.registerDelegate("onMouseUp", new EvilGuiComponent.EvilGuiEvent(back_CB));
+		EvilGuiLabel back=EvilGuiLabel.create("Credits.back",CatalogManager.Self["MENU_BACK"],0f,0.05f);
+		back.setSkin("GAME_MenuButton");
+		back.setCoordsType(EvilGuiComponent.CoordsType.Relative);
+		back.setAlignment(EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
+		back.setFontSize(0.1f);
+		back.registerDelegate("onMouseUp", new EvilGuiComponent.EvilGuiEvent(back_CB));
 		
 	}
 	
 	public void addText(string text){
-		EvilGuiLabel g1=EvilGuiLabel.create("Credits.text_"+(++txtn),text, 0f,0.0f,egc,EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
-		g1.setSkin("GAME_MenuButton");
-		g1.setCoordsType(EvilGuiComponent.CoordsType.Relative);
-		g1.setAlignment(EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
-		g1.setFontSize(0.09f);
-		g1.refresh();
-		g1.recalcSizeAndPos();
+		EvilGuiLabel label=EvilGuiLabel.create("Credits.text_"+(++txtn),text, 0f,0.0f,egc,EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
+		label.setSkin("GAME_MenuButton");
+		label.setCoordsType(EvilGuiComponent.CoordsType.Relative);
+		label.setAlignment(EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
+		label.setFontSize(0.09f);
+		label.refresh();
+		label.recalcSizeAndPos();
 	}
 	
 	
 	public void SpampanizzaStringa(string _mystr){
 		
 		
-		int sp=34;
-		int cc=0;
+		int offset=34;
+		int j=0;
 		for (int x=0;x<_mystr.Length;x++){
 			
-			cc++;
+			j++;
 			
 			
-			int hap=_mystr.IndexOf("\n");
-			if (hap>0&&hap<sp){
+			int indexTroppi=_mystr.IndexOf("\n");
+			if (indexTroppi>0&&indexTroppi<offset){
 				
-				addText(_mystr.Substring(0,hap));
-				_mystr=_mystr.Substring(hap,_mystr.Length-hap);
-				cc=0;
+				addText(_mystr.Substring(0,indexTroppi));
+				_mystr=_mystr.Substring(indexTroppi,_mystr.Length-indexTroppi);
+				j=0;
 				x=0;
 				
 			}
 			
-			if (cc>sp){
-				int spazio=_mystr.IndexOf(" ",cc);
+			if (j>offset){
+				int indexSpazio=_mystr.IndexOf(" ",j);
 				
-				if (spazio!=-1){
+				if (indexSpazio!=-1){
 				
-					addText(_mystr.Substring(0,spazio));
-				_mystr=_mystr.Substring(spazio,_mystr.Length-spazio);
-					cc=0;
+					addText(_mystr.Substring(0,indexSpazio));
+				_mystr=_mystr.Substring(indexSpazio,_mystr.Length-indexSpazio);
+					j=0;
 					x=0;
 				
 				}
@@ -165,8 +165,8 @@ public class State_Guide : State {
 	public void addImage(string imageName,float mw){
 		
 		
-		EvilGuiImage bgfondo=EvilGuiImage.create("Credits.img1",ResourceManager.loadTexture(imageName),0f,0f,mw,-1f,egc,EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
-		bgfondo.setCoordsType(EvilGuiComponent.CoordsType.Relative);
+		EvilGuiImage image=EvilGuiImage.create("Credits.img1",ResourceManager.loadTexture(imageName),0f,0f,mw,-1f,egc,EvilGuiComponent.Align.Top,EvilGuiComponent.Align.Middle);
+		image.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		
 	}
 	public void back_CB(Vector3 pos,EvilGuiComponent sender){
