@@ -26,7 +26,7 @@ public class State_Game_SCENA1 : State
 	public PathScript patatinaPathScript;
 	public CRSpline splinePatatina;
    	public float patapos = 0;
-   	public Vector3 Vec3;
+   	public Vector3 bidelloIncazPos;
    	public Vector3 rigaCampo;
    	public Vector3 calcioPlayer;
    	public Vector3 calcioArbitro;
@@ -429,9 +429,9 @@ public class State_Game_SCENA1 : State
 					
 				CameraMan.S.SetTargetToFollow(LM.characterBehaviours[bidelloID].transform);
 					
-				Vec3 = LM.GetPlaceholderTransform("#BIDELLOINCAZ1").position;
+				bidelloIncazPos = LM.GetPlaceholderTransform("#BIDELLOINCAZ1").position;
 								
-				LM.characterBehaviours[bidelloID].FindPathWorldSpace(Vec3, "ARRIVATO");
+				LM.characterBehaviours[bidelloID].FindPathWorldSpace(bidelloIncazPos, "ARRIVATO");
 				
 				done = true;
 			}
