@@ -48,8 +48,8 @@ public class State_Game_SCENA3 : State {
 	
 	public string playerSTATE = string.Empty;
 	
-	public string vx = string.Empty;
-	public int vxID = 0;
+	public string latoPorta = string.Empty;
+	public int portaID = 0;
 	
 	public int bevute = 0;
 	public int fattaPipi = 0;
@@ -137,8 +137,8 @@ public class State_Game_SCENA3 : State {
 		elapsedSpiega = 0;
 		elapsedScrive = 0;
 		
-		vx = string.Empty;
-		vxID = 0;
+		latoPorta = string.Empty;
+		portaID = 0;
 		
 		bevute = 0;
 		fattaPipi = 0;
@@ -593,8 +593,8 @@ public class State_Game_SCENA3 : State {
 			LM.inputEnabled = true;
 			stateInitialized = true;
 			
-			vx = string.Empty;
-			vxID = -1;
+			latoPorta = string.Empty;
+			portaID = -1;
 			
 			fattaPipi = 0;
 			fattaPupu = 0;
@@ -606,30 +606,30 @@ public class State_Game_SCENA3 : State {
 		
 		if(LM.playerBehaviour.onWalkFinished.Contains("ARRIVATOPORTA"))
 		{
-			vx = LM.playerBehaviour.onWalkFinished.Contains("SX") ? "SX" : "DX";
-			vxID = LM.playerBehaviour.onWalkFinished.Contains("SX") ? portaSX : portaDX;
+			latoPorta = LM.playerBehaviour.onWalkFinished.Contains("SX") ? "SX" : "DX";
+			portaID = LM.playerBehaviour.onWalkFinished.Contains("SX") ? portaSX : portaDX;
 			
 			LM.playerBehaviour.ResetWalkFinishedStatus();
-			LM.objectBehaviours[vxID].PlayAnimAndStop("APERTA");	
+			LM.objectBehaviours[portaID].PlayAnimAndStop("APERTA");	
 			EvilAudioManager.Self.PlaySFX("door_open", "sfx", 1.0f, 0.1f);
 			
-			if(bottiglioneCaduto && vx == "SX")
+			if(bottiglioneCaduto && latoPorta == "SX")
 			{
-				LM.objectBehaviours[vxID].DeactivateAllMyClickables();
+				LM.objectBehaviours[portaID].DeactivateAllMyClickables();
 				LM.objectBehaviours[levaID].ActivateAllMyClickables();
 				LM.inputEnabled = true;
 			}
 			else
-				LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#PIPI" + vx), "ARRIVATOPIPI" + vx, true, false);		
+				LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#PIPI" + latoPorta), "ARRIVATOPIPI" + latoPorta, true, false);		
 		}
 		
-		if(LM.playerBehaviour.onWalkFinished == "ARRIVATOPIPI" + vx)
+		if(LM.playerBehaviour.onWalkFinished == "ARRIVATOPIPI" + latoPorta)
 		{
 			LM.playerBehaviour.ResetWalkFinishedStatus();
-			LM.objectBehaviours[vxID].PlayAnimAndStop("CHIUSA");
+			LM.objectBehaviours[portaID].PlayAnimAndStop("CHIUSA");
 			EvilAudioManager.Self.PlaySFX("door_closed", "sfx", 1.0f, 0.1f);
 			
-			if(vx == "SX")
+			if(latoPorta == "SX")
 				AnimazionePipi();
 			else
 				AnimazionePupu();
@@ -638,7 +638,7 @@ public class State_Game_SCENA3 : State {
 		if(LM.playerBehaviour.onWalkFinished == "USCITODALBAGNO")
 		{
 			LM.playerBehaviour.ResetWalkFinishedStatus();
-			LM.objectBehaviours[vxID].PlayAnimAndStop("CHIUSA");	
+			LM.objectBehaviours[portaID].PlayAnimAndStop("CHIUSA");	
 			EvilAudioManager.Self.PlaySFX("door_closed", "sfx", 1.0f, 0.1f);
 			LM.inputEnabled = true;
 		}
@@ -748,7 +748,7 @@ public class State_Game_SCENA3 : State {
 		fattaPipi++;
 		Easing.easeFloat(0, 10, 4, EasingType.Linear).setOnEasingComplete(() => 
 		{ 
-			LM.objectBehaviours[vxID].PlayAnimAndStop("APERTA");
+			LM.objectBehaviours[portaID].PlayAnimAndStop("APERTA");
 			EvilAudioManager.Self.PlaySFX("door_open", "sfx", 1.0f, 0.1f);
 			LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#USCITODALBAGNO"), "USCITODALBAGNO", true, false);
 			
@@ -810,7 +810,7 @@ public class State_Game_SCENA3 : State {
 				{	
 					LM.AddScore(10, CatalogManager.Self["LEGGEREZZA"], LM.player.transform.position);
 					CameraMan.S.SetTargetToFollow(LM.player.transform, playerCameraOffset);
-					LM.objectBehaviours[vxID].PlayAnimAndStop("APERTA");
+					LM.objectBehaviours[portaID].PlayAnimAndStop("APERTA");
 					EvilAudioManager.Self.PlaySFX("door_open", "sfx", 1.0f, 0.1f);
 					LM.playerBehaviour.FindPathWorldSpace(LM.GetPlaceholderPos("#USCITODALBAGNO"), "USCITODALBAGNO", true, false);
 				});
