@@ -487,7 +487,6 @@ public class LevelMan : MonoBehaviour {
 			homeCoords.Add(lastCoord);
 			
 			List<Vector3> mixedCoords = new List<Vector3>();
-			List<int> positions = new List<int>();
 			for (int i = 0; i < 5; i++) {
 				int pp = UnityEngine.Random.Range(0, homeCoords.Count);
 				mixedCoords.Add(homeCoords[pp]);
@@ -579,7 +578,6 @@ public class LevelMan : MonoBehaviour {
 			if (clicked)
 			{
 				clicked = false;
-				bool sequenceKeeped = false;
 				for (int i = 0; i < clickablesClicked.Count; i++) {
 				string thisClk = clickablesClicked[i];
 					if (thisClk.ToUpper().Contains("INFARTOICONA"))
@@ -587,7 +585,6 @@ public class LevelMan : MonoBehaviour {
 						string digit = thisClk.Substring(thisClk.Length - 1, 1);
 						Debug.Log("ICONA0"+digit);
 						string SfxName = "ICONA-0";
-						string AnimName = string.Empty;
 													switch (digit) {
 						case "1":
 							SfxName += "1"; break;
@@ -747,7 +744,6 @@ public class LevelMan : MonoBehaviour {
 					foreach (RaycastHit hit in hits)
 					{
 						string nome = hit.collider.name;
-						float tmpDistance = -1f;
 						if (clickablesClicked.IndexOf(nome)<0)
 							clickablesClicked.Add(nome);
 					}

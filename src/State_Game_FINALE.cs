@@ -187,7 +187,6 @@ public class State_Game_FINALE : State
 	
 	public void facebookShare()
 	{
-		string  DeviceModel = SystemInfo.deviceModel;
 			string levelName = string.Empty;
 		string punteggio = string.Empty;
 		
