@@ -170,7 +170,7 @@ public class SpaghettiTests {
 		u.gameObject.AddComponent<Sensors>();
 		Run(0.2f);
 		foreach (string m in new[] { "PING", "PING", "STOP", "PING" }) {
-			MessageDispatcher.Self.sendMessage(-1, u.getID(), m, "");
+			MessageDispatcher.Self.sendMessage(MessageDispatcher.SENDER_UNKNOWN, u.getID(), m, "");
 			Run(0.1f);
 		}
 		Assert.Equal(2, Convert.ToInt32(Lua("pings")));
