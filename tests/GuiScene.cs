@@ -61,4 +61,15 @@ static class GuiScene {
 	public static void Click(EvilGuiComponent c) {
 		Click(c.rx + c.rw / 2f, c.ry + c.rh / 2f);
 	}
+
+	/** @brief Presses the left button at one point, moves to another and releases it there, letting the GUI take the drag. */
+	public static void Drag(float x0, float y0, float x1, float y1) {
+		Input.SetMousePosition(new Vector3(x0, y0, 0));
+		Input.SetMouseButton(0, true);
+		Step(2, 0.05f);
+		Input.SetMousePosition(new Vector3(x1, y1, 0));
+		Step(2, 0.05f);
+		Input.SetMouseButton(0, false);
+		Step(3, 0.05f);
+	}
 }
